@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class PlayerMovement : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+
+	void Update () {
+
+	}
+}

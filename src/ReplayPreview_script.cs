@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class ReplayPreview_script : MonoBehaviour {
+
+	void Start () {
+        
+	}
+	void Update () {
+		
+	}
+
+	public void Preview () {
+	}
+}
