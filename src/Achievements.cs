@@ -85,7 +85,7 @@ public class Achievements : MonoBehaviour
 
     public void UpdateTimeAchievement()
     {
-        Times timeScript = GameObject.FindGameObjectWithTag("Times").GetComponent<Times>();
+        Level_Times timeScript = GameObject.FindGameObjectWithTag("Times").GetComponent<Level_Times>();
         float certain_time = timeScript.returnTimes()[level - 1];
         string recordTime = "personalRecord_" + (level).ToString();
         float currentTime = PlayerPrefs.GetFloat(recordTime);

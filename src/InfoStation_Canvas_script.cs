@@ -111,7 +111,7 @@ public class InfoStation_Canvas_script : MonoBehaviour
 
 			if (atStartMenuScene)
 			{
-				blockStealthScript.Unlock (animate: false);
+				blockStealthScript.Unlock (givePoint: false);
 				Config_state_alreadyUnlocked ();
 
 				dataUIMask_comp.enabled = true;

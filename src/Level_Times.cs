@@ -40,5 +40,9 @@ public class Level_Times : MonoBehaviour
     10.0f,//memory7
     10.0f //memory8
     };
-	
+
+    public float[] returnTimes()
+    {
+        return time_floats;
+    }
 }

@@ -67,7 +67,7 @@ public class PausePanel_script : MonoBehaviour {
 	void SetValues(){
 		levelText.text = "LEVEL " + level.ToString();
 
-		Times times_script = GameObject.FindGameObjectWithTag ("Times").GetComponent <Times>();
+		Level_Times times_script = GameObject.FindGameObjectWithTag ("Times").GetComponent <Level_Times>();
 		float underTime = times_script.returnTimes()[level - 1];
 
 		string personalRecord_string = "personalRecord_" + level.ToString ();

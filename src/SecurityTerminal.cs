@@ -264,6 +264,7 @@ public class SecurityTerminal : MonoBehaviour {
                     StopAllCoroutines();
                 }
                 PlayerPrefs.SetInt("DoorTerminal", 1);              //prepare and set playerprefs so when minigame ends, it returns to THIS terminal
+                PlayerPrefs.SetInt("surveyStationNum", PlayerPrefs.GetInt("combinedLoadPoint") + 1);    //station of this level; survey entry 0 is the question count
                 StartCoroutine(Load_One_MiniGameScene());
                 miniGameLoaded = true;
             }

@@ -47,6 +47,7 @@ public class hackButton : MonoBehaviour {
     }
 
     public bool Toggle_Autohack() {
+        autoHack = !autoHack;
         return autoHack;
     }
 

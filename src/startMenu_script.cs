@@ -94,7 +94,7 @@ public class startMenu_script : MonoBehaviour {
 	public GameObject debugSliders, diff_text_obj;
 	// Update is called once per frame
 	void Update () {
-		if (PlayerPrefs.GetInt ("hardMode") == 1) {
+		if (PlayerPrefs.GetInt ("easyModeZero_hardModeOne") == 1) {
 			diff_text_comp.text = "HARD";
 		} else {
 			diff_text_comp.text = "NORMAL";
@@ -148,7 +148,7 @@ public class startMenu_script : MonoBehaviour {
 	}
 
 	public void SwitchDifficulty() {
-		PlayerPrefs.SetInt ("hardMode", 1 - PlayerPrefs.GetInt ("hardMode"));
+		PlayerPrefs.SetInt ("easyModeZero_hardModeOne", 1 - PlayerPrefs.GetInt ("easyModeZero_hardModeOne"));
 	}
 
 	public void OpenTutorialVideo() {

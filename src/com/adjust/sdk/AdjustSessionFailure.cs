@@ -7,6 +7,7 @@
  */
 using System;
 using System.Collections.Generic;
+using SimpleJSON;
 
 namespace com.adjust.sdk {
     public class AdjustSessionFailure {

@@ -5,6 +5,7 @@
  * its default, and GetJsonResponse serialises the dictionary back to compact text.
  */
 using System.Collections.Generic;
+using SimpleJSON;
 
 namespace com.adjust.sdk {
     public class AdjustSessionSuccess {

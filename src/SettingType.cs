@@ -1,0 +1,10 @@
+/*
+ * Which setting a ToggleUI_script toggle switches.
+ */
+public enum SettingType
+{
+    Auto,
+    Sound,
+    BGM,
+    GFX
+}

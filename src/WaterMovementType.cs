@@ -1,0 +1,6 @@
+/*
+ * The water movement type a WaterPlusScript is set to. Nothing reads it yet.
+ */
+public enum WaterMovementType
+{
+}

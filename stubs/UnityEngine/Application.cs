@@ -1,0 +1,53 @@
+// Stand-in for Unity's UnityEngine.Application and RuntimePlatform: a desktop (Windows) player
+// whose paths come from the build output and the UNITY_PERSISTENT_DATA_PATH setting.
+using System;
+using System.IO;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13,
+	}
+
+	public static class Application
+	{
+		// Folder for saved data: the UNITY_PERSISTENT_DATA_PATH setting, else a folder under the temp dir.
+		public static string persistentDataPath
+		{
+			get
+			{
+				string path = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+				if (string.IsNullOrEmpty(path))
+					path = Path.Combine(Path.GetTempPath(), "UnityPersistentData");
+				Directory.CreateDirectory(path);
+				return path;
+			}
+		}
+
+		public static string dataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
+
+		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+
+		// A desktop player, so the game's ordinary PC paths run.
+		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+
+		public static bool isMobilePlatform => false;
+
+		public static string version => "1.0";
+
+		public static int targetFrameRate { get; set; } = -1;
+
+		// Records the address instead of opening it.
+		public static void OpenURL(string url)
+		{
+			EngineHost.OpenedUrls.Add(url);
+		}
+	}
+}

@@ -1,0 +1,225 @@
+// Stand-in for Unity's renderers (Renderer, MeshRenderer, SkinnedMeshRenderer, SpriteRenderer, LineRenderer,
+// TrailRenderer), MeshFilter and Mesh: plain state, nothing is drawn. Like Unity, reading `material(s)` gives
+// this renderer's own copy ("<name> (Instance)") of the shared material; `sharedMaterial(s)` give the assigned ones.
+using UnityEngine.Rendering;
+
+namespace UnityEngine {
+	public class Renderer : Component {
+		Material[] mats = new Material[0];
+
+		public Renderer() {}
+
+		public bool enabled { get; set; } = true;
+		public bool receiveShadows { get; set; } = true;
+		public ShadowCastingMode shadowCastingMode { get; set; } = ShadowCastingMode.On;
+
+		public Material sharedMaterial {
+			get { return mats.Length > 0 ? mats[0] : null; }
+			set {
+				Material[] m = mats.Length > 0 ? (Material[])mats.Clone() : new Material[1];
+				m[0] = value;
+				mats = m;
+			}
+		}
+
+		public Material[] sharedMaterials {
+			get { return (Material[])mats.Clone(); }
+			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
+		}
+
+		public Material material {
+			get {
+				if (mats.Length == 0 || mats[0] == null)
+					return null;
+				Material[] m = (Material[])mats.Clone();
+				m[0] = Own(m[0]);
+				mats = m;
+				return mats[0];
+			}
+			set { sharedMaterial = value; }
+		}
+
+		public Material[] materials {
+			get {
+				Material[] m = (Material[])mats.Clone();
+				for (int i = 0; i < m.Length; i++)
+					if (m[i] != null)
+						m[i] = Own(m[i]);
+				mats = m;
+				return (Material[])mats.Clone();
+			}
+			set { sharedMaterials = value; }
+		}
+
+		// This renderer's copy of a material (made once, on first read).
+		Material Own(Material m) {
+			if (m.instanceOwner == this)
+				return m;
+			Material copy = new Material(m);
+			copy.name = m.name + " (Instance)";
+			copy.instanceOwner = this;
+			return copy;
+		}
+	}
+
+	public class MeshRenderer : Renderer {
+		public MeshRenderer() {}
+	}
+
+	public class SkinnedMeshRenderer : Renderer {
+		public SkinnedMeshRenderer() {}
+
+		public Mesh sharedMesh { get; set; }
+	}
+
+	public class SpriteRenderer : Renderer {
+		public SpriteRenderer() {}
+
+		public Sprite sprite { get; set; }
+		public Color color { get; set; } = Color.white;
+	}
+
+	public class LineRenderer : Renderer {
+		Vector3[] positions = { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 1f) };
+
+		public LineRenderer() {}
+
+		public float startWidth { get; set; } = 1f;
+		public float endWidth { get; set; } = 1f;
+		public Color startColor { get; set; } = Color.white;
+		public Color endColor { get; set; } = Color.white;
+		public bool useWorldSpace { get; set; } = true;
+
+		// Changing the count keeps the existing points (new ones are zero).
+		public int positionCount {
+			get { return positions.Length; }
+			set {
+				Vector3[] p = new Vector3[value < 0 ? 0 : value];
+				System.Array.Copy(positions, p, System.Math.Min(p.Length, positions.Length));
+				positions = p;
+			}
+		}
+
+		public void SetVertexCount(int count) { positionCount = count; }
+
+		public void SetPosition(int index, Vector3 position) {
+			if (index < 0 || index >= positions.Length)
+				return;
+			positions[index] = position;
+		}
+
+		public Vector3 GetPosition(int index) { return positions[index]; }
+
+		// Sets the first positionCount points (like Unity, the count is not changed).
+		public void SetPositions(Vector3[] newPositions) {
+			System.Array.Copy(newPositions, positions, System.Math.Min(positions.Length, newPositions.Length));
+		}
+
+		public void SetWidth(float start, float end) {
+			startWidth = start;
+			endWidth = end;
+		}
+
+		public void SetColors(Color start, Color end) {
+			startColor = start;
+			endColor = end;
+		}
+	}
+
+	public class TrailRenderer : Renderer {
+		public TrailRenderer() {}
+
+		public float time { get; set; } = 5f;
+	}
+
+	public class MeshFilter : Component {
+		public MeshFilter() {}
+
+		public Mesh sharedMesh { get; set; }
+
+		// Like Unity: the first read makes this filter's own copy of the shared mesh (an empty mesh if none).
+		public Mesh mesh {
+			get {
+				if (sharedMesh == null || sharedMesh.instanceOwner != this) {
+					Mesh m = sharedMesh == null ? new Mesh() : new Mesh(sharedMesh);
+					m.instanceOwner = this;
+					sharedMesh = m;
+				}
+				return sharedMesh;
+			}
+			set {
+				if (value != null && value.instanceOwner == null)
+					value.instanceOwner = this;
+				sharedMesh = value;
+			}
+		}
+	}
+
+	public class Mesh : Object {
+		Vector3[] verts = new Vector3[0];
+		Vector3[] norms = new Vector3[0];
+		int[] tris = new int[0];
+
+		// The mesh filter this mesh is the own copy of (see MeshFilter.mesh).
+		internal MeshFilter instanceOwner;
+
+		public Mesh() { name = ""; }
+
+		internal Mesh(Mesh source) {
+			name = source.name + " Instance";
+			verts = source.verts;
+			norms = source.norms;
+			tris = source.tris;
+			bounds = source.bounds;
+		}
+
+		// The arrays are copied in and out, as in Unity.
+		public Vector3[] vertices {
+			get { return (Vector3[])verts.Clone(); }
+			set { verts = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
+		}
+
+		public Vector3[] normals {
+			get { return (Vector3[])norms.Clone(); }
+			set { norms = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
+		}
+
+		public int[] triangles {
+			get { return (int[])tris.Clone(); }
+			set { tris = value == null ? new int[0] : (int[])value.Clone(); }
+		}
+
+		public Bounds bounds { get; set; }
+
+		public void RecalculateBounds() {
+			if (verts.Length == 0) {
+				bounds = new Bounds(new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f));
+				return;
+			}
+			Vector3 min = verts[0], max = verts[0];
+			foreach (Vector3 v in verts) {
+				min = new Vector3(System.Math.Min(min.x, v.x), System.Math.Min(min.y, v.y), System.Math.Min(min.z, v.z));
+				max = new Vector3(System.Math.Max(max.x, v.x), System.Math.Max(max.y, v.y), System.Math.Max(max.z, v.z));
+			}
+			bounds = new Bounds((min + max) * 0.5f, max - min);
+		}
+
+		// Area-weighted face normals summed per vertex (zero for vertices in no triangle).
+		public void RecalculateNormals() {
+			Vector3[] n = new Vector3[verts.Length];
+			for (int i = 0; i + 2 < tris.Length; i += 3) {
+				int a = tris[i], b = tris[i + 1], c = tris[i + 2];
+				if (a >= n.Length || b >= n.Length || c >= n.Length)
+					continue;
+				Vector3 u = verts[b] - verts[a], v = verts[c] - verts[a];
+				Vector3 face = new Vector3(u.y * v.z - u.z * v.y, u.z * v.x - u.x * v.z, u.x * v.y - u.y * v.x);
+				n[a] += face;
+				n[b] += face;
+				n[c] += face;
+			}
+			for (int i = 0; i < n.Length; i++)
+				n[i] = n[i].normalized;
+			norms = n;
+		}
+	}
+}

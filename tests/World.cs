@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// One engine world per process: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Each test starts from an empty world, an empty save folder and no game server.
+public abstract class World : IDisposable
+{
+	GameServer.Server server;
+
+	protected World()
+	{
+		string dir = Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId);
+		if (Directory.Exists(dir))
+			Directory.Delete(dir, true);
+		Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dir);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+		EngineHost.Reset();
+	}
+
+	public void Dispose()
+	{
+		EngineHost.Reset();
+		server?.Dispose();
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+	}
+
+	// Starts the game-server stand-in on a free port and points the game at it.
+	protected GameServer.Server StartServer()
+	{
+		server = GameServer.Server.Start(0);
+		Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.Url);
+		return server;
+	}
+
+	// A scene object with one component, as the scene would hold it.
+	protected static T Make<T>(string name = null, Transform parent = null) where T : Component
+	{
+		GameObject go = new GameObject(name ?? typeof(T).Name);
+		if (parent != null)
+			go.transform.SetParent(parent, false);
+		return go.AddComponent<T>();
+	}
+
+	// A UI object (with a RectTransform) with one component.
+	protected static T MakeUI<T>(string name = null, Transform parent = null) where T : Component
+	{
+		GameObject go = new GameObject(name ?? typeof(T).Name, typeof(RectTransform));
+		if (parent != null)
+			go.transform.SetParent(parent, false);
+		return go.GetComponent<T>() ?? go.AddComponent<T>();
+	}
+
+	// Runs frames until the condition holds (or fails after max frames).
+	protected static void StepUntil(Func<bool> done, int max = 1000)
+	{
+		for (int i = 0; i < max && !done(); i++)
+			EngineHost.Step();
+		Assert.True(done(), "condition not met after " + max + " frames");
+	}
+}
