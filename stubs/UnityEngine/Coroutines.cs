@@ -63,7 +63,7 @@ namespace UnityEngine
 			{
 				if (until < 0f)
 					until = Time.realtimeSinceStartup + waitTime;
-				bool wait = Time.realtimeSinceStartup < until;
+				bool wait = Time.realtimeSinceStartup + 1e-4f < until;
 				if (!wait)
 					until = -1f;
 				return wait;
@@ -186,7 +186,7 @@ namespace UnityEngine
 			if (Time.frameCount <= co.waitFrame)
 				return false;
 			if (w is WaitForSeconds s)
-				return Time.time >= co.waitTime + s.seconds;
+				return Time.Reached(co.waitTime + s.seconds);
 			if (w is AsyncOperation op)
 				return op.isDone;
 			return true;

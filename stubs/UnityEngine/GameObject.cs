@@ -2,6 +2,7 @@
 // active flags with OnEnable/OnDisable, tags and layers, the static Find* searches over active objects, SendMessage.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine.SceneManagement;
 
 namespace UnityEngine
@@ -89,6 +90,10 @@ namespace UnityEngine
 					tr.ReplaceWith(new RectTransform());
 				return tr;
 			}
+			// [RequireComponent] types come first, as in Unity.
+			foreach (RequireComponent r in componentType.GetCustomAttributes(typeof(RequireComponent), true))
+				if (r.m_Type0 != null && GetComponent(r.m_Type0) == null)
+					AddComponent(r.m_Type0);
 			Component c;
 			GameObject prev = PlayerLoop.constructing;
 			PlayerLoop.constructing = this;
@@ -101,10 +106,29 @@ namespace UnityEngine
 				PlayerLoop.constructing = prev;
 			}
 			c.go = this;
+			InitSerializedFields(c);
 			components.Add(c);
 			if (inWorld && activeInHierarchy && PlayerLoop.deferAwake == 0)
 				PlayerLoop.Activate(c);
 			return c;
+		}
+
+		// Unity's serializer gives a script's serialized strings, arrays and lists empty values, never null.
+		static void InitSerializedFields(Component c)
+		{
+			for (Type t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null)
+						continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string))
+						f.SetValue(c, "");
+					else if (ft.IsArray && ft.GetArrayRank() == 1)
+						f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
+						f.SetValue(c, Activator.CreateInstance(ft));
+				}
 		}
 
 		public T GetComponent<T>()

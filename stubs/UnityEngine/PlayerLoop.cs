@@ -316,7 +316,7 @@ namespace UnityEngine
 					invokes.Remove(i);
 					continue;
 				}
-				if (Time.time < i.due)
+				if (!Time.Reached(i.due))
 					continue;
 				if (i.rate > 0f)
 					i.due += i.rate;
@@ -339,7 +339,7 @@ namespace UnityEngine
 				List<Object> due = new List<Object>();
 				pendingDestroys.RemoveAll(p =>
 				{
-					if (Time.time < p.time)
+					if (!Time.Reached(p.time))
 						return false;
 					due.Add(p.obj);
 					return true;

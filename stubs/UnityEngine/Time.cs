@@ -27,6 +27,9 @@ namespace UnityEngine
 			levelClock += deltaTime;
 		}
 
+		// Whether Time.time has come to t (float sums of 0.02 drift, so a little slack).
+		internal static bool Reached(float t) { return scaledClock + 1e-4 >= t; }
+
 		internal static void LevelLoaded() { levelClock = 0; }
 
 		internal static void ResetState()
