@@ -123,7 +123,14 @@ namespace UnityEngine
 			return found.Count > 0 ? found[0] : null;
 		}
 
-		public static Object[] FindObjectsOfType(Type type) { return Find(type, false).ToArray(); }
+		// Like Unity, the array's element type is the asked type, so `as AudioSource[]` works.
+		public static Object[] FindObjectsOfType(Type type)
+		{
+			List<Object> found = Find(type, false);
+			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
+			found.CopyTo(result);
+			return result;
+		}
 
 		// GameObjects active in the hierarchy, and all components on them.
 		static List<Object> Find(Type type, bool first)

@@ -249,7 +249,7 @@ namespace UnityEngine
 			return Raycast(ray, out hit, maxDistance, layerMask);
 		}
 
-		// Nearest collider box the ray enters within maxDistance (a ray starting inside a box does not hit it);
+		// Nearest collider box (a box collider's own turned box) the ray enters within maxDistance (a ray starting inside a box does not hit it);
 		// triggers are hit, as with Unity's default settings.
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
 		{
@@ -263,17 +263,28 @@ namespace UnityEngine
 			foreach (Collider col in Object.FindObjectsOfType<Collider>())
 			{
 				if (!col.IsLive || ((1 << col.gameObject.layer) & layerMask) == 0) continue;
-				Vector3 min, max;
-				col.WorldBox(out min, out max);
+				Vector3 min, max, so = o, sd = d;
+				BoxCollider box = col as BoxCollider;
+				if (box != null)
+				{
+					// A box collider is the turned box it is: the test runs in its own space (same distances).
+					so = col.transform.InverseTransformPoint(o);
+					sd = col.transform.InverseTransformPoint(o + d) - so;
+					min = box.center - box.size * 0.5f;
+					max = box.center + box.size * 0.5f;
+				}
+				else
+					col.WorldBox(out min, out max);
 				float t;
 				int axis;
-				if (!Slab(o, d, min, max, out t, out axis) || t > best) continue;
+				if (!Slab(so, sd, min, max, out t, out axis) || t > best) continue;
 				if (found && t == best) continue;
 				best = t;
 				found = true;
 				Vector3 n = Vector3.zero;
-				float sign = Axis(d, axis) > 0f ? -1f : 1f;
+				float sign = Axis(sd, axis) > 0f ? -1f : 1f;
 				if (axis == 0) n.x = sign; else if (axis == 1) n.y = sign; else n.z = sign;
+				if (box != null) n = col.transform.TransformDirection(n).normalized;
 				hitInfo = new RaycastHit { hitCollider = col, point = o + d * t, normal = n, distance = t };
 			}
 			return found;
