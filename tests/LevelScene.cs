@@ -11,7 +11,7 @@ using UnityStandardAssets.CrossPlatformInput;
 // Level.Build(extras) registers scene "Level" (build index 2, so UI_script.level is 1), loads it and runs one
 // frame (Awake and Start done). extras runs inside the scene build, so what it adds (e.g. Level.Enemy) is found
 // by the scripts' Awake lookups. The floor (tag Plane, layer 8) spans x, z in -30..30 with its top at y 0.05;
-// the player stands at (0, 1, 0).
+// the player stands at (0, 1, 0). Random is seeded (1) so runs repeat.
 public class Level
 {
 	public const string SceneName = "Level";
@@ -32,6 +32,7 @@ public class Level
 	public static Level Build(Action<Level> extras = null)
 	{
 		Level l = new Level();
+		UnityEngine.Random.InitState(1);
 		Prefabs();
 		EngineHost.RegisterScene(SceneName, 2, () =>
 		{

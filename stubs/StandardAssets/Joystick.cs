@@ -1,6 +1,8 @@
 // Stand-in for Unity Standard Assets' UnityStandardAssets.CrossPlatformInput.Joystick, written from its
 // caller Input_script (controllerOutput, ResetPos): an on-screen stick. Dragging the pointer moves the
-// stick from its start position; controllerOutput is that offset divided by MovementRange, never longer than 1.
+// stick from its start position; controllerOutput is the offset as Standard Assets' stick keeps it (start minus
+// stick across, stick minus start up: dragged right gives negative x, which Input_script negates back) divided
+// by MovementRange, never longer than 1.
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -11,7 +13,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 		// How far (in screen units) the stick can move from its start position.
 		public int MovementRange = 100;
 
-		// Stick deflection: x right, y up, length at most 1.
+		// Stick deflection: x left, y up, length at most 1.
 		public Vector3 controllerOutput;
 
 		Vector3 startPos;
@@ -42,7 +44,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 			Vector3 output = MovementRange > 0 ? offset / MovementRange : Vector3.zero;
 			if (output.magnitude > 1f)
 				output = output.normalized;
-			controllerOutput = output;
+			controllerOutput = new Vector3(-output.x, output.y, 0f);
 			transform.position = startPos + output * MovementRange;
 		}
 
