@@ -1,6 +1,6 @@
 // Stand-in for ProBuilder 2's ProBuilder2.Common (pb_Object, pb_Face, pb_ShapeGenerator, pb_Constant, Axis),
-// written from its caller HighlightNearestFace. PlaneGenerator builds a real grid of quad faces; setting
-// materials and colours only keeps what is given, and ToMesh/Refresh/RefreshColors draw nothing.
+// written from its caller HighlightNearestFace. PlaneGenerator builds a real grid of quad faces; SetFaceColor
+// only keeps the colours given, and SetFaceMaterial/ToMesh/Refresh/RefreshColors do nothing.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,7 +11,6 @@ namespace ProBuilder2.Common
 		Right,
 		Left,
 		Up,
-		Down,
 		Forward,
 		Backward
 	}
@@ -19,13 +18,10 @@ namespace ProBuilder2.Common
 	// One face: two triangles over four vertices of its own.
 	public class pb_Face
 	{
-		public int[] indices { get; private set; }
 		public int[] distinctIndices { get; private set; }
-		public Material material;
 
 		internal pb_Face(int[] indices)
 		{
-			this.indices = indices;
 			List<int> distinct = new List<int>();
 			foreach (int i in indices)
 				if (!distinct.Contains(i))
@@ -52,8 +48,6 @@ namespace ProBuilder2.Common
 
 		public void SetFaceMaterial(pb_Face[] faces, Material material)
 		{
-			foreach (pb_Face face in faces)
-				face.material = material;
 		}
 
 		public void SetFaceColor(pb_Face face, Color color)

@@ -1,8 +1,7 @@
 // Stand-in for the SimpleJSON library's JSONNode (and its object, array and value nodes), written from
 // its callers (src/SimpleJSON/JSON.cs, the Adjust session classes, AdjustUtils) and standing on System.Text.Json.
-// Parse returns null for null, empty or unparsable text and for the JSON literal null; a missing key or index
+// Parse returns null for null, empty or unparsable text and for the JSON literal null; a missing key
 // gives null; a JSON null inside an object or array is kept as a null entry.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
@@ -15,28 +14,12 @@ namespace SimpleJSON
 		// Member by name; null when this is not an object or has no such member.
 		public virtual JSONNode this[string aKey] { get { return null; } }
 
-		// Element by position; null when this is not an array or the index is out of range.
-		public virtual JSONNode this[int aIndex] { get { return null; } }
-
-		// Number of members or elements (0 for plain values).
-		public virtual int Count { get { return 0; } }
-
 		// Text of a string, number ("1.5" as written) or bool ("true"/"false"); "" for objects and arrays.
 		public virtual string Value { get { return ""; } }
 
 		public JSONObject AsObject { get { return this as JSONObject; } }
 
 		public JSONArray AsArray { get { return this as JSONArray; } }
-
-		// Member names of an object (none for other nodes).
-		public IEnumerable<string> Keys
-		{
-			get
-			{
-				foreach (KeyValuePair<string, JSONNode> pair in this)
-					yield return pair.Key;
-			}
-		}
 
 		// Member values of an object or elements of an array.
 		public IEnumerable<JSONNode> Children
@@ -57,11 +40,6 @@ namespace SimpleJSON
 		IEnumerator IEnumerable.GetEnumerator()
 		{
 			return GetEnumerator();
-		}
-
-		public static implicit operator string(JSONNode d)
-		{
-			return d == null ? null : d.Value;
 		}
 
 		// Compact JSON text of this node.
@@ -183,8 +161,6 @@ namespace SimpleJSON
 			}
 		}
 
-		public override int Count { get { return members.Count; } }
-
 		public override IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
 		{
 			return members.GetEnumerator();
@@ -212,13 +188,6 @@ namespace SimpleJSON
 		{
 			items.Add(item);
 		}
-
-		public override JSONNode this[int aIndex]
-		{
-			get { return aIndex >= 0 && aIndex < items.Count ? items[aIndex] : null; }
-		}
-
-		public override int Count { get { return items.Count; } }
 
 		public override IEnumerator<KeyValuePair<string, JSONNode>> GetEnumerator()
 		{

@@ -4,18 +4,14 @@ using UnityEngine;
 
 public class TubeRenderer : MonoBehaviour
 {
-	// One ring of the tube: its centre, radius and colour.
+	// One ring of the tube; only its centre is kept (nothing reads its radius or colour).
 	public class TubeVertex
 	{
 		public Vector3 point;
-		public float radius;
-		public Color color;
 
 		public TubeVertex(Vector3 pt, float r, Color c)
 		{
 			point = pt;
-			radius = r;
-			color = c;
 		}
 	}
 

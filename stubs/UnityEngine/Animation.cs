@@ -1,8 +1,6 @@
 // Stand-in for Unity's Animator, AnimatorStateInfo, AnimatorUpdateMode and the UnityEngine.Animations namespace.
-// Nothing is animated: the animator keeps its parameters and the last played state, whose time advances each frame
-// (every state counts as one second long, so normalizedTime is the seconds played times speed).
-using System.Collections.Generic;
-
+// Nothing is animated and parameters are not kept (nothing reads them back): the animator keeps the last played state,
+// whose time advances each frame (every state counts as one second long, so normalizedTime is seconds played times speed).
 namespace UnityEngine
 {
 	public enum AnimatorUpdateMode
@@ -13,18 +11,13 @@ namespace UnityEngine
 
 	public struct AnimatorStateInfo
 	{
-		internal string stateName;
 		internal float time;
 
 		public float normalizedTime { get { return time; } }
-
-		public bool IsName(string name) { return stateName == name; }
 	}
 
 	public class Animator : Behaviour
 	{
-		readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-		readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		string state;
 		float stateTime;
 
@@ -41,15 +34,13 @@ namespace UnityEngine
 			stateTime = 0f;
 		}
 
-		public void SetBool(string name, bool value) { bools[name] = value; }
-		public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
+		public void SetBool(string name, bool value) { }
 
-		public void SetInteger(string name, int value) { ints[name] = value; }
-		public int GetInteger(string name) { int v; return ints.TryGetValue(name, out v) ? v : 0; }
+		public void SetInteger(string name, int value) { }
 
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
 		{
-			return new AnimatorStateInfo { stateName = state, time = stateTime };
+			return new AnimatorStateInfo { time = stateTime };
 		}
 
 		void Update()

@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutines: Coroutine, the yield instructions (WaitForSeconds, WaitForSecondsRealtime,
-// WaitForEndOfFrame, WaitForFixedUpdate, WaitUntil, WaitWhile, CustomYieldInstruction), AsyncOperation, and the
+// WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction), AsyncOperation, and the
 // scheduler the player loop runs. A yielded IEnumerator runs nested (a CustomYieldInstruction waits while keepWaiting).
 using System;
 using System.Collections;
@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal int waitFrame;
@@ -71,30 +70,10 @@ namespace UnityEngine
 		}
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-
-		public override bool keepWaiting { get { return !predicate(); } }
-	}
-
-	public sealed class WaitWhile : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-
-		public WaitWhile(Func<bool> predicate) { this.predicate = predicate; }
-
-		public override bool keepWaiting { get { return predicate(); } }
-	}
-
 	public class AsyncOperation : YieldInstruction
 	{
 		public bool isDone { get; internal set; }
-		public float progress { get; internal set; }
 		public bool allowSceneActivation { get; set; } = true;
-		public int priority { get; set; }
 	}
 
 	internal static class Coroutines
@@ -105,9 +84,9 @@ namespace UnityEngine
 		static long serial;
 
 		// Runs the routine up to its first yield, as StartCoroutine does.
-		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			co.stack.Push(routine);
 			all.Add(co);
 			Advance(co);

@@ -13,7 +13,7 @@ namespace UnityEngine
 		// Other parts' extra resets.
 		internal static event Action ResetHooks;
 
-		// Exceptions thrown by script messages, coroutines and invokes (Unity logs them and goes on).
+		// Exceptions thrown by script messages and coroutines (Unity logs them and goes on).
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
 		// Destroys everything (with no messages), unloads the scenes, forgets registrations and resets Time and the other parts.

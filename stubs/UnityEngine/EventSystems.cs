@@ -27,14 +27,11 @@ namespace UnityEngine.EventSystems
 
 	public class PointerEventData : BaseEventData
 	{
-		public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-
 		public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
 		public Vector2 position { get; set; }
 		public Vector2 delta { get; set; }
 		public Vector2 pressPosition { get; set; }
-		public InputButton button { get; set; }
 		public GameObject pointerEnter { get; set; }
 		public GameObject pointerPress { get; set; }
 		public GameObject pointerDrag { get; set; }
@@ -82,7 +79,6 @@ namespace UnityEngine.EventSystems
 			Vector2 pos = new Vector2(mouse.x, mouse.y);
 			pointer.delta = pos - pointer.position;
 			pointer.position = pos;
-			pointer.button = PointerEventData.InputButton.Left;
 			GameObject hit = RaycastTop(pos);
 
 			// Exit the objects left, enter the new ones (the hit object and its parents).

@@ -197,18 +197,6 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public T[] GetComponentsInParent<T>(bool includeInactive = false)
-		{
-			List<T> list = new List<T>();
-			for (Transform t = tr; (object)t != null; t = t.parentT)
-				if (includeInactive || t.go.activeInHierarchy)
-					list.AddRange(t.go.GetComponents<T>());
-			return list.ToArray();
-		}
-
-		public void SendMessage(string methodName) { PlayerLoop.Send(this, methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { PlayerLoop.Send(this, methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { PlayerLoop.Send(this, methodName, null, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { PlayerLoop.Send(this, methodName, value, options); }
 
 		// By name, or by path ("a/b/c", "/root/child") of active objects.
@@ -236,8 +224,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject FindGameObjectWithTag(string tag)
 		{

@@ -7,10 +7,8 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0,
 		Backspace = 8,
 		Space = 32,
-		Alpha0 = 48,
 		Alpha1 = 49,
 		Alpha2 = 50,
 		Alpha3 = 51,
@@ -130,7 +128,6 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) => keys.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => keysUp.Contains(key);
 
 		public static bool GetButton(string buttonName) => buttons.Contains(buttonName);
 		public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);

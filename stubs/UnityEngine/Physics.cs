@@ -81,19 +81,6 @@ namespace UnityEngine
 
 		public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
 
-		// World axis-aligned box around the collider.
-		public Bounds bounds
-		{
-			get
-			{
-				Vector3 min, max;
-				WorldBox(out min, out max);
-				Bounds b = new Bounds();
-				b.SetMinMax(min, max);
-				return b;
-			}
-		}
-
 		// The shape's box in the object's own space.
 		internal virtual void LocalBox(out Vector3 center, out Vector3 size)
 		{
@@ -206,14 +193,12 @@ namespace UnityEngine
 
 		internal Collision(Collider other) { this.other = other; }
 
-		public Collider collider { get { return other; } }
 		public Rigidbody rigidbody { get { return other.attachedRigidbody; } }
 		// The other's rigidbody object if it has one, else the other collider's object (as in Unity).
 		public GameObject gameObject
 		{
 			get { Rigidbody rb = rigidbody; return rb != null ? rb.gameObject : other.gameObject; }
 		}
-		public Transform transform { get { return gameObject.transform; } }
 	}
 
 	public struct RaycastHit
@@ -222,10 +207,8 @@ namespace UnityEngine
 
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
-		public float distance { get; set; }
 		public Collider collider { get { return hitCollider; } }
 		public Rigidbody rigidbody { get { return hitCollider != null ? hitCollider.attachedRigidbody : null; } }
-		public Transform transform { get { return hitCollider != null ? hitCollider.transform : null; } }
 	}
 
 	public static class Physics
@@ -285,7 +268,7 @@ namespace UnityEngine
 				float sign = Axis(sd, axis) > 0f ? -1f : 1f;
 				if (axis == 0) n.x = sign; else if (axis == 1) n.y = sign; else n.z = sign;
 				if (box != null) n = col.transform.TransformDirection(n).normalized;
-				hitInfo = new RaycastHit { hitCollider = col, point = o + d * t, normal = n, distance = t };
+				hitInfo = new RaycastHit { hitCollider = col, point = o + d * t, normal = n };
 			}
 			return found;
 		}

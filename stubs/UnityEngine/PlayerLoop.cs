@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the objects that live in scenes, the order of a frame (Start, FixedUpdate,
-// physics, Update, Invoke, coroutines, LateUpdate, end-of-frame coroutines, destroys), messages found by name
-// with reflection, Invoke/InvokeRepeating and the end-of-frame destroy queue.
+// physics, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys), messages found by name
+// with reflection and the end-of-frame destroy queue.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,15 +16,7 @@ namespace UnityEngine
 		internal static int deferAwake;           // > 0 while a scene builder runs: Awake/OnEnable wait until it ends
 		internal static bool inFrame;
 
-		sealed class Invocation
-		{
-			public MonoBehaviour owner;
-			public string method;
-			public float due, rate;
-		}
-
 		static readonly List<(Object obj, float time)> pendingDestroys = new List<(Object, float)>();
-		static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
 
 		internal static void Frame()
@@ -43,7 +35,6 @@ namespace UnityEngine
 				}
 				StartPass();
 				Each("Update");
-				RunInvokes();
 				Coroutines.Run(Coroutines.Phase.Update);
 				Each("LateUpdate");
 				Coroutines.Run(Coroutines.Phase.EndOfFrame);
@@ -288,46 +279,6 @@ namespace UnityEngine
 			}
 		}
 
-		// --- Invoke
-
-		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float rate)
-		{
-			invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + delay, rate = rate });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string method)
-		{
-			return invokes.Exists(i => ReferenceEquals(i.owner, owner) && (method == null || i.method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (Invocation i in invokes.ToArray())
-			{
-				if (!invokes.Contains(i))
-					continue;
-				if (i.owner.destroyed)
-				{
-					invokes.Remove(i);
-					continue;
-				}
-				if (!Time.Reached(i.due))
-					continue;
-				if (i.rate > 0f)
-					i.due += i.rate;
-				else
-					invokes.Remove(i);
-				MethodInfo m = Method(i.owner.GetType(), i.method, false);
-				if (m != null)
-					Call(i.owner, m, null);
-			}
-		}
-
 		// --- Destroy
 
 		internal static void QueueDestroy(Object obj, float time) { pendingDestroys.Add((obj, time)); }
@@ -386,10 +337,7 @@ namespace UnityEngine
 					Message(b, "OnDestroy");
 			}
 			if (c is MonoBehaviour m)
-			{
 				Coroutines.StopAll(m);
-				CancelInvoke(m, null);
-			}
 		}
 
 		static void DestroyObject(GameObject g)
@@ -424,7 +372,6 @@ namespace UnityEngine
 			}
 			objects.Clear();
 			pendingDestroys.Clear();
-			invokes.Clear();
 			Coroutines.ResetState();
 			constructing = null;
 			deferAwake = 0;

@@ -143,10 +143,5 @@ namespace UnityEngine
 			Entries.Clear();
 			Write();
 		}
-
-		public static void Save()
-		{
-			Write();
-		}
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Material and UnityEngine.Shader: plain state, no drawing.
-// A material keeps its property values in dictionaries; `color` is "_Color", `mainTexture` is "_MainTex".
+// A material keeps its colour, texture and offset values in dictionaries (floats and vectors are never read back,
+// so not kept); `color` is "_Color", `mainTexture` is "_MainTex".
 using System.Collections.Generic;
 
 namespace UnityEngine {
@@ -16,8 +17,6 @@ namespace UnityEngine {
 
 	public class Material : Object {
 		Dictionary<string, Color> colors = new Dictionary<string, Color>();
-		Dictionary<string, float> floats = new Dictionary<string, float>();
-		Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 		Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
@@ -38,8 +37,6 @@ namespace UnityEngine {
 			name = source.name;
 			shader = source.shader;
 			colors = new Dictionary<string, Color>(source.colors);
-			floats = new Dictionary<string, float>(source.floats);
-			vectors = new Dictionary<string, Vector4>(source.vectors);
 			textures = new Dictionary<string, Texture>(source.textures);
 			offsets = new Dictionary<string, Vector2>(source.offsets);
 		}
@@ -69,21 +66,9 @@ namespace UnityEngine {
 			return name == "_Color" ? Color.white : Color.clear;
 		}
 
-		public void SetFloat(string name, float value) { floats[name] = value; }
+		public void SetFloat(string name, float value) {}
 
-		public float GetFloat(string name) {
-			float f;
-			floats.TryGetValue(name, out f);
-			return f;
-		}
-
-		public void SetVector(string name, Vector4 value) { vectors[name] = value; }
-
-		public Vector4 GetVector(string name) {
-			Vector4 v;
-			vectors.TryGetValue(name, out v);
-			return v;
-		}
+		public void SetVector(string name, Vector4 value) {}
 
 		public void SetTexture(string name, Texture value) { textures[name] = value; }
 
@@ -99,12 +84,6 @@ namespace UnityEngine {
 			Vector2 v;
 			offsets.TryGetValue(name, out v);
 			return v;
-		}
-
-		// True once the property has been given a value.
-		public bool HasProperty(string name) {
-			return colors.ContainsKey(name) || floats.ContainsKey(name) || vectors.ContainsKey(name)
-				|| textures.ContainsKey(name) || offsets.ContainsKey(name);
 		}
 	}
 }

@@ -3,28 +3,18 @@
 namespace UnityEngine.Rendering {
 	public enum ShadowCastingMode {
 		Off = 0,
-		On = 1,
-		TwoSided = 2,
-		ShadowsOnly = 3
+		On = 1
 	}
 
 	public enum LightShadowResolution {
 		FromQualitySettings = -1,
-		Low = 0,
-		Medium = 1,
-		High = 2,
-		VeryHigh = 3
+		Low = 0
 	}
 }
 
 namespace UnityEngine {
 	public static class Graphics {
-		public static void Blit(Texture source, RenderTexture dest) {}
 		public static void Blit(Texture source, RenderTexture dest, Material mat) {}
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass) {}
-		public static void Blit(Texture source, Material mat) {}
-		public static void Blit(Texture source, Material mat, int pass) {}
-		public static void Blit(Texture source, RenderTexture dest, Vector2 scale, Vector2 offset) {}
 	}
 
 	public static class GL {

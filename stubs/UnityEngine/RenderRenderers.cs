@@ -1,6 +1,6 @@
 // Stand-in for Unity's renderers (Renderer, MeshRenderer, SkinnedMeshRenderer, SpriteRenderer, LineRenderer,
 // TrailRenderer), MeshFilter and Mesh: plain state, nothing is drawn. Like Unity, reading `material(s)` gives
-// this renderer's own copy ("<name> (Instance)") of the shared material; `sharedMaterial(s)` give the assigned ones.
+// this renderer's own copy ("<name> (Instance)") of the shared material; `sharedMaterial` gives the assigned one.
 using UnityEngine.Rendering;
 
 namespace UnityEngine {
@@ -20,11 +20,6 @@ namespace UnityEngine {
 				m[0] = value;
 				mats = m;
 			}
-		}
-
-		public Material[] sharedMaterials {
-			get { return (Material[])mats.Clone(); }
-			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
 		}
 
 		public Material material {
@@ -48,7 +43,7 @@ namespace UnityEngine {
 				mats = m;
 				return (Material[])mats.Clone();
 			}
-			set { sharedMaterials = value; }
+			set { mats = value == null ? new Material[0] : (Material[])value.Clone(); }
 		}
 
 		// This renderer's copy of a material (made once, on first read).
@@ -157,8 +152,6 @@ namespace UnityEngine {
 
 	public class Mesh : Object {
 		Vector3[] verts = new Vector3[0];
-		Vector3[] norms = new Vector3[0];
-		int[] tris = new int[0];
 
 		// The mesh filter this mesh is the own copy of (see MeshFilter.mesh).
 		internal MeshFilter instanceOwner;
@@ -168,58 +161,17 @@ namespace UnityEngine {
 		internal Mesh(Mesh source) {
 			name = source.name + " Instance";
 			verts = source.verts;
-			norms = source.norms;
-			tris = source.tris;
-			bounds = source.bounds;
 		}
 
-		// The arrays are copied in and out, as in Unity.
+		// The array is copied in and out, as in Unity.
 		public Vector3[] vertices {
 			get { return (Vector3[])verts.Clone(); }
 			set { verts = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
 		}
 
-		public Vector3[] normals {
-			get { return (Vector3[])norms.Clone(); }
-			set { norms = value == null ? new Vector3[0] : (Vector3[])value.Clone(); }
-		}
+		// Nothing here reads a mesh's bounds or normals, so there is nothing to work out.
+		public void RecalculateBounds() {}
 
-		public int[] triangles {
-			get { return (int[])tris.Clone(); }
-			set { tris = value == null ? new int[0] : (int[])value.Clone(); }
-		}
-
-		public Bounds bounds { get; set; }
-
-		public void RecalculateBounds() {
-			if (verts.Length == 0) {
-				bounds = new Bounds(new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 0f));
-				return;
-			}
-			Vector3 min = verts[0], max = verts[0];
-			foreach (Vector3 v in verts) {
-				min = new Vector3(System.Math.Min(min.x, v.x), System.Math.Min(min.y, v.y), System.Math.Min(min.z, v.z));
-				max = new Vector3(System.Math.Max(max.x, v.x), System.Math.Max(max.y, v.y), System.Math.Max(max.z, v.z));
-			}
-			bounds = new Bounds((min + max) * 0.5f, max - min);
-		}
-
-		// Area-weighted face normals summed per vertex (zero for vertices in no triangle).
-		public void RecalculateNormals() {
-			Vector3[] n = new Vector3[verts.Length];
-			for (int i = 0; i + 2 < tris.Length; i += 3) {
-				int a = tris[i], b = tris[i + 1], c = tris[i + 2];
-				if (a >= n.Length || b >= n.Length || c >= n.Length)
-					continue;
-				Vector3 u = verts[b] - verts[a], v = verts[c] - verts[a];
-				Vector3 face = new Vector3(u.y * v.z - u.z * v.y, u.z * v.x - u.x * v.z, u.x * v.y - u.y * v.x);
-				n[a] += face;
-				n[b] += face;
-				n[c] += face;
-			}
-			for (int i = 0; i < n.Length; i++)
-				n[i] = n[i].normalized;
-			norms = n;
-		}
+		public void RecalculateNormals() {}
 	}
 }

@@ -6,7 +6,6 @@ using BigGustave;
 
 namespace UnityEngine {
 	public enum TextureFormat {
-		RGB24 = 3,
 		RGBA32 = 4,
 		ARGB32 = 5
 	}
@@ -157,33 +156,19 @@ namespace UnityEngine {
 		public RenderTexture(int width, int height, int depth) {
 			w = width;
 			h = height;
-			this.depth = depth;
 		}
 
-		public int depth { get; set; }
 		public bool enableRandomWrite { get; set; }
-
-		public bool Create() { return true; }
-
-		public void Release() {}
 	}
 
 	public class Sprite : Object {
 		public Sprite() { name = ""; }
 
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
-		// In pixels from the rect's bottom-left corner, as Unity reports it.
-		public Vector2 pivot { get; private set; }
-		public float pixelsPerUnit { get; private set; } = 100f;
 
-		// `pivot` is given as a fraction of the rect.
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) {
 			Sprite s = new Sprite();
 			s.texture = texture;
-			s.rect = rect;
-			s.pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-			s.pixelsPerUnit = pixelsPerUnit;
 			return s;
 		}
 	}

@@ -36,8 +36,6 @@ namespace UnityEngine
 			}
 		}
 
-		public byte[] bytes => (byte[])data.Clone();
-
 		public override string ToString()
 		{
 			return text;

@@ -4,7 +4,6 @@
 // a load asked for by the host between frames happens at once.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -30,7 +29,6 @@ namespace UnityEngine.SceneManagement
 		public string name { get { return data?.name; } }
 		public int buildIndex { get { return data == null ? -1 : data.buildIndex; } }
 		public bool isLoaded { get { return data != null && data.isLoaded; } }
-		public bool IsValid() { return data != null; }
 
 		public static bool operator ==(Scene a, Scene b) { return a.data == b.data; }
 		public static bool operator !=(Scene a, Scene b) { return a.data != b.data; }
@@ -100,13 +98,11 @@ namespace UnityEngine.SceneManagement
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { Load(sceneName, -1, mode, false); }
 		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode) { Load(null, sceneBuildIndex, mode, false); }
 
-		public static AsyncOperation LoadSceneAsync(string sceneName) { return Load(sceneName, -1, LoadSceneMode.Single, true); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Load(null, sceneBuildIndex, LoadSceneMode.Single, true); }
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) { return Load(sceneName, -1, mode, true); }
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode) { return Load(null, sceneBuildIndex, mode, true); }
 
 		public static bool UnloadScene(string sceneName) { return Unload(GetSceneByName(sceneName).data, false) != null; }
-		public static bool UnloadScene(int sceneBuildIndex) { return Unload(GetSceneByBuildIndex(sceneBuildIndex).data, false) != null; }
 		public static bool UnloadScene(Scene scene) { return Unload(scene.data, false) != null; }
 
 		public static AsyncOperation UnloadSceneAsync(string sceneName) { return Unload(GetSceneByName(sceneName).data, true); }
@@ -142,10 +138,7 @@ namespace UnityEngine.SceneManagement
 			{
 				Pending p = queue[0];
 				if (p.unload == null && !p.op.allowSceneActivation)
-				{
-					p.op.progress = 0.9f;
 					return;
-				}
 				queue.RemoveAt(0);
 				Complete(p);
 			}
@@ -157,7 +150,6 @@ namespace UnityEngine.SceneManagement
 				DoUnload(p.unload);
 			else
 				DoLoad(p.name, p.index, p.mode);
-			p.op.progress = 1f;
 			p.op.isDone = true;
 		}
 

@@ -16,7 +16,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser : IUserProfile
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
 	}
 
 	public interface IScore

@@ -13,7 +13,6 @@ namespace UnityEngine
 
 		public static float unscaledDeltaTime { get { return step; } }
 		public static float deltaTime { get { return step * timeScale; } }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static float time { get { return (float)scaledClock; } }
 		public static float unscaledTime { get { return (float)unscaledClock; } }
 		public static float realtimeSinceStartup { get { return (float)unscaledClock; } }

@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.Transform and RectTransform: local position, rotation and scale under a parent,
 // with world values worked out through the parent chain; RectTransform adds plain rectangle state
-// (its anchoredPosition is the local x/y, its rect comes from sizeDelta and pivot).
+// (its anchoredPosition is the local x/y).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public enum Space
 	{
-		World = 0,
 		Self = 1
 	}
 
@@ -68,18 +67,6 @@ namespace UnityEngine
 		public Vector3 lossyScale
 		{
 			get { return (object)parentT == null ? localScl : Vector3.Scale(parentT.lossyScale, localScl); }
-		}
-
-		public Vector3 right
-		{
-			get { return rotation * Vector3.right; }
-			set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
-		}
-
-		public Vector3 up
-		{
-			get { return rotation * Vector3.up; }
-			set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
 		}
 
 		public Vector3 forward
@@ -155,16 +142,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
-
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
 
 		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
@@ -197,7 +174,6 @@ namespace UnityEngine
 		}
 
 		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
-		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
@@ -206,28 +182,6 @@ namespace UnityEngine
 			if (dir != Vector3.zero)
 				rotation = Quaternion.LookRotation(dir, worldUp);
 		}
-
-		// A child by name, or by a path of names ("a/b").
-		public Transform Find(string n)
-		{
-			Transform t = this;
-			foreach (string part in n.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.childList)
-					if (c.go.objName == part)
-					{
-						next = c;
-						break;
-					}
-				if ((object)next == null)
-					return null;
-				t = next;
-			}
-			return t;
-		}
-
-		public int GetSiblingIndex() { return (object)parentT == null ? 0 : parentT.childList.IndexOf(this); }
 
 		public void SetSiblingIndex(int index)
 		{
@@ -238,14 +192,7 @@ namespace UnityEngine
 			list.Insert(Mathf.Clamp(index, 0, list.Count), this);
 		}
 
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-
-		public void DetachChildren()
-		{
-			foreach (Transform c in childList.ToArray())
-				c.SetParent(null, true);
-		}
 
 		public IEnumerator GetEnumerator() { return childList.ToArray().GetEnumerator(); }
 
@@ -313,30 +260,6 @@ namespace UnityEngine
 		{
 			get { return sizeDeltaV; }
 			set { sizeDeltaV = value; }
-		}
-
-		public Rect rect { get { return new Rect(-pivotV.x * sizeDeltaV.x, -pivotV.y * sizeDeltaV.y, sizeDeltaV.x, sizeDeltaV.y); } }
-
-		public Vector2 offsetMin
-		{
-			get { return anchoredPosition - Vector2.Scale(sizeDeltaV, pivotV); }
-			set
-			{
-				Vector2 max = offsetMax;
-				sizeDeltaV = max - value;
-				anchoredPosition = value + Vector2.Scale(sizeDeltaV, pivotV);
-			}
-		}
-
-		public Vector2 offsetMax
-		{
-			get { return anchoredPosition + Vector2.Scale(sizeDeltaV, Vector2.one - pivotV); }
-			set
-			{
-				Vector2 min = offsetMin;
-				sizeDeltaV = value - min;
-				anchoredPosition = min + Vector2.Scale(sizeDeltaV, pivotV);
-			}
 		}
 	}
 }

@@ -2,13 +2,12 @@
 // text types they name (UnityEngine.Font, FontStyle, TextAnchor). Nothing is drawn: they only keep state.
 namespace UnityEngine
 {
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
+	public enum FontStyle { Normal, Bold }
 
 	public enum TextAnchor
 	{
 		UpperLeft, UpperCenter, UpperRight,
-		MiddleLeft, MiddleCenter, MiddleRight,
-		LowerLeft, LowerCenter, LowerRight
+		MiddleRight
 	}
 
 	public class Font : Object

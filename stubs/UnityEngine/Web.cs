@@ -102,9 +102,7 @@ namespace UnityEngine
 		void Wait() { task.Wait(); }
 
 		public override bool keepWaiting { get { return !task.IsCompleted; } }
-		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { Wait(); return err; } }
-		public byte[] bytes { get { Wait(); return data; } }
 		public string text { get { Wait(); return Encoding.UTF8.GetString(data); } }
 
 		// A new texture from the PNG data; as in Unity, data that is no image gives an 8x8 placeholder.
