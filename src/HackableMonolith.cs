@@ -6,7 +6,6 @@
  * it (InitiateRecall/ExitRecall, one history entry per FixedUpdate) and relocks it on death.
  */
 using UnityEngine;
-using System.Collections.Generic;
 
 public class HackableMonolith : MonoBehaviour {
 
@@ -40,9 +39,6 @@ public class HackableMonolith : MonoBehaviour {
 		lr.enabled = false;
 
 		input_script = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<Input_script>();
-		if (input_script.monolith_scripts == null) {
-			input_script.monolith_scripts = new List<HackableMonolith>();
-		}
 		if (!input_script.monolith_scripts.Contains(this)) {
 			input_script.monolith_scripts.Add(this);
 		}

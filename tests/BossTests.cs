@@ -7,13 +7,6 @@ using Xunit;
 // Job 24: the boss fight is won by hacking every monolith.
 public class BossTests : World
 {
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.transform.SetParent(parent, false);
-		return g;
-	}
-
 	static AudioSource Sound(string name, Transform parent)
 	{
 		AudioSource a = Child(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();

@@ -22,15 +22,6 @@ public class DebugToolsTests : World
 			b.SetActive(false);
 	}
 
-	// Steps frames, giving the server's reply real time to arrive.
-	static void StepWithTime(int frames, int ms)
-	{
-		for (int i = 0; i < frames; i++) {
-			EngineHost.Step();
-			System.Threading.Thread.Sleep(ms);
-		}
-	}
-
 	static Touch[] Fingers(int n)
 	{
 		Touch[] t = new Touch[n];
@@ -52,12 +43,13 @@ public class DebugToolsTests : World
 
 		// Three fingers are not enough; four open the window once the server has said yes.
 		EngineHost.SetTouches(Fingers(3));
-		StepWithTime(300, 5);
+		for (int i = 0; i < 300; i++) {	// time enough for a reply
+			EngineHost.Step();
+			System.Threading.Thread.Sleep(5);
+		}
 		Assert.False(resetButton.gameObject.activeSelf);
 		EngineHost.SetTouches(Fingers(4));
-		for (int i = 0; i < 200 && !resetButton.gameObject.activeSelf; i++)
-			StepWithTime(1, 5);
-		Assert.True(resetButton.gameObject.activeSelf);
+		StepUntilAnswered(() => resetButton.gameObject.activeSelf);
 		Assert.True(debug.debugButtons[1].activeSelf);
 
 		resetButton.onClick.Invoke();

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -29,13 +28,6 @@ public class EndlessTests : World
 		inf.infiniteTextComp = counter;
 		inf.record = record;
 		return s;
-	}
-
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.transform.SetParent(parent, false);
-		return g;
 	}
 
 	[Fact]

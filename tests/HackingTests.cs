@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -22,13 +21,6 @@ public class HackingTests : World
 		s.hack_asource = Child("HackSound", t.transform, typeof(AudioSource)).GetComponent<AudioSource>();
 		s.hacked_asource = Child("HackedSound", t.transform, typeof(AudioSource)).GetComponent<AudioSource>();
 		return s;
-	}
-
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.transform.SetParent(parent, false);
-		return g;
 	}
 
 	// Auto-hack starts on; its button turns it off. Then only holding the hack button near a turret hacks it:

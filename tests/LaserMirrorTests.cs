@@ -82,13 +82,6 @@ public class LaserMirrorTests : World
 		return end;
 	}
 
-	static GameObject Child(string name, Transform parent, params System.Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.transform.SetParent(parent, false);
-		return g;
-	}
-
 	[Fact]
 	public void TurningTheMirrorRoutesTheLaserToItsReceiverAndOpensTheExit()
 	{

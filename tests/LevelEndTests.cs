@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -7,13 +6,6 @@ using Xunit;
 // Job 20: level end — exit door records, end goal, gems, timer.
 public class LevelEndTests : World
 {
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.transform.SetParent(parent, false);
-		return g;
-	}
-
 	// Zone 3 as its split scene holds it: Scene3 > Level > [EndParent > End (pipe, ring, exit door),
 	// StartDoorParent > start door]; the start door at x = -5, the exit at x = 5.
 	static void Zone3()

@@ -202,7 +202,6 @@ public class Level
 
 		input = camObj.AddComponent<Input_script>();
 		input.targetGraphicObj = marker;
-		input.monolith_scripts = new List<HackableMonolith>();
 
 		camControl = camObj.AddComponent<CameraControl>();
 		camControl.cameraOffset = new Vector3(-13.5f, 15, -13.5f);

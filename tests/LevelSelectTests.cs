@@ -54,16 +54,6 @@ public class LevelSelectTests : World
 
 	Text Text(GameObject g) { return g.GetComponent<Text>(); }
 
-	// Steps frames until done, giving the server's replies real time to arrive.
-	static void StepUntilAnswered(System.Func<bool> done)
-	{
-		for (int i = 0; i < 2500 && !done(); i++) {
-			EngineHost.Step();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(done(), "no answer in time");
-	}
-
 	[Fact]
 	public void PanelShowsRecordParTopFiveAndRankThenPlaysTheLevelThroughTheLoadingScreen()
 	{

@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -7,14 +6,6 @@ using Xunit;
 // Job 21: pause and HUD — pause, resume, next and previous level.
 public class PauseTests : World
 {
-	static GameObject UI(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.AddComponent<RectTransform>();
-		g.transform.SetParent(parent, false);
-		return g;
-	}
-
 	// Pausing stops time and the play timer, shows the pause panel with the level's stats and hides the
 	// hack button; resuming undoes it all.
 	[Fact]

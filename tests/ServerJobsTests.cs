@@ -1,7 +1,5 @@
-using System;
 using System.Linq;
 using System.Net.Http;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,16 +7,6 @@ using Xunit;
 // Jobs 10 (alpha-build check), 11 (changelog), 29 (words of encouragement sent), 35 (server images).
 public class ServerJobsTests : World
 {
-	// Runs frames until the condition holds, giving the server real time to answer (up to 10 s).
-	static void StepUntilServed(Func<bool> done)
-	{
-		for (int i = 0; i < 2000 && !done(); i++) {
-			EngineHost.Step();
-			Thread.Sleep(5);
-		}
-		Assert.True(done(), "condition not met in time");
-	}
-
 	// The alpha overlay with its label as child 0, and the version label beside it.
 	static (AlphaBuild_Authentication, Text, Text) AlphaScene()
 	{
@@ -36,7 +24,7 @@ public class ServerJobsTests : World
 		StartServer();
 		var (auth, label, version) = AlphaScene();
 
-		StepUntilServed(() => label.text != "");
+		StepUntilAnswered(() => label.text != "");
 
 		Assert.Equal("outdated alpha build", label.text);
 		Assert.True(auth.gameObject.activeSelf);
@@ -49,7 +37,7 @@ public class ServerJobsTests : World
 	{
 		var (auth, label, _) = AlphaScene();
 
-		StepUntilServed(() => label.text != "");
+		StepUntilAnswered(() => label.text != "");
 
 		Assert.Equal("internet connection needed", label.text);
 		Assert.True(auth.gameObject.activeSelf);
@@ -62,7 +50,7 @@ public class ServerJobsTests : World
 		Text text = MakeUI<Text>("Changelog");
 		text.gameObject.AddComponent<ChangeLogScript>();
 
-		StepUntilServed(() => !string.IsNullOrEmpty(text.text));
+		StepUntilAnswered(() => !string.IsNullOrEmpty(text.text));
 
 		Assert.StartsWith("CHANGELOG", text.text);
 		Assert.Contains("- Hard mode for every level", text.text);
@@ -74,7 +62,7 @@ public class ServerJobsTests : World
 		Text text = MakeUI<Text>("Changelog");
 		text.gameObject.AddComponent<ChangeLogScript>();
 
-		StepUntilServed(() => !string.IsNullOrEmpty(text.text));
+		StepUntilAnswered(() => !string.IsNullOrEmpty(text.text));
 
 		Assert.Equal("server error - server may be experiencing issues. or your internet is broken.", text.text);
 	}
@@ -106,7 +94,7 @@ public class ServerJobsTests : World
 		var (credits, state) = EndingScene("you can do it");
 
 		credits.submitButton.onClick.Invoke();
-		StepUntilServed(() => state.text != "");
+		StepUntilAnswered(() => state.text != "");
 
 		Assert.Equal("MESSAGE SENT", state.text);
 		Assert.False(credits.inputField.interactable);
@@ -121,7 +109,7 @@ public class ServerJobsTests : World
 		var (credits, state) = EndingScene("you can do it");
 
 		credits.submitButton.onClick.Invoke();
-		StepUntilServed(() => state.text != "");
+		StepUntilAnswered(() => state.text != "");
 
 		Assert.Equal("FAILED TO SEND. PLEASE TRY AGAIN.", state.text);
 		Assert.True(credits.inputField.interactable);
@@ -139,7 +127,7 @@ public class ServerJobsTests : World
 		ascii.imgComp = MakeUI<Image>("Picture");
 		go.SetActive(true);
 
-		StepUntilServed(() => ascii.imgComp.sprite != null);
+		StepUntilAnswered(() => ascii.imgComp.sprite != null);
 
 		// The first picture, a white circle on black, 160x120: shown 300 wide and written 100 characters a row.
 		string[] rows = ascii.textComp.text.Split('\n');
@@ -166,7 +154,7 @@ public class ServerJobsTests : World
 		glass.renderCamImg = MakeUI<Image>("RenderCam");
 		EngineHost.Step();
 
-		StepUntilServed(() => glass.matTexture.GetPixel(767, 511) != Color.white);
+		StepUntilAnswered(() => glass.matTexture.GetPixel(767, 511) != Color.white);
 
 		// The 256x256 image lands at x 512, y 256 of the 768x768 emission map.
 		Assert.True(glass.matTexture.GetPixel(512 + 16, 256) == new Color(1f, 8f / 255f, 0f));
@@ -184,7 +172,7 @@ public class ServerJobsTests : World
 		EngineHost.Step();
 
 		EngineHost.SetKey(KeyCode.C, true);
-		StepUntilServed(() => maruta.country_code == "us");
+		StepUntilAnswered(() => maruta.country_code == "us");
 
 		Assert.Empty(EngineHost.Exceptions);
 	}

@@ -52,16 +52,6 @@ public class SurveyTests : World
 		lines.gameObject.AddComponent<LineRenderer>();
 	}
 
-	// Steps frames until done, giving the server's replies real time to arrive.
-	static void StepUntilAnswered(System.Func<bool> done)
-	{
-		for (int i = 0; i < 2500 && !done(); i++) {
-			EngineHost.Step();
-			System.Threading.Thread.Sleep(2);
-		}
-		Assert.True(done(), "no answer in time");
-	}
-
 	static Color Square(SkillManager_script skills, int row, int square)
 	{
 		return skills.transform.GetChild(row).GetChild(square).GetComponent<Image>().color;

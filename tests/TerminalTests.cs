@@ -9,21 +9,6 @@ using Xunit;
 // Job 18: security terminals and the grid mini-game.
 public class TerminalTests : World
 {
-	static GameObject Child(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = new GameObject(name, components);
-		g.transform.SetParent(parent, false);
-		return g;
-	}
-
-	static GameObject UI(string name, Transform parent, params Type[] components)
-	{
-		GameObject g = Child(name, parent, typeof(RectTransform));
-		foreach (Type t in components)
-			g.AddComponent(t);
-		return g;
-	}
-
 	static AudioSource Sound(string name, Transform parent)
 	{
 		AudioSource a = Child(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -60,5 +61,33 @@ public abstract class World : IDisposable
 		for (int i = 0; i < max && !done(); i++)
 			EngineHost.Step();
 		Assert.True(done(), "condition not met after " + max + " frames");
+	}
+
+	// Runs frames until the condition holds, sleeping 5 ms a frame so the game server's replies have real time
+	// to arrive (fails after max frames, 10 s or more).
+	protected static void StepUntilAnswered(Func<bool> done, int max = 2000)
+	{
+		for (int i = 0; i < max && !done(); i++) {
+			EngineHost.Step();
+			Thread.Sleep(5);
+		}
+		Assert.True(done(), "no answer after " + max + " frames");
+	}
+
+	// A child object with the given components.
+	protected static GameObject Child(string name, Transform parent, params Type[] components)
+	{
+		GameObject g = new GameObject(name, components);
+		g.transform.SetParent(parent, false);
+		return g;
+	}
+
+	// A UI child (with a RectTransform) with the given components.
+	protected static GameObject UI(string name, Transform parent, params Type[] components)
+	{
+		GameObject g = Child(name, parent, typeof(RectTransform));
+		foreach (Type t in components)
+			g.AddComponent(t);
+		return g;
 	}
 }
