@@ -101,10 +101,7 @@ namespace UnityEngine.AI
 			{
 				NavMeshPath p = new NavMeshPath();
 				if (hasDest)
-				{
-					p._corners = new Vector3[] { Position, dest };
-					p.status = NavMeshPathStatus.PathComplete;
-				}
+					NavMesh.CalculatePath(Position, dest, NavMesh.AllAreas, p);
 				return p;
 			}
 		}

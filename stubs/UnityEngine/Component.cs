@@ -5,7 +5,6 @@ namespace UnityEngine
 	public class Component : Object
 	{
 		internal GameObject go;
-		internal bool awoken, onEnabled, started;   // player loop bookkeeping
 
 		public Component()
 		{
@@ -33,6 +32,7 @@ namespace UnityEngine
 	public class Behaviour : Component
 	{
 		internal bool isEnabled = true;
+		internal bool awoken, onEnabled, started;   // player loop bookkeeping
 
 		public bool enabled
 		{

@@ -171,12 +171,7 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static void StopAll(MonoBehaviour owner)
-		{
-			foreach (Coroutine co in all)
-				if (ReferenceEquals(co.owner, owner))
-					co.finished = true;
-		}
+		internal static void StopAll(MonoBehaviour owner) { Stop(owner, c => true); }
 
 		internal static void Stop(MonoBehaviour owner, Predicate<Coroutine> match)
 		{

@@ -10,9 +10,6 @@ namespace UnityEngine
 	{
 		static readonly Dictionary<string, GameObject> prefabs = new Dictionary<string, GameObject>();
 
-		// Other parts' extra resets.
-		internal static event Action ResetHooks;
-
 		// Exceptions thrown by script messages and coroutines (Unity logs them and goes on).
 		public static readonly List<Exception> Exceptions = new List<Exception>();
 
@@ -27,10 +24,12 @@ namespace UnityEngine
 			Time.ResetState();
 			Exceptions.Clear();
 			Input.ResetState();
+			Screen.ResetState();
+			OpenedUrls.Clear();
 			PlayerPrefs.ResetState();
 			Social.ResetState();
 			Physics.ResetState();
-			ResetHooks?.Invoke();
+			AudioListener.ResetState();
 		}
 
 		// Runs whole frames of the player loop.

@@ -100,7 +100,8 @@ namespace UnityEngine.EventSystems
 				pointer.pressPosition = pos;
 				Selectable selectable = hit != null ? hit.GetComponentInParent<Selectable>() : null;
 				SetSelectedGameObject(selectable != null && selectable.interactable ? selectable.gameObject : null);
-				GameObject pressed = ExecuteHierarchy<IPointerDownHandler>(hit, h => h.OnPointerDown(pointer));
+				GameObject pressed = Handler<IPointerDownHandler>(hit);
+				Execute<IPointerDownHandler>(pressed, h => h.OnPointerDown(pointer));
 				pointer.pointerPress = pressed != null ? pressed : Handler<IPointerClickHandler>(hit);
 				pointer.pointerDrag = Handler<IDragHandler>(hit);
 				pointer.dragging = false;
@@ -192,14 +193,6 @@ namespace UnityEngine.EventSystems
 					if (b is T && b.isActiveAndEnabled)
 						return g;
 			return null;
-		}
-
-		static GameObject ExecuteHierarchy<T>(GameObject go, Action<T> call) where T : class, IEventSystemHandler
-		{
-			GameObject target = Handler<T>(go);
-			if (target != null)
-				Execute(target, call);
-			return target;
 		}
 
 		// Calls every enabled handler of T on go.

@@ -82,8 +82,6 @@ namespace UnityEngine
 			axes.Clear();
 			touchList = new Touch[0];
 			mousePos = Vector3.zero;
-			EngineHost.OpenedUrls.Clear();
-			Screen.ResetState();
 		}
 
 		// Called at the end of each frame: Down/Up last one frame.

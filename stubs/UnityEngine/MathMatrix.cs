@@ -59,10 +59,10 @@ namespace UnityEngine
 
 		public Vector4 GetColumn(int index) { return new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]); }
 
-		public Matrix4x4 inverse { get { double det; return Invert(this, out det); } }
+		public Matrix4x4 inverse { get { return Invert(this); } }
 
 		// Cofactor inverse; a singular matrix gives zero, as in Unity.
-		static Matrix4x4 Invert(Matrix4x4 m, out double det)
+		static Matrix4x4 Invert(Matrix4x4 m)
 		{
 			double[] a = new double[16];
 			double[] inv = new double[16];
@@ -84,7 +84,7 @@ namespace UnityEngine
 			inv[7] = a[0] * a[6] * a[11] - a[0] * a[7] * a[10] - a[4] * a[2] * a[11] + a[4] * a[3] * a[10] + a[8] * a[2] * a[7] - a[8] * a[3] * a[6];
 			inv[11] = -a[0] * a[5] * a[11] + a[0] * a[7] * a[9] + a[4] * a[1] * a[11] - a[4] * a[3] * a[9] - a[8] * a[1] * a[7] + a[8] * a[3] * a[5];
 			inv[15] = a[0] * a[5] * a[10] - a[0] * a[6] * a[9] - a[4] * a[1] * a[10] + a[4] * a[2] * a[9] + a[8] * a[1] * a[6] - a[8] * a[2] * a[5];
-			det = a[0] * inv[0] + a[1] * inv[4] + a[2] * inv[8] + a[3] * inv[12];
+			double det = a[0] * inv[0] + a[1] * inv[4] + a[2] * inv[8] + a[3] * inv[12];
 			Matrix4x4 r = new Matrix4x4();
 			if (det == 0)
 				return r;

@@ -9,11 +9,6 @@ namespace UnityEngine
 	{
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
-			return StartRoutine(routine);
-		}
-
-		Coroutine StartRoutine(IEnumerator routine)
-		{
 			if (routine == null)
 				throw new NullReferenceException("routine is null");
 			if ((object)go == null || !go.activeInHierarchy || destroyed)

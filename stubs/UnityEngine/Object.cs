@@ -131,7 +131,7 @@ namespace UnityEngine
 		{
 			List<Object> found = new List<Object>();
 			bool wantObjects = type.IsAssignableFrom(typeof(GameObject));
-			foreach (GameObject g in PlayerLoop.objects.ToArray())
+			foreach (GameObject g in PlayerLoop.objects)
 			{
 				if (g.destroyed || !g.activeInHierarchy)
 					continue;

@@ -265,15 +265,12 @@ namespace UnityEngine
 				best = t;
 				found = true;
 				Vector3 n = Vector3.zero;
-				float sign = Axis(sd, axis) > 0f ? -1f : 1f;
-				if (axis == 0) n.x = sign; else if (axis == 1) n.y = sign; else n.z = sign;
+				n[axis] = sd[axis] > 0f ? -1f : 1f;
 				if (box != null) n = col.transform.TransformDirection(n).normalized;
 				hitInfo = new RaycastHit { hitCollider = col, point = o + d * t, normal = n };
 			}
 			return found;
 		}
-
-		static float Axis(Vector3 v, int i) { return i == 0 ? v.x : i == 1 ? v.y : v.z; }
 
 		// Ray/box slab test: the entry distance and the axis of the face entered.
 		static bool Slab(Vector3 o, Vector3 d, Vector3 min, Vector3 max, out float tEnter, out int axis)
@@ -283,7 +280,7 @@ namespace UnityEngine
 			float tExit = float.PositiveInfinity;
 			for (int i = 0; i < 3; i++)
 			{
-				float oi = Axis(o, i), di = Axis(d, i), lo = Axis(min, i), hi = Axis(max, i);
+				float oi = o[i], di = d[i], lo = min[i], hi = max[i];
 				if (Math.Abs(di) < 1e-9f)
 				{
 					if (oi < lo || oi > hi) return false;
@@ -374,11 +371,10 @@ namespace UnityEngine
 				rb.gameObject.SendMessage(msg, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
-		// Called by EngineHost.Reset: forget contacts (and the listener volume).
+		// Called by EngineHost.Reset: forget contacts.
 		internal static void ResetState()
 		{
 			pairs.Clear();
-			AudioListener.ResetState();
 		}
 	}
 }

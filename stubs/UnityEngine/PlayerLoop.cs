@@ -116,13 +116,8 @@ namespace UnityEngine
 		// Awake once, then OnEnable if enabled.
 		internal static void Activate(Component c)
 		{
-			if (c.destroyed)
+			if (c.destroyed || !(c is Behaviour b))
 				return;
-			if (!(c is Behaviour b))
-			{
-				c.awoken = true;
-				return;
-			}
 			if (!b.awoken)
 			{
 				b.awoken = true;

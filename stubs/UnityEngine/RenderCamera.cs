@@ -10,8 +10,7 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Behaviour {
-		bool customProjection;
-		Matrix4x4 customMatrix;
+		Matrix4x4? customMatrix;
 		float? customAspect;
 
 		public Camera() {}
@@ -59,18 +58,15 @@ namespace UnityEngine {
 		// Made from the perspective or orthographic settings until a matrix is set.
 		public Matrix4x4 projectionMatrix {
 			get {
-				if (customProjection)
-					return customMatrix;
+				if (customMatrix.HasValue)
+					return customMatrix.Value;
 				if (orthographic) {
 					float h = orthographicSize, w = orthographicSize * aspect;
 					return Matrix4x4.Ortho(-w, w, -h, h, nearClipPlane, farClipPlane);
 				}
 				return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
 			}
-			set {
-				customProjection = true;
-				customMatrix = value;
-			}
+			set { customMatrix = value; }
 		}
 
 		// World to camera space (OpenGL style: the camera looks down -z).

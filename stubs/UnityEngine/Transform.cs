@@ -6,11 +6,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum Space
-	{
-		Self = 1
-	}
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Vector3 localPos = Vector3.zero;
@@ -143,28 +138,12 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-		public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
+		// In local space (Unity's Space.Self), the only way src/ rotates.
+		public void Rotate(Vector3 eulers) { localRot = localRot * Quaternion.Euler(eulers); }
 
-		public void Rotate(Vector3 eulers, Space relativeTo)
-		{
-			Quaternion q = Quaternion.Euler(eulers);
-			if (relativeTo == Space.Self)
-				localRot = localRot * q;
-			else
-				rotation = q * rotation;
-		}
+		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle)); }
 
-		public void Rotate(float xAngle, float yAngle, float zAngle) { Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self); }
-
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			if (relativeTo == Space.Self)
-				localRot = localRot * Quaternion.AngleAxis(angle, axis);
-			else
-				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-		}
+		public void Rotate(Vector3 axis, float angle) { localRot = localRot * Quaternion.AngleAxis(angle, axis); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -219,11 +198,6 @@ namespace UnityEngine
 
 	public sealed class RectTransform : Transform
 	{
-		internal Vector2 anchorMinV = new Vector2(0.5f, 0.5f);
-		internal Vector2 anchorMaxV = new Vector2(0.5f, 0.5f);
-		internal Vector2 pivotV = new Vector2(0.5f, 0.5f);
-		internal Vector2 sizeDeltaV = new Vector2(100f, 100f);
-
 		internal RectTransform() { }
 
 		public Vector2 anchoredPosition
@@ -238,28 +212,9 @@ namespace UnityEngine
 			set { localPos = value; }
 		}
 
-		public Vector2 anchorMin
-		{
-			get { return anchorMinV; }
-			set { anchorMinV = value; }
-		}
-
-		public Vector2 anchorMax
-		{
-			get { return anchorMaxV; }
-			set { anchorMaxV = value; }
-		}
-
-		public Vector2 pivot
-		{
-			get { return pivotV; }
-			set { pivotV = value; }
-		}
-
-		public Vector2 sizeDelta
-		{
-			get { return sizeDeltaV; }
-			set { sizeDeltaV = value; }
-		}
+		public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+		public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 	}
 }
