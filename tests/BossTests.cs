@@ -7,13 +7,6 @@ using Xunit;
 // Job 24: the boss fight is won by hacking every monolith.
 public class BossTests : World
 {
-	static AudioSource Sound(string name, Transform parent)
-	{
-		AudioSource a = Child(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
-		a.clip = AudioClip.Create(name, 44100 * 10, 1, 44100, false);
-		return a;
-	}
-
 	// The arena as it is once Boss_Starter_Trigger has started the fight: the boss (its laser facing away from
 	// the player) at (0, 0.45, 20), six live monoliths in a ring of radius 3 round (0, 0, 6), the locked circle
 	// wall with its lock, and the end path still hidden.
@@ -41,12 +34,12 @@ public class BossTests : World
 			boss.landingParticleSys = Child("Landing", bossObj.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
 			boss.punching_LR_group = new LineRenderer[0];
 			boss.landingTarget_lrs = new LineRenderer[0];
-			boss.bossDrive = Sound("BossDrive", bossObj.transform);
-			boss.bossFlyAndLand = Sound("BossFly", bossObj.transform);
-			boss.bossHands = Sound("BossHands", bossObj.transform);
-			boss.bossLazerScan = Sound("BossScan", bossObj.transform);
-			boss.bossRedLazerBuild = Sound("BossBuild", bossObj.transform);
-			boss.bossRedLazerExit = Sound("BossExit", bossObj.transform);
+			boss.bossDrive = Sound("BossDrive", bossObj.transform, 10);
+			boss.bossFlyAndLand = Sound("BossFly", bossObj.transform, 10);
+			boss.bossHands = Sound("BossHands", bossObj.transform, 10);
+			boss.bossLazerScan = Sound("BossScan", bossObj.transform, 10);
+			boss.bossRedLazerBuild = Sound("BossBuild", bossObj.transform, 10);
+			boss.bossRedLazerExit = Sound("BossExit", bossObj.transform, 10);
 
 			for (int i = 0; i < 6; i++)
 			{
@@ -79,12 +72,12 @@ public class BossTests : World
 			checker.circleWallLock1 = lock1.GetComponent<MeshRenderer>();
 			checker.circleWallLock2 = lock2.GetComponent<MeshRenderer>();
 			checker.circleWall_openMat = new Material();
-			checker.lockSpin_sound = Sound("LockSpin", arena.transform);
-			checker.explosion_sound = Sound("Explosion", arena.transform);
-			checker.hackLoop = Sound("HackLoop", arena.transform);
-			checker.ambience_penta = Sound("Penta", arena.transform);
-			checker.ambience_door = Sound("Door", arena.transform);
-			checker.bossBGM = Sound("BossBGM", arena.transform);
+			checker.lockSpin_sound = Sound("LockSpin", arena.transform, 10);
+			checker.explosion_sound = Sound("Explosion", arena.transform, 10);
+			checker.hackLoop = Sound("HackLoop", arena.transform, 10);
+			checker.ambience_penta = Sound("Penta", arena.transform, 10);
+			checker.ambience_door = Sound("Door", arena.transform, 10);
+			checker.bossBGM = Sound("BossBGM", arena.transform, 10);
 			checker.bossBGM.volume = 0.7f;
 		});
 		l.player.SetBossLevel();

@@ -6,6 +6,15 @@ public class PlayerTests : World
 {
 	static Vector2 Flat(Vector3 v) { return new Vector2(v.x, v.z); }
 
+	// Once let go, the player comes to rest.
+	static void AssertStops(Transform player)
+	{
+		EngineHost.Step(2);
+		Vector3 stop = player.position;
+		EngineHost.Step(20);
+		Assert.True(Vector3.Distance(stop, player.position) < 0.01f);
+	}
+
 	[Fact]
 	public void TapWalksThePlayerToTheFloorPointAndKeysSteerIt()
 	{
@@ -34,10 +43,7 @@ public class PlayerTests : World
 		Assert.InRange(after.x - before.x, -2f, 2f);
 		EngineHost.SetKey(KeyCode.UpArrow, false);
 		EngineHost.SetAxis("Vertical", 0);
-		EngineHost.Step(2);
-		Vector3 stop = player.position;
-		EngineHost.Step(20);
-		Assert.True(Vector3.Distance(stop, player.position) < 0.01f);
+		AssertStops(player);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
@@ -61,10 +67,7 @@ public class PlayerTests : World
 
 		// Letting go recentres the stick and the player stops.
 		EngineHost.SetMouse(new Vector3(300, 200, 0));
-		EngineHost.Step(2);
-		Vector3 stop = player.position;
-		EngineHost.Step(20);
-		Assert.True(Vector3.Distance(stop, player.position) < 0.01f);
+		AssertStops(player);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 

@@ -9,13 +9,6 @@ using Xunit;
 // Job 18: security terminals and the grid mini-game.
 public class TerminalTests : World
 {
-	static AudioSource Sound(string name, Transform parent)
-	{
-		AudioSource a = Child(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
-		a.clip = AudioClip.Create(name, 44100, 1, 44100, false);
-		return a;
-	}
-
 	// A terminal (tag Collectible) in its zone Scene2, 2 units from the player; child 1 is the transfer dot.
 	static SecurityTerminal Terminal(Level x)
 	{
@@ -33,9 +26,9 @@ public class TerminalTests : World
 		s.unlockSprite = new Sprite { name = "unlocked" };
 		s.percentageText = UI("Percent", screen.transform, typeof(Text)).GetComponent<Text>();
 		s.AI_text_obj = UI("AIText", screen.transform, typeof(Text));
-		s.audio_engage = Sound("Engage", t.transform).gameObject;
-		s.audio_loop = Sound("Loop", t.transform).gameObject;
-		s.audio_done = Sound("Done", t.transform).gameObject;
+		s.audio_engage = Sound("Engage", t.transform, 1).gameObject;
+		s.audio_loop = Sound("Loop", t.transform, 1).gameObject;
+		s.audio_done = Sound("Done", t.transform, 1).gameObject;
 		s.hackLine_mat = new Material();
 		return s;
 	}
@@ -104,8 +97,8 @@ public class TerminalTests : World
 		info.upgrade_button_text = UI("SkillText", person.transform, typeof(Text)).GetComponent<Text>();
 		info.infoStationCamera = camObj.GetComponent<Camera>();
 		info.movingPart_rect = (RectTransform)UI("MovingPart", data.transform).transform;
-		info.startUp_sound = Sound("StartUp", camObj.transform);
-		info.categorySwitchingSounds = new AudioSource[] { Sound("Switch", camObj.transform) };
+		info.startUp_sound = Sound("StartUp", camObj.transform, 1);
+		info.categorySwitchingSounds = new AudioSource[] { Sound("Switch", camObj.transform, 1) };
 		info.dataUIMask_comp = UI("DataMask", data.transform, typeof(Mask)).GetComponent<Mask>();
 		info.dataUIImg_comp = info.dataUIMask_comp.gameObject.AddComponent<Image>();
 	}
@@ -191,7 +184,7 @@ public class TerminalTests : World
 		EndGoal goal = null;
 		Level l = Level.Build(x => {
 			x.cam.gameObject.AddComponent<AudioListener>();
-			x.audio.miniGameComplete = Sound("MiniGameComplete", x.audio.transform);
+			x.audio.miniGameComplete = Sound("MiniGameComplete", x.audio.transform, 1);
 			Child("HackDevice", x.player.transform).tag = "HackDeviceModel";
 			terminal = Terminal(x);
 			goal = Goal();

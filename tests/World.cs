@@ -55,6 +55,14 @@ public abstract class World : IDisposable
 		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
+	// A child AudioSource with a clip of the given length.
+	protected static AudioSource Sound(string name, Transform parent, int seconds)
+	{
+		AudioSource a = Child(name, parent, typeof(AudioSource)).GetComponent<AudioSource>();
+		a.clip = AudioClip.Create(name, 44100 * seconds, 1, 44100, false);
+		return a;
+	}
+
 	// Runs frames until the condition holds (or fails after max frames).
 	protected static void StepUntil(Func<bool> done, int max = 1000)
 	{
