@@ -89,13 +89,28 @@ public class LevelSelectTests : World
 		Assert.Equal("UNDER 90.00", Text(achievements.less_than_text_obj).text);
 		Assert.Same(panel.wifiOnSprite, panel.wifiImageObj.GetComponent<Image>().sprite);
 		Assert.Equal(new[] { "61.50", "70.25", "80.00", "----------", "----------" }, System.Array.ConvertAll(scores, t => t.text));
-		Assert.Equal(new[] { "ALICE", "BOB", "ME", "----------", "----------" }, System.Array.ConvertAll(names, t => t.text));
+		Assert.Equal(new[] { "ALICE", "BOB", "ME", "", "" }, System.Array.ConvertAll(names, t => t.text));
 		Assert.StartsWith("61.5~ALICE~d1~3~1", PlayerPrefs.GetString("top5_3"));
 
 		panel.PlayLevel();
 		Assert.Equal(4, PlayerPrefs.GetInt("SelectedLevel"));
 		Assert.Equal("loadingScreen", SceneManager.GetActiveScene().name);
 		StepUntil(() => SceneManager.GetActiveScene().name == "level3", 10);
+	}
+
+	[Fact]
+	public void PanelOfALevelNobodyPlayedShowsEmptyPlacesNotLoading()
+	{
+		StartServer();
+		EngineHost.RegisterScene("startMenu", 0, BuildStartMenu);
+		SceneManager.LoadScene("startMenu");
+
+		panel.level = 7;
+		panel.gameObject.SetActive(true);
+		StepUntilAnswered(() => Text(panel.levelTitleObj).text == "LEVEL 7" && names[0].text != "LOADING");
+
+		Assert.All(scores, t => Assert.Equal("----------", t.text));
+		Assert.DoesNotContain(names, t => t.text == "LOADING");
 	}
 
 	[Fact]

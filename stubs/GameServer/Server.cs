@@ -213,7 +213,7 @@ namespace GameServer
 		}
 
 		// Keeps the name (and a time, if one is sent) and answers the level's top five as
-		// time~name~device~level~place fields, lowest time first.
+		// time~name~device~level~place fields, lowest time first; always five entries, empty where no score is.
 		string TopFive(int level, string name, string device, string time)
 		{
 			if (!string.IsNullOrEmpty(name)) {
@@ -230,7 +230,11 @@ namespace GameServer
 			}
 			List<Score> top = Ranked(level).Take(5).ToList();
 			List<string> fields = new List<string>();
-			for (int i = 0; i < top.Count; i++) {
+			for (int i = 0; i < 5; i++) {
+				if (i >= top.Count) {
+					fields.AddRange(new string[5]);
+					continue;
+				}
 				string n;
 				names.TryGetValue(top[i].device, out n);
 				fields.Add(top[i].time.ToString(CultureInfo.InvariantCulture));

@@ -1,5 +1,5 @@
-// Stand-in for Unity's UnityEngine.Application and RuntimePlatform: a desktop (Windows) player
-// whose paths come from the build output and the UNITY_PERSISTENT_DATA_PATH setting.
+// Stand-in for Unity's UnityEngine.Application and RuntimePlatform: the platform the host sets (a desktop Windows
+// player until then), whose paths come from the build output and the UNITY_PERSISTENT_DATA_PATH setting.
 using System;
 using System.IO;
 
@@ -32,10 +32,10 @@ namespace UnityEngine
 
 		public static string streamingAssetsPath => Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 
-		// A desktop player, so the game's ordinary PC paths run.
-		public static RuntimePlatform platform => RuntimePlatform.WindowsPlayer;
+		// EngineHost.SetPlatform sets it.
+		public static RuntimePlatform platform { get; internal set; } = RuntimePlatform.WindowsPlayer;
 
-		public static bool isMobilePlatform => false;
+		public static bool isMobilePlatform => platform == RuntimePlatform.Android;
 
 		public static string version => "1.0";
 

@@ -24,6 +24,7 @@ namespace UnityEngine
 			Time.ResetState();
 			Exceptions.Clear();
 			Input.ResetState();
+			SetPlatform(RuntimePlatform.WindowsPlayer);
 			Screen.ResetState();
 			OpenedUrls.Clear();
 			PlayerPrefs.ResetState();

@@ -119,7 +119,7 @@ namespace UnityEngine
 			for (Type t = c.GetType(); t != null && t.Assembly != typeof(GameObject).Assembly; t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsInitOnly || f.IsNotSerialized || f.GetValue(c) != null)
+					if (!Serialized(f) || f.GetValue(c) != null)
 						continue;
 					Type ft = f.FieldType;
 					if (ft == typeof(string))
@@ -129,6 +129,12 @@ namespace UnityEngine
 					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>))
 						f.SetValue(c, Activator.CreateInstance(ft));
 				}
+		}
+
+		// Public or [SerializeField], not readonly nor [NonSerialized]: what Unity's serializer keeps of a script.
+		internal static bool Serialized(FieldInfo f)
+		{
+			return (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsInitOnly && !f.IsNotSerialized;
 		}
 
 		public T GetComponent<T>()

@@ -71,6 +71,7 @@ namespace UnityEngine
 		static readonly HashSet<int> mouse = new HashSet<int>(), mouseDown = new HashSet<int>(), mouseUp = new HashSet<int>();
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static Touch[] touchList = new Touch[0];
+		internal static string[] joystickNames = new string[0];
 
 		internal static Vector3 mousePos;
 
@@ -82,6 +83,7 @@ namespace UnityEngine
 			axes.Clear();
 			touchList = new Touch[0];
 			mousePos = Vector3.zero;
+			joystickNames = new string[0];
 		}
 
 		// Called at the end of each frame: Down/Up last one frame.
@@ -138,8 +140,8 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => mouseDown.Contains(button);
 		public static bool GetMouseButtonUp(int button) => mouseUp.Contains(button);
 
-		// No joystick is connected.
-		public static string[] GetJoystickNames() => new string[0];
+		// The controllers the host says are connected (none until set).
+		public static string[] GetJoystickNames() => (string[])joystickNames.Clone();
 	}
 
 	// Host-side input controls and the record of opened addresses.
@@ -164,5 +166,11 @@ namespace UnityEngine
 
 		// The touches Input reports from now on (until set again).
 		public static void SetTouches(params Touch[] touches) => Input.SetTouches(touches);
+
+		// The controllers Input.GetJoystickNames reports from now on.
+		public static void SetJoysticks(params string[] names) => Input.joystickNames = (string[])names.Clone();
+
+		// The platform Application reports from now on (the desktop player after a reset).
+		public static void SetPlatform(RuntimePlatform platform) => Application.platform = platform;
 	}
 }

@@ -147,8 +147,9 @@ namespace UnityEngine
 		}
 	}
 
-	// Instantiate's deep copy: GameObjects and components are copied field by field; references to objects inside
-	// the copied hierarchy (also in arrays, lists and plain serializable classes) point at the copy.
+	// Instantiate's deep copy: GameObjects and components are copied field by field (of a script, what Unity
+	// serializes); references to objects inside the copied hierarchy (also in arrays, lists and plain serializable
+	// classes) point at the copy.
 	internal static class Cloner
 	{
 		static readonly Dictionary<Type, List<FieldInfo>> fieldCache = new Dictionary<Type, List<FieldInfo>>();
@@ -175,7 +176,7 @@ namespace UnityEngine
 			GameObject root = CopyTree(source, map, pairs);
 			foreach ((Component from, Component to) in pairs)
 			{
-				CopyFields(from, to, map);
+				CopyFields(from, to, map, Script(from));
 				if (from is Behaviour b)
 					((Behaviour)to).isEnabled = b.isEnabled;
 			}
@@ -208,7 +209,8 @@ namespace UnityEngine
 			for (int i = 1; i < src.components.Count; i++)
 			{
 				Component from = src.components[i];
-				Component to = (Component)RuntimeHelpers.GetUninitializedObject(from.GetType());
+				// A script starts as a new one would (its field initializers run); the engine's own parts as blanks.
+				Component to = Script(from) ? (Component)Activator.CreateInstance(from.GetType(), true) : (Component)RuntimeHelpers.GetUninitializedObject(from.GetType());
 				to.id = Object.NewId();
 				to.go = g;
 				g.components.Add(to);
@@ -243,11 +245,15 @@ namespace UnityEngine
 			return list;
 		}
 
-		static void CopyFields(object from, object to, Dictionary<object, object> map)
+		// A script keeps only what Unity serializes of its own fields; the engine's parts are copied whole.
+		static void CopyFields(object from, object to, Dictionary<object, object> map, bool script = false)
 		{
 			foreach (FieldInfo f in Fields(from.GetType()))
-				f.SetValue(to, Remap(f.GetValue(from), map));
+				if (!script || f.DeclaringType.Assembly == typeof(Object).Assembly || GameObject.Serialized(f))
+					f.SetValue(to, Remap(f.GetValue(from), map));
 		}
+
+		static bool Script(Component c) { return c.GetType().Assembly != typeof(Object).Assembly; }
 
 		static object Remap(object v, Dictionary<object, object> map)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop: the objects that live in scenes, the order of a frame (Start, FixedUpdate,
-// physics, Update, coroutines, LateUpdate, end-of-frame coroutines, destroys), messages found by name
+// physics, Update, coroutines, LateUpdate, OnGUI, end-of-frame coroutines, destroys), messages found by name
 // with reflection and the end-of-frame destroy queue.
 using System;
 using System.Collections;
@@ -27,7 +27,7 @@ namespace UnityEngine
 				Time.NewFrame();
 				SceneManager.FrameStart();
 				StartPass();
-				if (Time.timeScale > 0f)
+				while (Time.NextFixedStep())
 				{
 					Each("FixedUpdate");
 					try { Physics.InternalStep(); } catch (Exception e) { Report(e); }
@@ -37,6 +37,7 @@ namespace UnityEngine
 				Each("Update");
 				Coroutines.Run(Coroutines.Phase.Update);
 				Each("LateUpdate");
+				Each("OnGUI");
 				Coroutines.Run(Coroutines.Phase.EndOfFrame);
 				DestroyPending();
 				Input.EndFrame();

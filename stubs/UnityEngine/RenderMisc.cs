@@ -30,9 +30,15 @@ namespace UnityEngine {
 		public static void DrawWireSphere(Vector3 center, float radius) {}
 	}
 
-	// Immediate-mode GUI: nothing is shown, so no button is ever clicked.
+	// Immediate-mode GUI: nothing is shown; a button answers a mouse click (release) inside its rect, in GUI
+	// coordinates (top left, y down).
 	public static class GUI {
-		public static bool Button(Rect position, string text) { return false; }
+		public static bool Button(Rect position, string text) {
+			Vector3 m = Input.mousePosition;
+			float y = Screen.height - m.y;
+			return Input.GetMouseButtonUp(0) && m.x >= position.x && m.x < position.x + position.width && y >= position.y && y < position.y + position.height;
+		}
+
 		public static string TextArea(Rect position, string text) { return text; }
 	}
 }

@@ -1,9 +1,11 @@
-// Stand-in for Unity's UnityEngine.SceneManagement: scenes are the host's registered builders (EngineHost.RegisterScene);
+// Stand-in for Unity's UnityEngine.SceneManagement: scenes are the host's registered builders (EngineHost.RegisterScene),
+// loaded by name or by Build Settings path;
 // a single load replaces the loaded scenes' objects (DontDestroyOnLoad ones stay), an additive load adds a scene beside.
 // Loads asked for by scripts happen at the start of the next frame (async ones wait for allowSceneActivation);
 // a load asked for by the host between frames happens at once.
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace UnityEngine.SceneManagement
 {
@@ -159,6 +161,9 @@ namespace UnityEngine.SceneManagement
 			if (name != null)
 			{
 				index = -1;
+				if (!registered.ContainsKey(name) && name.Contains('/'))
+					name = Path.GetFileNameWithoutExtension(name);   // a Build Settings path, e.g. "Scenes/Infinite"
+
 				if (registered.TryGetValue(name, out var r))
 				{
 					index = r.index;
