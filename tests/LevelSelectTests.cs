@@ -54,6 +54,33 @@ public class LevelSelectTests : World
 
 	Text Text(GameObject g) { return g.GetComponent<Text>(); }
 
+	// With a controller connected, the loader's stick moves the level slider and its buttons press Play and Back.
+	[Fact]
+	public void WithAControllerTheLoaderAnswersStickAndButtons()
+	{
+		EngineHost.SetJoysticks("Gamepad");
+		LoaderControllerSupport pad = Make<LoaderControllerSupport>();
+		pad.sliderComp = MakeUI<Slider>("Levels");
+		pad.sliderComp.maxValue = 3;
+		pad.playButton_buttonComp = MakeUI<Button>("Play");
+		pad.backButton_buttonComp = MakeUI<Button>("Back");
+		int played = 0, back = 0;
+		pad.playButton_buttonComp.onClick.AddListener(() => played++);
+		pad.backButton_buttonComp.onClick.AddListener(() => back++);
+		EngineHost.Step();
+		Assert.Equal(1f, pad.sliderComp.value);
+
+		EngineHost.SetAxis("Horizontal", 1f);
+		EngineHost.Step();
+		Assert.Equal(2f, pad.sliderComp.value);
+		EngineHost.SetKey(KeyCode.JoystickButton0, true);
+		EngineHost.Step();
+		Assert.Equal((1, 0), (played, back));
+		EngineHost.SetKey(KeyCode.JoystickButton1, true);
+		EngineHost.Step();
+		Assert.Equal((1, 1), (played, back));
+	}
+
 	[Fact]
 	public void PanelShowsRecordParTopFiveAndRankThenPlaysTheLevelThroughTheLoadingScreen()
 	{

@@ -6,6 +6,16 @@ using Xunit;
 public class RecordingTests : World
 {
 	[Fact]
+	public void ReplayButtonHidesOnAndroidOnly()
+	{
+		GameObject desktop = UI("Replay", null, typeof(Image), typeof(Button), typeof(ReplayButton_script));
+		EngineHost.SetPlatform(RuntimePlatform.Android);
+		GameObject android = UI("Replay", null, typeof(Image), typeof(Button), typeof(ReplayButton_script));
+		Assert.True(desktop.activeSelf);
+		Assert.False(android.activeSelf);
+	}
+
+	[Fact]
 	public void CleanUIButtonHidesTheListedGraphicsAndWidensTheSliders()
 	{
 		Canvas canvas = MakeUI<Canvas>("Canvas");

@@ -59,4 +59,26 @@ public class RewindTests : World
 		Assert.True(l.input.recalling);
 		Assert.Empty(EngineHost.Exceptions);
 	}
+
+	// Input_script keeps one rewind entry a fixed step: 60 a second, 30 once the GFX switch sets low power.
+	[Fact]
+	public void RewindHistoryKeepsSixtyEntriesASecondAndThirtyInLowPowerMode()
+	{
+		ToggleUI_script gfx = null;
+		Level l = Level.Build(lv => gfx = SettingsTests.MakeToggle(SettingType.GFX));
+		Assert.Equal(60, EntriesInASecond(l));
+
+		gfx.GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(30, EntriesInASecond(l));
+	}
+
+	// Numbers the history's entries, plays a second and reads how far they moved.
+	static int EntriesInASecond(Level l)
+	{
+		Vector3[] past = l.input.playerPastPositions;
+		for (int i = 0; i < past.Length; i++)
+			past[i] = new Vector3(i, 0, 0);
+		EngineHost.Step(50);
+		return (int)past[0].x;
+	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Job 32: scenery and procedural effects (wall mesh following its doors, jittery letter lines).
+// Job 32: scenery and procedural effects (wall mesh following its doors, branching tubes, jittery letter lines).
 public class SceneryTests : World
 {
 	[Fact]
@@ -42,6 +42,20 @@ public class SceneryTests : World
 		Assert.NotNull(mf.GetComponent<MeshCollider>());
 		Assert.True(wall.isStatic);
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// A Proc_tube clones itself at its head as it grows; each clone grows its own rings from where it starts.
+	[Fact]
+	public void ProcTubeBranchesGrowRingsOfTheirOwn()
+	{
+		Random.InitState(1);
+		GameObject tubes = new GameObject("Tubes");
+		Child("Tube", tubes.transform, typeof(TubeRenderer), typeof(Proc_tube));
+		EngineHost.Step(600);
+
+		Proc_tube[] grown = tubes.GetComponentsInChildren<Proc_tube>();
+		Assert.True(grown.Length > 1, "no branch");
+		Assert.All(grown, t => Assert.NotEqual(t.GetComponent<TubeRenderer>().vertices[0].point, t.GetComponent<TubeRenderer>().vertices[1].point));
 	}
 
 	[Fact]

@@ -7,7 +7,7 @@ using Xunit;
 public class SettingsTests : World
 {
 	// A toggle switch: a Button with a background, a label and the moving knob (child 2).
-	static ToggleUI_script MakeToggle(SettingType type)
+	internal static ToggleUI_script MakeToggle(SettingType type)
 	{
 		Button b = MakeUI<Button>(type + "Toggle");
 		MakeUI<Image>("Background", b.transform);

@@ -92,6 +92,7 @@ public class StartMenuTests : World
 			m.difficulty.onClick.AddListener(m.menu.SwitchDifficulty);
 			m.loaderButton.onClick.AddListener(m.menu.PressLoaderButton);
 			m.hk.onClick.AddListener(() => m.menu.LoadHK(hkScene));
+			m.unlockables[1].onClick.AddListener(m.menu.InfiniteLevel);
 		});
 		SceneManager.LoadScene("startMenu");
 		EngineHost.Step();
@@ -189,6 +190,21 @@ public class StartMenuTests : World
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// Jobs 1 and 25: once the game is completed, the Endless button loads the endless mode by its scene path.
+	[Fact]
+	public void CompletedGamesEndlessButtonLoadsTheEndlessMode()
+	{
+		PlayerPrefs.SetInt("Game_Completed", 1);
+		EngineHost.RegisterScene("Infinite", 5);
+		Menu m = LoadMenu();
+		Assert.True(m.unlockables[1].interactable);
+
+		m.unlockables[1].onClick.Invoke();
+		EngineHost.Step();
+		Assert.Equal("Infinite", SceneManager.GetActiveScene().name);
+		Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
+	}
+
 	// Job 4.
 	[Fact]
 	public void LeaderboardButtonSignsInThenShowsTheLeaderboard()
@@ -228,5 +244,24 @@ public class StartMenuTests : World
 			"http://game-studio.example/",
 			"mailto:support@norvonix.example?Subject=[Maruta_Support]",
 			"https://youtu.be/uaJtgtDDJkk" }, EngineHost.OpenedUrls);
+	}
+
+	// Job 9: SeeTutorial's on-screen button (20, 20, 200 x 60 from the top left) opens its page when clicked.
+	[Fact]
+	public void SeeTutorialOpensItsPageOnAClickOnItsButton()
+	{
+		Make<SeeTutorial>();
+		Click(new Vector3(300, Screen.height - 50, 0));
+		Assert.Empty(EngineHost.OpenedUrls);
+		Click(new Vector3(100, Screen.height - 50, 0));
+		Assert.Single(EngineHost.OpenedUrls);
+	}
+
+	static void Click(Vector3 position)
+	{
+		EngineHost.SetMouse(position, 0);
+		EngineHost.Step();
+		EngineHost.SetMouse(position);
+		EngineHost.Step();
 	}
 }
