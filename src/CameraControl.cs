@@ -140,6 +140,7 @@ public class CameraControl : MonoBehaviour {
 
 
         player_floor = player_script.GetClosestSquareFloor();
+		SetupOverviewCam ();
 	}
 	void Update () {
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -57,8 +58,11 @@ public class CameraTests : World
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
-	[Fact]
-	public void WalkingIntoAHintTypesItsText()
+	// A hint types on a canvas of its own or, with InstantiateCanvas off, on the camera's.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void WalkingIntoAHintTypesItsText(bool ownCanvas)
 	{
 		Info_collider hint = null;
 		Level l = Level.Build(_ =>
@@ -67,14 +71,14 @@ public class CameraTests : World
 			g.transform.position = new Vector3(5, 1, 0);
 			hint = g.AddComponent<Info_collider>();
 			hint.col_text = "HIDE";
-			hint.InstantiateCanvas = true;
+			hint.InstantiateCanvas = ownCanvas;
 			hint.boxColliders = new BoxCollider[0];
 			hint.disableObjs = new GameObject[0];
 		});
 		Tap(l, new Vector3(8, 0.05f, 0));
-		StepUntil(() => GameObject.Find("overviewCanvas(Clone)") != null, 200);
-		UnityEngine.UI.Text text = GameObject.Find("overviewCanvas(Clone)").transform.GetChild(0).GetComponent<UnityEngine.UI.Text>();
-		StepUntil(() => text.text == "H", 10);
+		UnityEngine.UI.Text text = null;
+		StepUntil(() => (text = Object.FindObjectsOfType<UnityEngine.UI.Text>().FirstOrDefault(t => t.text == "H")) != null, 200);
+		Assert.Same(ownCanvas ? null : l.cam, text.GetComponentInParent<Canvas>().worldCamera);
 		StepUntil(() => text.text == "HIDE", 20);
 		Assert.False(hint.GetComponent<BoxCollider>().enabled);
 		Assert.Empty(EngineHost.Exceptions);

@@ -45,7 +45,8 @@ public class Level
 	}
 
 	// Resources prefabs the scripts load: the on-screen stick canvas (tag MobileJoystick, its stick tagged
-	// Joystick at screen point (200, 200)) and the hint canvas (first child holds the Text).
+	// Joystick at screen point (200, 200)), the hint canvas (first child holds the Text), and CameraControl's
+	// overview camera and cube.
 	static void Prefabs()
 	{
 		GameObject stickCanvas = UI("MobileSingleStickControl", null, typeof(Canvas));
@@ -58,6 +59,8 @@ public class Level
 		GameObject hint = UI("overviewCanvas", null, typeof(Canvas));
 		UI("Text", hint.transform, typeof(Text));
 		EngineHost.RegisterPrefab("overviewCanvas", hint);
+		EngineHost.RegisterPrefab("overviewCam", new GameObject("overviewCam", typeof(Camera)));
+		EngineHost.RegisterPrefab("overviewCube", new GameObject("overviewCube"));
 	}
 
 	void Make()
