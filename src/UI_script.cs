@@ -40,6 +40,9 @@ public class UI_script : MonoBehaviour {
 		if (pausePanel != null) {
 			pausePanel.SetActive(true);
 		}
+		foreach (Pause_Opacity p in FindObjectsOfType<Pause_Opacity>()) {
+			p.Set_PauseColor();
+		}
 	}
 
 	public void UnPause_Game() {
@@ -47,6 +50,9 @@ public class UI_script : MonoBehaviour {
 		Time.timeScale = 1;
 		if (pausePanel != null) {
 			pausePanel.SetActive(false);
+		}
+		foreach (Pause_Opacity p in FindObjectsOfType<Pause_Opacity>()) {
+			p.Set_UnPauseColor();
 		}
 	}
 

@@ -6,18 +6,21 @@ using Xunit;
 // Job 21: pause and HUD — pause, resume, next and previous level.
 public class PauseTests : World
 {
-	// Pausing stops time and the play timer, shows the pause panel with the level's stats and hides the
-	// hack button; resuming undoes it all.
+	// Pausing stops time and the play timer, shows the pause panel with the level's stats, hides the hack
+	// button and clears the Pause_Opacity images; resuming undoes it all.
 	[Fact]
 	public void PauseFreezesTheLevelAndResumeGoesOn()
 	{
 		Text timerText = null;
 		PausePanel_script panel = null;
+		Image faded = null;
 		Level l = Level.Build(x => {
 			new GameObject("LevelTimes", typeof(Level_Times)).tag = "Times";
 			timerText = UI("Timer", x.canvas.transform, typeof(Text)).GetComponent<Text>();
 			timerText.gameObject.AddComponent<timer>();
 			x.hack.gameObject.AddComponent<HackButtonOpacity>();
+			faded = UI("Faded", x.canvas.transform, typeof(Image), typeof(Pause_Opacity)).GetComponent<Image>();
+			faded.color = Color.red;
 
 			Transform p = x.ui.pausePanel.transform;
 			panel = x.ui.pausePanel.AddComponent<PausePanel_script>();
@@ -47,6 +50,7 @@ public class PauseTests : World
 		Assert.Equal("LEVEL 1", panel.levelText_obj.GetComponent<Text>().text);
 		Assert.Equal("UNDER 90.00", panel.under_time_obj.GetComponent<Text>().text);
 		Assert.False(hackImage.enabled);
+		Assert.Equal(Color.clear, faded.color);
 
 		l.ui.UnPause_Game();
 		EngineHost.Step(50);
@@ -54,6 +58,7 @@ public class PauseTests : World
 		Assert.NotEqual(frozen, timerText.text);
 		Assert.False(l.ui.pausePanel.activeSelf);
 		Assert.True(hackImage.enabled);
+		Assert.Equal(Color.red, faded.color);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
