@@ -28,7 +28,7 @@ public class First_level_maruta_text : MonoBehaviour
         englishFontStyle = text_comp.fontStyle;
         genericFontStyle = FontStyle.Normal;
 
-        if (PlayerPrefs.GetString("language").Equals("english"))
+        if (PlayerPrefs.GetString("language").Equals("EN"))
         {
             text_comp.font = englishFont;
             text_comp.fontStyle = englishFontStyle;

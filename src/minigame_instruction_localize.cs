@@ -20,7 +20,7 @@ public class minigame_instruction_localize : MonoBehaviour
 
 
 
-        if(PlayerPrefs.GetString ("language").Equals("english"))
+        if(PlayerPrefs.GetString ("language").Equals("EN"))
         {
             textComp.font = englishFont;
             textComp.fontStyle = englishFontStyle;

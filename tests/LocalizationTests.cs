@@ -24,6 +24,7 @@ public class LocalizationTests : World
 		Text tap = LocalizedText(4).GetComponent<Text>();
 		Text unknown = LocalizedText(999).GetComponent<Text>();
 		Text instructions = MakeUI<Text>("Instructions");
+		instructions.font = new Font("InstructionsFont");
 		minigame_instruction_localize mini = Make<minigame_instruction_localize>();
 		mini.textComp = instructions;
 		EngineHost.Step();
@@ -35,6 +36,7 @@ public class LocalizationTests : World
 		// CSV rows 35-37 of maruta_localization
 		Assert.Equal("Swipe to move the green block.\n\nEat the side blocks and then the top block.\n\n"
 			+ "Avoid the red blocks before the time runs out.", instructions.text);
+		Assert.Equal("InstructionsFont", instructions.font.name);
 		Assert.StartsWith("The robot learned to slip between",
 			LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.Story, 1, "EN"));
 		Assert.Empty(EngineHost.Exceptions);
