@@ -80,7 +80,7 @@ public class Tree_parent : MonoBehaviour {
 			tr[branchCount_arg].vertices[i] = new TubeRenderer.TubeVertex(tempPosition, radius, Color.red);
 			
 			for(int a = i; a < vertexCount; a ++) {
-				tr[branchCount_arg].vertices[a] = tr[branchCount].vertices[i];
+				tr[branchCount_arg].vertices[a] = tr[branchCount_arg].vertices[i];
 			}
 			
 			x += perlinIncrement;
