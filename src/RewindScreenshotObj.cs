@@ -66,6 +66,7 @@ public class RewindScreenshotObj : MonoBehaviour {
 
 				for (int i = 1; i < numArray.Length / 2; i++) {
 					numArray [i] = numArray [i * 2];
+					textureArray [i] = textureArray [i * 2];
 				}
 				arrayNum = numArray.Length / 2;
 				waitTime *= 2;

@@ -51,7 +51,9 @@ public class RecordingTests : World
 		EngineHost.Step(240);
 		Assert.Null(shots.textureArray[0]);
 
-		StepUntil(() => shots.textureArray[239] != null, 2000);
+		StepUntil(() => shots.textureArray[238] != null, 2000);
+		Texture2D[] taken = (Texture2D[])shots.textureArray.Clone();
+		StepUntil(() => shots.textureArray[239] != null, 20);
 
 		Assert.Same(shots.thisCamRT, capture.targetTexture);
 		Assert.Equal(main.transform.position, capture.transform.position);
@@ -61,9 +63,12 @@ public class RecordingTests : World
 			Assert.Equal(64, tex.width);
 			Assert.Equal(36, tex.height);
 		}
-		// The full ring keeps every other moment (0.03 s apart each): its first half now runs 0.03, 0.09, ... 7.17.
+		// The full ring keeps every other moment (0.03 s apart each), each with its picture: its first half now runs
+		// 0.03, 0.09, ... 7.17.
 		Assert.Equal(0.09f, shots.numArray[1], 3);
+		Assert.Same(taken[2], shots.textureArray[1]);
 		Assert.Equal(7.17f, shots.numArray[119], 3);
+		Assert.Same(taken[238], shots.textureArray[119]);
 
 		// The next shot goes in the middle, 0.06 s later; the frames before it are the ones kept.
 		StepUntil(() => shots.numArray[120] > 7.2f, 20);
