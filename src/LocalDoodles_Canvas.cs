@@ -132,6 +132,7 @@ public class LocalDoodles_Canvas : MonoBehaviour
 
                 FileStream newFile = File.Create(Application.persistentDataPath + "/doodles/" + i.ToString() + ".png");
                 newFile.Close();
+                raw_texture.Add(new Texture2D(256, 256));
             }
 
         }
