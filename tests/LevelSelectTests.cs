@@ -132,6 +132,7 @@ public class LevelSelectTests : World
 
 		record.UpdateTimeRecordText();
 		Assert.Equal("--:--:--", shown.text);
+		Assert.Equal("uncheck", record.escaped_img.sprite.name);
 
 		PlayerPrefs.SetFloat("zone_3_time", 95.25f);	// par 90: under 30 s over is A+
 		record.UpdateTimeRecordText();
@@ -139,8 +140,10 @@ public class LevelSelectTests : World
 
 		PlayerPrefs.SetInt("3_undetected", 1);
 		PlayerPrefs.SetInt("3_perfectHacking", 1);
+		PlayerPrefs.SetInt("3_escaped", 1);
 		record.UpdateTimeRecordText();
 		Assert.Equal("1:35:25 -  [S] RANK", shown.text);
+		Assert.Equal("check", record.escaped_img.sprite.name);
 
 		PlayerPrefs.SetFloat("zone_3_time", 150f);	// 60 s over par
 		record.UpdateTimeRecordText();
