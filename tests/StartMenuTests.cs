@@ -60,7 +60,7 @@ public class StartMenuTests : World
 				b.gameObject.AddComponent<UI_text_localization>().unlockables = true;
 
 			m.title = MakeUI<Text>("Title", canvas);
-			m.title.gameObject.AddComponent<title_script>().titleString = new TextAsset("MARUTA\nTHE ANOMALY\nESCAPE");
+			m.title.gameObject.AddComponent<title_script>().titleString = new TextAsset("FIRST\nSECOND\nTHIRD");
 
 			TheLabel_startmenu splash = MakeUI<TheLabel_startmenu>("Splash", canvas);
 			splash.splashbutton = MakeButton("SplashButton", splash.transform);
@@ -120,7 +120,7 @@ public class StartMenuTests : World
 
 		// The title flickers through the file's words; the splash closes by itself after 7 seconds.
 		EngineHost.Step(10);
-		Assert.Contains(m.title.text, new[] { "MARUTA", "THE ANOMALY", "ESCAPE" });
+		Assert.Contains(m.title.text, new[] { "FIRST", "SECOND", "THIRD" });
 		EngineHost.Step(300);
 		Assert.True(m.splashHide.activeSelf);
 		EngineHost.Step(100);
