@@ -29,7 +29,7 @@ public class Conveyor_Light : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         transform.eulerAngles = new Vector3(angle, -45, 0);
-        if (angle > 180 && angle < 0) {
+        if (angle > 0 && angle < 180) {
             noLight = false;
             angle += speed * Time.deltaTime;
         } else {

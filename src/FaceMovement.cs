@@ -64,7 +64,7 @@ public class FaceMovement : MonoBehaviour {
 		eyeLowOpenR = -2.311f;
 		eyeLowClosedR = -0.35f;
 
-	
+		StartCoroutine(Blink());
 	}
 	
 	// Update is called once per frame

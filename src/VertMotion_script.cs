@@ -85,7 +85,7 @@ public class VertMotion_script : MonoBehaviour
 
         foreach (Material m in vertmotion_mats)
 		{
-            
+            if (attractor_choice_num < attractor_choices.Length)
             m.SetVector ("_AttractorLoc", attractor_choices[attractor_choice_num].position);
             // Each shader strength scales linearly from zero at BlendVal 0 to its full value at 1;
             // e.g. power 6.04 with BlendVal 0.5 sends 3.02.

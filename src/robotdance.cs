@@ -126,9 +126,9 @@ public class robotdance : MonoBehaviour {
                 noiseValTransforms[j] += noiseIncrement;
             }
             for (int j = 0; j < transforms.Length; j++) {
-                float noise_1 = Mathf.PerlinNoise(6*j, 6*j + 1) * size;
-                float noise_2 = Mathf.PerlinNoise(6 * j + 2, 6 * j + 3) * size;
-                float noise_3 = Mathf.PerlinNoise(6 * j + 4, 6 * j + 5) * size;
+                float noise_1 = Mathf.PerlinNoise(noiseValTransforms[6*j], noiseValTransforms[6*j + 1]) * size;
+                float noise_2 = Mathf.PerlinNoise(noiseValTransforms[6 * j + 2], noiseValTransforms[6 * j + 3]) * size;
+                float noise_3 = Mathf.PerlinNoise(noiseValTransforms[6 * j + 4], noiseValTransforms[6 * j + 5]) * size;
                 transforms[j].localPosition += new Vector3(noise_1, noise_2, noise_3);
             }
             yield return new WaitForEndOfFrame();

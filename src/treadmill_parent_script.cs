@@ -12,9 +12,9 @@ public class treadmill_parent_script : MonoBehaviour
 
         //1.get points
         //starting at 1 EXCLUDES the main spline object
-        for (int i = 1; i < transform.childCount - 1; i++)
+        for (int i = 1; i < transform.childCount; i++)
         {
-            points[i] = transform.GetChild(i).localPosition;
+            points[i - 1] = transform.GetChild(i).localPosition;
         }
 
         //2. give points to a new object

@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // Job 32: scenery and procedural effects (wall mesh following its doors, branching tubes, jittery letter lines).
@@ -101,5 +102,106 @@ public class SceneryTests : World
 		Vector3[] expected = { toPrev, Vector3.zero, toNext, Vector3.zero };
 		for (int i = 0; i < 4; i++)
 			Assert.True(Vector3.Distance(expected[i], lr.GetPosition(i)) <= 0.0175f, lr.name + " point " + i + " at " + lr.GetPosition(i));
+	}
+
+	// A conveyor light turns slowly while its beam sweeps the floor (the lower half turn) and fast through the upper half.
+	[Fact]
+	public void ConveyorLightLingersWhileItLightsTheFloor()
+	{
+		Conveyor_Light cl = Make<Light>("conveyorLight").gameObject.AddComponent<Conveyor_Light>();
+		EngineHost.Step(50);
+		Assert.False(cl.noLight);
+		Assert.InRange(cl.transform.eulerAngles.x, 1f, 10f);
+	}
+
+	// The face blinks: the left upper lid closes to its closed height and opens again.
+	[Fact]
+	public void FaceBlinks()
+	{
+		FaceMovement face = Make<FaceMovement>("face");
+		GameObject[] parts = new GameObject[6];
+		for (int i = 0; i < 6; i++)
+			parts[i] = Child("part" + i, face.transform);
+		face.mouthLow = parts[0];
+		face.mouthHigh = parts[1];
+		face.eyeLHigh = parts[2];
+		face.eyeLLow = parts[3];
+		face.eyeRHigh = parts[4];
+		face.eyeRLow = parts[5];
+		StepUntil(() => face.eyeLHigh.transform.localPosition.y < -1.3f, 30);
+		StepUntil(() => face.eyeLHigh.transform.localPosition.y > -0.1f, 30);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// Seven body parts and a body-part slider that reaches past them: the materials still take the other sliders' values.
+	[Fact]
+	public void VertMotionSliderPastTheLastBodyPartKeepsRunning()
+	{
+		VertMotion_script vm = Make<VertMotion_script>("vertMotion");
+		vm.vertmotion_mats = new[] { new Material() };
+		vm.attractor_choices = new Transform[7];
+		for (int i = 0; i < 7; i++)
+			vm.attractor_choices[i] = new GameObject("part" + i).transform;
+		vm.blendSlider = MakeUI<Slider>("blend");
+		vm.power_slider = MakeUI<Slider>("power");
+		vm.clamp_slider = MakeUI<Slider>("clamp");
+		vm.exp_slider = MakeUI<Slider>("exp");
+		vm.extrude_slider = MakeUI<Slider>("extrude");
+		vm.Attractor_bodypartSlider = MakeUI<Slider>("bodyPart");
+		vm.Attractor_bodypartSlider.maxValue = 18f;
+		vm.Attractor_bodypart_label = MakeUI<Text>("bodyPartLabel");
+		EngineHost.Step();
+		Assert.Equal("part6", vm.Attractor_bodypart_label.text);
+
+		vm.Attractor_bodypartSlider.value = 18f;
+		EngineHost.Step(3);
+		Assert.Equal("part6", vm.Attractor_bodypart_label.text);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// Growing the dancing robot moves each bone by its own noise, which changes from frame to frame.
+	[Fact]
+	public void RobotDanceBonesGrowByTheirOwnNoise()
+	{
+		Random.InitState(1);
+		GameObject robot = new GameObject("robot");
+		Child("body", robot.transform, typeof(SkinnedMeshRenderer));
+		Transform spine = Child("Spine1", robot.transform).transform, left = Child("LeftShoulder", robot.transform).transform;
+		Transform right = Child("RightShoulder", robot.transform).transform;
+		robotdance rd = robot.AddComponent<robotdance>();
+		rd.spine1 = spine;
+		rd.leftShoulder = left;
+		rd.rightShoulder = right;
+		rd.StartGrowEverything();
+		EngineHost.Step();
+		Vector3 before = spine.localPosition;
+		EngineHost.Step();
+		Vector3 firstStep = spine.localPosition - before;
+		EngineHost.Step(100);
+		before = spine.localPosition;
+		EngineHost.Step();
+		Assert.NotEqual(firstStep, spine.localPosition - before);
+		Assert.NotEqual(spine.localPosition, left.localPosition);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// A treadmill: the spline object with its segments first, then the waypoints; a segment runs through every waypoint at one a second.
+	[Fact]
+	public void TreadmillSegmentsRunThroughAllWaypoints()
+	{
+		GameObject treadmill = new GameObject("treadmill");
+		GameObject spline = Child("spline", treadmill.transform);
+		Transform segment = Child("segment0", spline.transform, typeof(treadmill_child_script)).transform;
+		Child("segment1", spline.transform, typeof(treadmill_child_script));
+		Vector3[] waypoints = { new Vector3(2f, 0f, 0f), new Vector3(4f, 0f, 0f), new Vector3(4f, 0f, 4f) };
+		foreach (Vector3 w in waypoints)
+			Child("point", treadmill.transform).transform.localPosition = w;
+		treadmill.AddComponent<treadmill_parent_script>();
+
+		EngineHost.Step();
+		Assert.True(Vector3.Distance(waypoints[0], segment.localPosition) < 0.1f, "first at " + segment.localPosition);
+		EngineHost.Step(74);
+		Assert.True(Vector3.Distance(new Vector3(4f, 0f, 2f), segment.localPosition) < 0.1f, "then at " + segment.localPosition);
+		Assert.Empty(EngineHost.Exceptions);
 	}
 }
