@@ -22,7 +22,7 @@ public class CirclingMarutas_folder_script : MonoBehaviour {
                 );
             transform.GetChild(i).localEulerAngles = new Vector3(
                 0f,
-                (iterValue_x * i) * Mathf.Rad2Deg + (Mathf.PI * 0.5f),
+                (iterValue_x * i) * Mathf.Rad2Deg + 90f,
                 0f
                 );
         }

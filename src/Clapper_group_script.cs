@@ -44,16 +44,19 @@ public class Clapper_group_script : MonoBehaviour {
     IEnumerator VolumeDecrease ()
     {
         AudioSource[] all_audioSources = FindObjectsOfType<AudioSource>();
+        bool audible;
         do
         {
+            audible = false;
             foreach (AudioSource a in all_audioSources)
             {
                 if (!a.gameObject.name.Contains("Dance") && !a.gameObject.name.Contains("Typing") && !a.gameObject.name.Contains("Clap"))
                 {
                     a.volume -= Time.deltaTime;
+                    audible |= a.volume > 0f;
                 }
             }
             yield return new WaitForEndOfFrame();
-        } while (all_audioSources[0].volume > 0f);
+        } while (audible);
     }
 }

@@ -26,7 +26,7 @@ public class Glitchy_Maruta : MonoBehaviour
             var rand = Random.insideUnitSphere;
             var vect = new Vector3(rand.x, Mathf.Clamp(rand.y, 0, 100), rand.z);
 
-            t.localPosition += Random.insideUnitSphere * Time.deltaTime * multiplier;
+            t.localPosition += vect * Time.deltaTime * multiplier;
         }
     }
 

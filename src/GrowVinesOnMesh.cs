@@ -22,7 +22,7 @@ public class GrowVinesOnMesh : MonoBehaviour {
         reducedPointsOnMesh = new Vector3[meshPointsLen];
         // Randomly choose from the PickRandomPointOnMesh script
         for (int i = 0; i < reducedPointsOnMesh.Length; i++) {
-            reducedPointsOnMesh[i] = transform.InverseTransformPoint(origPointsOnMesh[(int)Random.Range(0f, (float)(origPointsOnMesh.Length - 1))]);
+            reducedPointsOnMesh[i] = transform.InverseTransformPoint(origPointsOnMesh[Random.Range(0, origPointsOnMesh.Length)]);
         }
 
         usedPoints = new List<Vector3>();

@@ -92,7 +92,7 @@ public class Mesh_Messup : MonoBehaviour
             }
             float waitTime = Time.deltaTime * (distance/3.0f);
             waitTime = Mathf.Clamp(waitTime, Time.deltaTime, Time.deltaTime * 10.0f);
-            yield return new WaitForSeconds(Time.deltaTime);
+            yield return new WaitForSeconds(waitTime);
         }
     }
 }

@@ -55,7 +55,7 @@ public class Plane_Messup : MonoBehaviour
             // The distance from (0, 0.3, 0) in mesh space sets the ring pattern. Vertices at equal
             // distance move together.
             float distance_with_point = Vector3.Distance(new Vector3 (0.0f, 0.3f, 0.0f), originalVertices[i]);
-            float y_val = originalVertices[i].y + Mathf.Sin(distance_with_point * sinVal * 0.5f) * messup_arg;
+            float y_val = Mathf.Sin(distance_with_point * sinVal * 0.5f) * messup_arg;
             changedVertices[i] = originalVertices[i] + new Vector3(0.0f, y_val, 0.0f);
         }
         mesh.vertices = changedVertices;

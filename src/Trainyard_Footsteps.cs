@@ -24,7 +24,7 @@ public class Trainyard_Footsteps : MonoBehaviour {
         bool truth = true;
         while (truth)
         {
-            asource.clip = footstep_clips[Mathf.FloorToInt(Random.Range(0f, (float)footstep_clips.Length))];
+            asource.clip = footstep_clips[Random.Range(0, footstep_clips.Length)];
             asource.time = 0;
             asource.Play();
             yield return new WaitForSeconds(footsteps_time);

@@ -48,7 +48,7 @@ public class memory_maruta : MonoBehaviour
             targets[i] = targets_obj.transform.GetChild(i).transform.position;
         }
 
-        transform.position = targets[Mathf.FloorToInt(Random.Range(0f, targets.Length))];
+        transform.position = targets[Random.Range(0, targets.Length)];
 
         StartCoroutine(RandomizeSpineAngle());
         StartCoroutine(RandomizeArmAngle());
@@ -63,12 +63,12 @@ public class memory_maruta : MonoBehaviour
 
         if (agent.remainingDistance > distThreshold)
         {
-            transform.LookAt(new Vector3(agent.path.corners[0].x, transform.position.y, agent.path.corners[0].z));
+            transform.LookAt(new Vector3(agent.path.corners[1].x, transform.position.y, agent.path.corners[1].z));
         }
         else
         {
             if(!playerFound)
-                agent.SetDestination(targets[Mathf.FloorToInt(Random.Range(0f, targets.Length))]);
+                agent.SetDestination(targets[Random.Range(0, targets.Length)]);
         }
 
         anim.SetBool("walk", agent.remainingDistance > distThreshold);
@@ -126,7 +126,7 @@ public class memory_maruta : MonoBehaviour
     public void SetPosition()
     {
         agent.enabled = false;
-        transform.position = targets[Mathf.FloorToInt(Random.Range(0f, targets.Length))];
+        transform.position = targets[Random.Range(0, targets.Length)];
         agent.enabled = true;
 
     }
