@@ -193,9 +193,12 @@ public class Encouraging_Maruta : MonoBehaviour {
 
 
 
-        pathStart = Application.dataPath + "!/assets"; 
-        fileName = pathStart + "/flags-mini/" + countryCode + ".png";
-        www = new WWW("jar:file://" + fileName);
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            pathStart = Application.dataPath + "!/assets"; 
+            fileName = pathStart + "/flags-mini/" + countryCode + ".png";
+            www = new WWW("jar:file://" + fileName);
+        }
 
 
         yield return www;

@@ -16,10 +16,14 @@ public class StreamingAsset_FileLoader : MonoBehaviour
         string filepathPC = platformPath + "/flags-mini/" + countryCode + ".png";
         WWW www = new WWW("file://" + filepathPC);
 
-        platformPath = Application.dataPath + "!/assets";
-        string filepathAndroid = platformPath + "/flags-mini/" + countryCode + ".png";
-        www = new WWW("jar:file://" + filepathAndroid);
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            platformPath = Application.dataPath + "!/assets";
+            string filepathAndroid = platformPath + "/flags-mini/" + countryCode + ".png";
+            www = new WWW("jar:file://" + filepathAndroid);
+        }
 
+        while (!www.isDone) { }
         return www.texture;
 	}
 }

@@ -10,9 +10,10 @@ public class StreamingAssetsTest : MonoBehaviour
     // Use this for initialization
     void Start ()
     {
-        pathStart = Application.dataPath + "/StreamingAssets";
+        pathStart = "file://" + Application.dataPath + "/StreamingAssets";
 
-        pathStart = "jar:file://" + Application.dataPath + "!/assets";
+        if (Application.platform == RuntimePlatform.Android)
+            pathStart = "jar:file://" + Application.dataPath + "!/assets";
         print(pathStart);
 
         StartCoroutine(LoadFile());
@@ -20,7 +21,7 @@ public class StreamingAssetsTest : MonoBehaviour
 
     IEnumerator LoadFile()
     {
-        WWW www = new WWW("file://" + pathStart + "/frame-000150.jpg");
+        WWW www = new WWW(pathStart + "/frame-000150.jpg");
         yield return www;
 
         texture = www.texture;

@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using UnityEngine;
@@ -142,6 +143,18 @@ public class ServerJobsTests : World
 		Assert.Contains(",", ascii.textComp.text);
 		Assert.DoesNotContain("#", ascii.textComp.text);
 		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// A flag saved as a streaming asset loads on the desktop.
+	[Fact]
+	public void FlagImageLoadsFromStreamingAssets()
+	{
+		string file = Path.Combine(Application.streamingAssetsPath, "flags-mini", "zz.png");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllBytes(file, new Texture2D(16, 11).EncodeToPNG());
+		Texture2D flag = StreamingAsset_FileLoader.LoadFlagImage("ZZ");
+		File.Delete(file);
+		Assert.Equal(16, flag.width);
 	}
 
 	[Fact]

@@ -102,6 +102,7 @@ namespace UnityEngine
 		void Wait() { task.Wait(); }
 
 		public override bool keepWaiting { get { return !task.IsCompleted; } }
+		public bool isDone { get { return task.IsCompleted; } }
 		public string error { get { Wait(); return err; } }
 		public string text { get { Wait(); return Encoding.UTF8.GetString(data); } }
 
