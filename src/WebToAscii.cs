@@ -54,7 +54,7 @@ public class WebToAscii : MonoBehaviour {
             }
         }
 
-        bool running = true;
+        bool running = imageHTML.Count > 0;
         var count = 0;
         // Caps the downloads at 50: a page with 80 matches yields 50 textures, and one with 12
         // yields 12.
@@ -102,6 +102,7 @@ public class WebToAscii : MonoBehaviour {
         Texture2D myNewTexture = Instantiate(texture_arg) as Texture2D;
         TextureScale.Point(myNewTexture, width, (int)((float)myNewTexture.height / myNewTexture.width * width));
         var pixels = myNewTexture.GetPixels();      // All the pixels of the texture
+        Destroy(myNewTexture);
 
         string validText = string.Empty;            // image converted to ascii chars
 
@@ -123,7 +124,7 @@ public class WebToAscii : MonoBehaviour {
             string ASCII_chars = " .,-=+*#%@";
             validText += ASCII_chars[charIndex];
 
-            if ((i + 1) % width == 0) {
+            if (i % width == 0) {
                 validText += "\n";
             }
         }

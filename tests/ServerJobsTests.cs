@@ -145,6 +145,22 @@ public class ServerJobsTests : World
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	[Fact]
+	public void SearchWithNoServerShowsNoPicture()
+	{
+		GameObject go = new GameObject("WebToAscii");
+		go.SetActive(false);
+		WebToAscii ascii = go.AddComponent<WebToAscii>();
+		ascii.textComp = MakeUI<Text>("Ascii");
+		ascii.imgComp = MakeUI<Image>("Picture");
+		go.SetActive(true);
+
+		EngineHost.Step(10);
+
+		Assert.Null(ascii.imgComp.sprite);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// A flag saved as a streaming asset loads on the desktop.
 	[Fact]
 	public void FlagImageLoadsFromStreamingAssets()
