@@ -49,13 +49,14 @@ public class Boss_Glass_Texture : MonoBehaviour {
 			if (string.IsNullOrEmpty (www.error)) {
 				print ("texture loading no problem");
 
+				Destroy (dl_texture);
 				dl_texture = www.texture;
 
 
 				renderCamImg.sprite = Sprite.Create (matTexture, new Rect (0f, 0f, matTexture.width, matTexture.height), new Vector2 (0.5f, 0.5f));
 
 				// set pixel
-				var newTexture = www.texture;
+				var newTexture = dl_texture;
 				for (int x = 256; x < matTexture.width; x++) {
 					for (int y = 256; y < 512; y++) {
 						matTexture.SetPixel (x - 256, y, matTexture.GetPixel (x, y));

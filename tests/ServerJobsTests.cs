@@ -189,6 +189,11 @@ public class ServerJobsTests : World
 		Assert.True(glass.matTexture.GetPixel(512 + 16, 256) == new Color(1f, 8f / 255f, 0f));
 		Assert.True(glass.matTexture.GetPixel(512, 256 + 10) == new Color(0f, 0f, 10f / 255f));
 		Assert.Same(glass.matTexture, mr.materials[0].GetTexture("_EmissionMap"));
+
+		// The next download replaces the last one, which is released.
+		Texture2D first = glass.dl_texture;
+		StepUntilAnswered(() => glass.dl_texture != first);
+		Assert.True(first == null);
 	}
 
 	[Fact]
