@@ -58,10 +58,12 @@ public class Pre_end_monitors : MonoBehaviour
             // instead of being shown.
             if (Check_BlankPicture(tex2))
             {
+                Destroy(tex2);
                 newMat.SetColor("_Color", Color.black);
             }
             else
             {
+                Destroy(tex);
                 tex = tex2;
                 newMat.SetColor("_Color", Color.white * 0.5f);
                 newMat.SetTexture("_MainTex", tex);

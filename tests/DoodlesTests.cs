@@ -122,6 +122,13 @@ public class DoodlesTests : World
 			SaveDoodle(i, false);
 		EngineHost.Step(160);
 		Assert.Equal(Color.black, screen.sharedMaterial.GetColor("_Color"));
+
+		// When a drawn one shows again, the picture it replaces is released.
+		Texture2D shown = monitor.tex;
+		for (int i = 0; i < 20; i++)
+			SaveDoodle(i, true);
+		StepUntil(() => monitor.tex != shown, 400);
+		Assert.True(shown == null);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
