@@ -64,7 +64,9 @@ public class RewindScreenshotObj : MonoBehaviour {
 			arrayNum++;
 			if (arrayNum == numArray.Length) {
 
+				Destroy (textureArray [numArray.Length - 1]);
 				for (int i = 1; i < numArray.Length / 2; i++) {
+					Destroy (textureArray [i * 2 - 1]);
 					numArray [i] = numArray [i * 2];
 					textureArray [i] = textureArray [i * 2];
 				}

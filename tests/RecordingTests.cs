@@ -63,7 +63,7 @@ public class RecordingTests : World
 
 		StepUntil(() => shots.textureArray[238] != null, 2000);
 		Texture2D[] taken = (Texture2D[])shots.textureArray.Clone();
-		StepUntil(() => shots.textureArray[239] != null, 20);
+		StepUntil(() => shots.numArray[239] > 0f, 20);
 
 		Assert.Same(shots.thisCamRT, capture.targetTexture);
 		Assert.Equal(main.transform.position, capture.transform.position);
@@ -79,6 +79,8 @@ public class RecordingTests : World
 		Assert.Same(taken[2], shots.textureArray[1]);
 		Assert.Equal(7.17f, shots.numArray[119], 3);
 		Assert.Same(taken[238], shots.textureArray[119]);
+		// The pictures of the moments let go are released.
+		Assert.True(taken[1] == null && taken[237] == null && taken[2] != null);
 
 		// The next shot goes in the middle, 0.06 s later; the frames before it are the ones kept.
 		StepUntil(() => shots.numArray[120] > 7.2f, 20);
