@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Net.Http;
 using UnityEngine;
@@ -145,6 +146,34 @@ public class ServerJobsTests : World
 	}
 
 	[Fact]
+	public void SearchWithNoServerShowsNoPicture()
+	{
+		GameObject go = new GameObject("WebToAscii");
+		go.SetActive(false);
+		WebToAscii ascii = go.AddComponent<WebToAscii>();
+		ascii.textComp = MakeUI<Text>("Ascii");
+		ascii.imgComp = MakeUI<Image>("Picture");
+		go.SetActive(true);
+
+		EngineHost.Step(10);
+
+		Assert.Null(ascii.imgComp.sprite);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// A flag saved as a streaming asset loads on the desktop.
+	[Fact]
+	public void FlagImageLoadsFromStreamingAssets()
+	{
+		string file = Path.Combine(Application.streamingAssetsPath, "flags-mini", "zz.png");
+		Directory.CreateDirectory(Path.GetDirectoryName(file));
+		File.WriteAllBytes(file, new Texture2D(16, 11).EncodeToPNG());
+		Texture2D flag = StreamingAsset_FileLoader.LoadFlagImage("ZZ");
+		File.Delete(file);
+		Assert.Equal(16, flag.width);
+	}
+
+	[Fact]
 	public void BossGlassSlidesTheServersImageIn()
 	{
 		StartServer();
@@ -160,6 +189,11 @@ public class ServerJobsTests : World
 		Assert.True(glass.matTexture.GetPixel(512 + 16, 256) == new Color(1f, 8f / 255f, 0f));
 		Assert.True(glass.matTexture.GetPixel(512, 256 + 10) == new Color(0f, 0f, 10f / 255f));
 		Assert.Same(glass.matTexture, mr.materials[0].GetTexture("_EmissionMap"));
+
+		// The next download replaces the last one, which is released.
+		Texture2D first = glass.dl_texture;
+		StepUntilAnswered(() => glass.dl_texture != first);
+		Assert.True(first == null);
 	}
 
 	[Fact]
