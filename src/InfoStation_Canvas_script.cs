@@ -75,6 +75,8 @@ public class InfoStation_Canvas_script : MonoBehaviour
 	public Mask dataUIMask_comp;
 	public Image dataUIImg_comp;
 
+	Coroutine moveMovingPart_coroutine;
+
 	void Awake()
 	{
 		activeColor = new Color (1, 1, 1, 0.8f);
@@ -411,8 +413,11 @@ public class InfoStation_Canvas_script : MonoBehaviour
 
 	public void Coroutine_MoveMovingPart(float dest_x, float dest_y)
 	{
-		StopAllCoroutines ();
-		StartCoroutine (Move_MovingPart (dest_x, dest_y));
+		if (moveMovingPart_coroutine != null)
+		{
+			StopCoroutine (moveMovingPart_coroutine);
+		}
+		moveMovingPart_coroutine = StartCoroutine (Move_MovingPart (dest_x, dest_y));
 	}
 
 	IEnumerator Move_MovingPart(float dest_x, float dest_y)

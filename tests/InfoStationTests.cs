@@ -149,6 +149,21 @@ public class InfoStationTests : World
 	}
 
 	[Fact]
+	public void ATabPressedWhileTheStationOpensLetsItFinishOpening()
+	{
+		EngineHost.RegisterScene("startMenu", 0, BuildStartMenu);
+		EngineHost.RegisterScene("InfoTerminal", 10, BuildInfoTerminal);
+		SceneManager.LoadScene("startMenu");
+		SceneManager.LoadScene("InfoTerminal", LoadSceneMode.Additive);
+		EngineHost.Step(2);
+
+		station.Top_Row_Section_Button(1);
+		EngineHost.Step(60);
+		foreach (Transform child in station.transform)
+			Assert.Equal(Vector3.one, child.localScale);
+	}
+
+	[Fact]
 	public void NarrationSliderFollowsThePlayerAndSeeksWhileHeld()
 	{
 		AudioSource log = Make<AudioSource>("LogPlayer");
