@@ -44,6 +44,8 @@ public class MainSettingScript : MonoBehaviour {
 
 	void Start (){
 
+		soundOn = new Color (1, 1, 1, 1);
+		soundOff = new Color (1, 1, 1, 0.3f);
 		input_script = GameObject.FindGameObjectWithTag ("MainCamera").GetComponent <Input_script>();
 		NameObj_text = NameObj.GetComponent <Text>();
 		joystickButtonImg = joystickButton.GetComponent <Image>();
@@ -115,6 +117,9 @@ public class MainSettingScript : MonoBehaviour {
 	}
 
 	public void PressBGM(){
+		if (BGM_Source == null){
+			return;
+		}
 		if (BGM_Source.volume > 0f){
 
 			BGM_Source.volume = 0f;

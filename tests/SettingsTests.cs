@@ -78,6 +78,11 @@ public class SettingsTests : World
 		s.BatteryLowImg = MakeUI<Image>("BatteryLow");
 		EngineHost.Step();
 		Assert.Equal("UNKNOWN", name.text);
+		// The indicators show the state: slow-mo and full power on, the others dimmed.
+		Assert.Equal(Color.white, s.slowmo_speed.color);
+		Assert.Equal(Color.white, s.BatteryFullImg.color);
+		Assert.InRange(s.normal_speed.color.a, 0.1f, 0.9f);
+		Assert.InRange(s.BatteryLowImg.color.a, 0.1f, 0.9f);
 
 		Text typed = MakeUI<Text>("Typed");
 		typed.text = "neo";
