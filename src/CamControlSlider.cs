@@ -13,7 +13,7 @@ public class CamControlSlider : MonoBehaviour {
         camControl = GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraControl>();
         SetText(sliderComp.value);
         // PlayerPrefs
-        savedCamSize = PlayerPrefs.GetFloat("orthoSize");
+        savedCamSize = PlayerPrefs.GetFloat("orthoSize", savedCamSize);
         sliderComp.value = savedCamSize;
     }
 
