@@ -151,7 +151,7 @@ public class LevelPanel_script : MonoBehaviour
                 }
                 else
                 {
-                    scores[scoresCounter].GetComponent<Text>().text = float.Parse(tempSplit[i]).ToString("N2");
+                    scores[scoresCounter].GetComponent<Text>().text = float.Parse(tempSplit[i], System.Globalization.CultureInfo.InvariantCulture).ToString("N2");
                 }
                 scoresCounter++;
             }

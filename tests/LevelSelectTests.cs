@@ -143,17 +143,24 @@ public class LevelSelectTests : World
 	[Fact]
 	public void WithoutSignalThePanelShowsTheSavedTopFive()
 	{
-		PlayerPrefs.SetString("top5_3", "55~CAROL~d9~3~1");
-		EngineHost.RegisterScene("startMenu", 0, BuildStartMenu);
-		SceneManager.LoadScene("startMenu");
+		// The server's times have a decimal point; this device writes a decimal comma.
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try {
+			PlayerPrefs.SetString("top5_3", "55.25~CAROL~d9~3~1");
+			EngineHost.RegisterScene("startMenu", 0, BuildStartMenu);
+			SceneManager.LoadScene("startMenu");
 
-		panel.level = 3;
-		panel.gameObject.SetActive(true);
-		StepUntil(() => Text(panel.levelTitleObj).text == "LEVEL 3");
-		EngineHost.Step();
+			panel.level = 3;
+			panel.gameObject.SetActive(true);
+			StepUntil(() => Text(panel.levelTitleObj).text == "LEVEL 3");
+			EngineHost.Step();
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 
 		Assert.Same(panel.wifiOffSprite, panel.wifiImageObj.GetComponent<Image>().sprite);
-		Assert.Equal("55.00", scores[0].text);
+		Assert.Equal("55,25", scores[0].text);
 		Assert.Equal("CAROL", names[0].text);
 		Assert.Equal("SIGNAL", names[1].text);
 		Assert.Equal("---", Text(panel.personalRecordObj).text);
