@@ -106,6 +106,11 @@ public class Survey_Questions : MonoBehaviour
         // Parse the text of { total_q_num +  "-" + "#:Q:A1:A2" +  "-" + "#:Q:A1:A2" +  "-" + "#:Q:A1:A2" ... etc. } 
         ParseQuestionsString(www.text);
 
+        if (surveyStationNum >= q_n_a.Length)
+        {
+            yield break;
+        }
+
         ParseSingleQuestion(q_n_a[surveyStationNum]);
    
         assignToUIText();
@@ -187,6 +192,10 @@ public class Survey_Questions : MonoBehaviour
         yield return www;
 
         CheckOnlineStatus(www.error);
+        if (!string.IsNullOrEmpty(www.error))
+        {
+            yield break;
+        }
         onlineStatus_text.text = "OTHER EMPLOYEES ANSWERED...";
         char[] resultsSeparator = new char[] { ':' };
         string[] tempStringArray = www.text.Split(resultsSeparator);
@@ -232,9 +241,9 @@ public class Survey_Questions : MonoBehaviour
                 a1_ui.color = new Color(1, 1, 1, 0.3f);
             }
             answered = true;
-        }
 
-        PlayerPrefs.SetInt("surveyPoints", PlayerPrefs.GetInt("surveyPoints") + 1);
-        StartCoroutine(SendAnswer_FetchResult(true));
+            PlayerPrefs.SetInt("surveyPoints", PlayerPrefs.GetInt("surveyPoints") + 1);
+            StartCoroutine(SendAnswer_FetchResult(true));
+        }
     }
 }

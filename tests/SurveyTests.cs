@@ -132,4 +132,35 @@ public class SurveyTests : World
 		Assert.False(survey.a1_button.interactable);
 		Assert.Equal(0, PlayerPrefs.GetInt("surveyPoints"));
 	}
+
+	[Fact]
+	public void WithoutTheServerTheStationShowsTheErrorAndAnAnswerGivesNoPoint()
+	{
+		PlayerPrefs.SetInt("surveyStationNum", 2);
+		EngineHost.RegisterScene("InfoTerminal", 10, BuildStation);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("InfoTerminal");
+		EngineHost.Step(30);
+		Assert.StartsWith("CONNECTION ERROR", survey.onlineStatus_text.text);
+		Assert.Empty(EngineHost.Exceptions);
+
+		survey.a1_button.onClick.Invoke();
+		survey.a1_button.onClick.Invoke();
+		Assert.Equal(0, PlayerPrefs.GetInt("surveyPoints"));
+	}
+
+	[Fact]
+	public void AResultRequestThatFailsShowsTheConnectionError()
+	{
+		StartServer();
+		PlayerPrefs.SetInt("surveyStationNum", 2);
+		EngineHost.RegisterScene("InfoTerminal", 10, BuildStation);
+		UnityEngine.SceneManagement.SceneManager.LoadScene("InfoTerminal");
+		StepUntilAnswered(() => survey.q_ui.text == "Would you leave the building if you could?");
+
+		System.Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);	// the connection is lost
+		survey.a1_button.onClick.Invoke();
+		EngineHost.Step(30);
+		Assert.StartsWith("CONNECTION ERROR", survey.onlineStatus_text.text);
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }
