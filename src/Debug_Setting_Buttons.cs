@@ -46,9 +46,9 @@ public class Debug_Setting_Buttons : MonoBehaviour {
                 }
             }
             timer += Time.unscaledDeltaTime;
-            // Waiting about one frame of real time each step keeps the window at ten seconds even
-            // while timeScale is 0.
-            yield return new WaitForSecondsRealtime(Time.unscaledDeltaTime);
+            // Each step waits one frame and adds a frame's real time, so the window stays ten seconds
+            // even while timeScale is 0.
+            yield return null;
         }
 
 

@@ -34,7 +34,7 @@ public class title_script : MonoBehaviour {
 			if(counter > skipFrame)
 			{
 				counter = 0;
-				text.text = words [Mathf.FloorToInt (Random.Range (0f, words.Length))];
+				text.text = words [Random.Range (0, words.Length)];
 			}
 
 			text.color = new Color(1f, 1f, 1f, Random.Range(0f, 0.7f));
