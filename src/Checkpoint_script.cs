@@ -110,10 +110,10 @@ public class Checkpoint_script : MonoBehaviour {
             PlayerPrefs.SetInt("combinedLoadPoint", loadNumber);
 
             player_script.UpdateEnemiesList();
-        }
 
-        if (bossLevelStart) { Start_BossLevel(); StartCoroutine(TurnDownBGM()); }
-        else { Cancel_BossLevel(); }
+            if (bossLevelStart) { Start_BossLevel(); }
+            else { Cancel_BossLevel(); }
+        }
     }
 
     void Update ()

@@ -51,7 +51,7 @@ public class SceneParent : MonoBehaviour
         yield return new WaitForEndOfFrame();
         input_script.audioSources_updated = false;
         checkpointNumber = PlayerPrefs.GetInt("combinedLoadPoint");
-        for(int i = 0; i < 29; i++)
+        for(int i = 0; i < 30; i++)
         {
             if(Mathf.Abs(i - checkpointNumber) <= 1)
             {
@@ -67,13 +67,13 @@ public class SceneParent : MonoBehaviour
         }
 
         bool lev1Loaded, lev2Loaded, lev3Loaded;
-        lev1Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
+        lev1Loaded = checkpointNumber == 0 || SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
         lev2Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber).ToString()).isLoaded;
         lev3Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber + 1).ToString()).isLoaded;
         while(!lev1Loaded || !lev2Loaded || !lev3Loaded)
         {
             yield return new WaitForEndOfFrame();
-            lev1Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
+            lev1Loaded = checkpointNumber == 0 || SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
             lev2Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber).ToString()).isLoaded;
             lev3Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber + 1).ToString()).isLoaded;
         }

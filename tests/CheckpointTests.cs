@@ -94,4 +94,54 @@ public class CheckpointTests : World
 		Assert.Equal(new Vector3(5, 1, 0), l.player.transform.position);
 		Assert.Empty(EngineHost.Exceptions);
 	}
+
+	// A robot walking out of the boss fight's checkpoint does not start the fight (the camera would pull out to
+	// 16 and the music fade): only the player's exit does.
+	[Fact]
+	public void OnlyThePlayerLeavingACheckpointStartsTheBossFight()
+	{
+		Checkpoint_Loader_system sys = null;
+		AudioSource bgm = null;
+		Level l = Level.Build(x => {
+			sys = Checkpoints(x);
+			bgm = new GameObject("BGM", typeof(AudioSource)).GetComponent<AudioSource>();
+			bgm.tag = "BGM";
+		});
+		sys.transform.GetChild(3).GetComponent<Checkpoint_script>().bossLevelStart = true;
+		GameObject robot = new GameObject("Robot", typeof(BoxCollider), typeof(Rigidbody));
+		robot.GetComponent<Rigidbody>().isKinematic = true;
+		robot.tag = "Enemy";
+		robot.transform.position = new Vector3(15, 1, 0);
+		EngineHost.Step(5);
+		robot.transform.position = new Vector3(20, 1, 0);
+		EngineHost.Step(60);
+		Assert.Equal(8f, l.cam.orthographicSize, 1);
+		Assert.Equal(1f, bgm.volume);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// Walking back into the first checkpoint (0, with no zone before it) finishes streaming the world: the
+	// rewind's sound and object lists are refreshed.
+	[Fact]
+	public void BackAtTheFirstCheckpointTheWorldFinishesStreaming()
+	{
+		for (int i = 0; i < 3; i++)
+			EngineHost.RegisterScene("split_" + i, 20 + i);
+		PlayerPrefs.SetInt("combinedLoadPoint", 1);
+		Level l = Level.Build(x => {
+			Checkpoints(x);
+			GameObject sceneParent = new GameObject("SceneParent");
+			sceneParent.tag = "SceneParent";
+			SceneParent sp = sceneParent.AddComponent<SceneParent>();
+			sp.cam_input_script = x.input;
+			sp.playerScript = x.player;
+		});
+		EngineHost.Step();
+		l.input.raycastPoint = new Vector3(-15, 1, 0);
+		StepUntil(() => !Loaded(2), 300);
+		EngineHost.Step(10);
+		Assert.Equal(0, PlayerPrefs.GetInt("combinedLoadPoint"));
+		Assert.True(l.input.audioSources_updated);
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }
