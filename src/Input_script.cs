@@ -698,7 +698,7 @@ public class Input_script : MonoBehaviour
 
             print("joystick canvas: " + joystickCanvas);
         }
-        else
+        else if (!mobileJoystick)
         {
             foreach (GameObject joystick in GameObject.FindGameObjectsWithTag("MobileJoystick"))
             {
@@ -1070,7 +1070,7 @@ public class Input_script : MonoBehaviour
         {
             if (recallMeter >= recallMeterThreshold)
             {
-                if (player_script.alive)
+                if (player_script.alive && !robotDanceBool)
                 {
                     recalling = true;
                     Time.timeScale = 0f;

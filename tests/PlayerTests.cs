@@ -53,6 +53,9 @@ public class PlayerTests : World
 		PlayerPrefs.SetInt("joystick", 1);
 		Level l = Level.Build();
 		Transform player = l.player.transform;
+		// the settings page applies the stick setting again: the stick stays
+		l.input.Set_Joystick_OR_Tap();
+		EngineHost.Step();
 		Assert.NotNull(GameObject.FindGameObjectWithTag("Joystick"));
 
 		// Press the stick (at screen point 200, 200) and drag it 100 to the right.

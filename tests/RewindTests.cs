@@ -60,6 +60,22 @@ public class RewindTests : World
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// During the boss's robot dance (the boss checkpoint sets it) the rewind key does nothing, even with the
+	// meter full: the game neither freezes nor enters a rewind it could not leave.
+	[Fact]
+	public void TheRewindKeyDoesNothingDuringTheRobotDance()
+	{
+		Level l = Level.Build();
+		l.input.robotDanceBool = true;
+		EngineHost.Step(550);
+		EngineHost.SetButton("Fire3", true);
+		EngineHost.Step();
+		EngineHost.SetButton("Fire3", false);
+		EngineHost.Step(5);
+		Assert.False(l.input.recalling);
+		Assert.Equal(1f, Time.timeScale);
+	}
+
 	// Input_script keeps one rewind entry a fixed step: 60 a second, 30 once the GFX switch sets low power.
 	[Fact]
 	public void RewindHistoryKeepsSixtyEntriesASecondAndThirtyInLowPowerMode()
