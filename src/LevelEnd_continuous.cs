@@ -33,6 +33,7 @@ public class LevelEnd_continuous : MonoBehaviour
     public float levelTimer;
     private bool noEnemiesLevel;
     private AudioScript audioScript;
+    private bool laserUnlocked;
 
     void Awake()
     {
@@ -84,7 +85,10 @@ public class LevelEnd_continuous : MonoBehaviour
             noEnemiesLevel = true;
         }
 
-        lr.enabled = false;
+        if (lr != null)
+        {
+            lr.enabled = false;
+        }
 
         LR_Setup();
     }
@@ -142,7 +146,7 @@ public class LevelEnd_continuous : MonoBehaviour
     {
         foreach (SecurityTerminal terminal in terminals_scripts)
         {
-            if (terminal.unlocked == false)
+            if (terminal.unlocked == false && !laserUnlocked)
             {
                 unlocked = false;
                 break;
@@ -211,7 +215,7 @@ public class LevelEnd_continuous : MonoBehaviour
 
     public void LaserPuzzle_OverrideUnlock()
     {
-        unlocked = true;
+        unlocked = laserUnlocked = true;
     }
 
     void Unlock()
@@ -252,7 +256,7 @@ public class LevelEnd_continuous : MonoBehaviour
         float count = 100;
         float angle = 0;
 
-        for (int i = 0; i < count; i++)
+        for (int i = 0; i <= count; i++)
         {
             angle = Mathf.Lerp(0, 180, i / count);
             pipeParent.transform.localEulerAngles = new Vector3(0, angle, 0);

@@ -62,10 +62,15 @@ public class LaserMirrorTests : World
 	}
 
 	// A zone's exit as LevelEnd_continuous expects it: zone > area > (end group > exit with children 0, 1 and the
-	// exit door 2; start group > start door). The exit's lock ring turns to the returned material on unlock.
+	// exit door 2; start group > start door). The exit's lock ring turns to the returned material on unlock. The
+	// zone also holds a terminal, far off and locked, that the laser's override opens the exit past.
 	static LevelEnd_continuous Exit(out Material unlockMat)
 	{
 		GameObject zone = new GameObject("Zone");
+		EngineHost.RegisterPrefab("LineRenderer_obj", new GameObject("LineRenderer_obj", typeof(LineRenderer)));
+		Transform terminal = TerminalTests.Terminal(null).transform;
+		terminal.SetParent(zone.transform, false);
+		terminal.position = new Vector3(25, 0, 10);
 		GameObject area = Child("Area", zone.transform);
 		GameObject endGroup = Child("EndGroup", area.transform);
 		Child("StartDoor", Child("StartGroup", area.transform).transform, typeof(doorScript)).GetComponent<doorScript>().NoLockNeeded = true;

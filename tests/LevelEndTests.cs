@@ -58,6 +58,18 @@ public class LevelEndTests : World
 		Assert.Empty(EngineHost.Exceptions);
 	}
 
+	// A memory level's exit has no ring, and its first two children go, yet it sets up like any other.
+	[Fact]
+	public void AMemoryLevelsExitSetsUp()
+	{
+		EngineHost.RegisterScene("split_3", 23, Zone3);
+		Level.Build(null, "memory_1");
+		SceneManager.LoadScene("split_3", LoadSceneMode.Additive);
+		EngineHost.Step(5);
+		Assert.Equal("ExitDoor", Object.FindObjectOfType<LevelEnd_continuous>().transform.GetChild(0).name);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
 	// Picking up a gem on the way adds 10 gems; reaching the unlocked end goal ends the level and records the
 	// better time and the level's results.
 	[Fact]

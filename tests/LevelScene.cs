@@ -10,8 +10,9 @@ using UnityStandardAssets.CrossPlatformInput;
 // The smallest in-level scene Input_script, CameraControl and CubeMover run in (shared by the in-level tests).
 // Level.Build(extras) registers scene "Level" (build index 2, so UI_script.level is 1), loads it and runs one
 // frame (Awake and Start done). extras runs inside the scene build, so what it adds (e.g. Level.Enemy) is found
-// by the scripts' Awake lookups. The floor (tag Plane, layer 8) spans x, z in -30..30 with its top at y 0.05;
-// the player stands at (0, 1, 0). Random is seeded (1) so runs repeat.
+// by the scripts' Awake lookups; scene, if given, is the name to load it under (e.g. a memory level). The floor
+// (tag Plane, layer 8) spans x, z in -30..30 with its top at y 0.05; the player stands at (0, 1, 0). Random is
+// seeded (1) so runs repeat.
 public class Level
 {
 	public const string SceneName = "Level";
@@ -29,17 +30,17 @@ public class Level
 	public hackButton hack;
 	public AudioScript audio;
 
-	public static Level Build(Action<Level> extras = null)
+	public static Level Build(Action<Level> extras = null, string scene = SceneName)
 	{
 		Level l = new Level();
 		UnityEngine.Random.InitState(1);
 		Prefabs();
-		EngineHost.RegisterScene(SceneName, 2, () =>
+		EngineHost.RegisterScene(scene, 2, () =>
 		{
 			l.Make();
 			extras?.Invoke(l);
 		});
-		SceneManager.LoadScene(SceneName);
+		SceneManager.LoadScene(scene);
 		EngineHost.Step();
 		return l;
 	}

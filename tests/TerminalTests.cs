@@ -10,7 +10,7 @@ using Xunit;
 public class TerminalTests : World
 {
 	// A terminal (tag Collectible) in its zone Scene2, 2 units from the player; child 1 is the transfer dot.
-	static SecurityTerminal Terminal(Level x)
+	internal static SecurityTerminal Terminal(Level x)
 	{
 		GameObject t = Child("security", new GameObject("Scene2").transform);
 		t.tag = "Collectible";
