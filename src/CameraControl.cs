@@ -264,6 +264,7 @@ public class CameraControl : MonoBehaviour {
 
 	public void ShowEnd(){
 		StopAllCoroutines ();
+		coroutineCounter = slowMoCounter = 0;
 		StartCoroutine (ZoomCamera (1.5f));
 		StartCoroutine (StartSlowMo (2.0f));
 	}
@@ -273,6 +274,7 @@ public class CameraControl : MonoBehaviour {
 		followPlayer = true;
 		camSize = camSize_death;
 		StopAllCoroutines ();
+		coroutineCounter = slowMoCounter = 0;
 		Time.timeScale = 1f;
 	}
 	

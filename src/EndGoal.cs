@@ -64,7 +64,7 @@ public class EndGoal : MonoBehaviour {
 	IEnumerator SpinLockCyl(){
 		float count = 100f;
 		float angle = 0;
-		for(float i = 0; i < count; i++){
+		for(float i = 0; i <= count; i++){
 			angle = Mathf.Lerp (0f, 180, i/count);
 			pipeParent.transform.localEulerAngles = new Vector3(0,0,angle);
 			yield return new WaitForSeconds (Time.fixedDeltaTime);

@@ -30,7 +30,7 @@ public class PlayerSkills : MonoBehaviour
         // This is the per-level step across 12 steps between min and max. For hacking, (12.5 -
         // 7.5) / 12 is about 0.417.
         hackX = (hackMax - hackMin)/12.0f;
-        hackA = hackMin - hackA;
+        hackA = hackMin - hackX;
 
         float rechargeMax = 15.0f;
         float rechargeMin = 7.0f;

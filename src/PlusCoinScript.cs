@@ -65,10 +65,11 @@ public class PlusCoinScript : MonoBehaviour
         PlayerPrefs.SetInt("surveyPoints", PlayerPrefs.GetInt("surveyPoints") + 1);
         PlayerPrefs.SetInt(saveString, 1);
 
+        Vector3 startPos = childMeshObj_trans.transform.position;
         for (float i = 1; i > 0; i -= 0.002f)
         {
             childMeshObj_trans.localScale = new Vector3(i, i, i);
-            childMeshObj_trans.transform.position = Vector3.Lerp(childMeshObj_trans.transform.position - new Vector3(0, -2, 0), childMeshObj_trans.transform.position, i);
+            childMeshObj_trans.transform.position = Vector3.Lerp(startPos - new Vector3(0, -2, 0), startPos, i);
             canvas_text.color = new Color(1, 1, 1, i);
             yield return new WaitForFixedUpdate();
         }

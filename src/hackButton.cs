@@ -94,7 +94,7 @@ public class hackButton : MonoBehaviour {
         if (Time.timeScale > 0) {
             iconTimer += Time.deltaTime;
             if (iconTimer > timerChangeRate) {
-                image_comp.sprite = mobileHack;
+                image_comp.sprite = onMobile ? mobileHack : desktopHack;
                 image_comp.color = altColor;
             } else {
                 image_comp.sprite = hackOpen;
