@@ -248,7 +248,6 @@ public class enemySc : MonoBehaviour
         notifiedNearBot = gameObject;
 
         hardMode = PlayerPrefs.GetInt("easyModeZero_hardModeOne") == 1 ? true : false;
-        hardMode = true;
 
         levelNum = PlayerPrefs.GetInt("combinedLoadPoint");
     }

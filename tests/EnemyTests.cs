@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.AI;
 using Xunit;
 
 // Job 16: stealth enemies patrol between their targets, see the player, chase it and kill it.
@@ -11,6 +12,7 @@ public class EnemyTests : World
 		Vector3 a = new Vector3(-12, 1, 10), b = new Vector3(12, 1, 10);
 		Level l = Level.Build(_ => enemy = Level.Enemy(a, b));
 		Light light = enemy.spotlight.GetComponent<Light>();
+		NavMeshAgent agent = enemy.GetComponent<NavMeshAgent>();
 
 		bool atA = false, atB = false;
 		for (int i = 0; i < 1500 && !(atA && atB); i++)
@@ -19,6 +21,7 @@ public class EnemyTests : World
 			atA |= Vector3.Distance(enemy.transform.position, a) < 1.1f;
 			atB |= Vector3.Distance(enemy.transform.position, b) < 1.1f;
 			Assert.Equal(Color.white, light.color);
+			Assert.True(agent.speed < 1.9f, "easy mode (the saved default) patrols at most 1.7 x 1.1, not " + agent.speed);
 		}
 		Assert.True(atA && atB, "visited A " + atA + ", B " + atB);
 		Assert.True(l.player.alive);
