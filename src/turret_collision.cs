@@ -246,7 +246,7 @@ public class turret_collision : MonoBehaviour
            
 
         }
-        else{
+        else if(!hacked){
             hackLR.startColor=Color.clear;
             hackLR.endColor=Color.clear;
             hackSprite_comp.color = Color.clear;

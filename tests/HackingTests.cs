@@ -40,6 +40,7 @@ public class HackingTests : World
 			autoHack = b.GetComponent<Button>();
 		});
 		LineRenderer laser = turret.GetComponent<LineRenderer>();
+		turret.hacked_asource.clip = AudioClip.Create("Hacked", 44100 * 3, 1, 44100, false);
 		Image holdGraphic = l.hack.transform.GetChild(1).GetComponent<Image>();
 		EngineHost.Step();
 		Assert.False(holdGraphic.enabled);
@@ -61,7 +62,9 @@ public class HackingTests : World
 
 		// walk into the beam: the hacked turret holds fire until its 10 s are up
 		l.input.raycastPoint = new Vector3(2.5f, 1, 4);
-		EngineHost.Step(50 * 8);
+		EngineHost.Step(50);
+		Assert.True(turret.hacked_asource.time > 0.9f, "the hacked sound plays through, at " + turret.hacked_asource.time);
+		EngineHost.Step(50 * 7);
 		Assert.True(l.player.alive);
 		StepUntil(() => !l.player.alive, 50 * 2);
 		Assert.Equal(Color.red, laser.startColor);
