@@ -485,6 +485,8 @@ public class Edit_boxes : MonoBehaviour {
                 droneCubes.Add(bCube);
             }
         }
+        turretCubes.Sort((a, b) => turret_list.IndexOf(a.transform.position).CompareTo(turret_list.IndexOf(b.transform.position)));
+        droneCubes.Sort((a, b) => drone_list.IndexOf(a.transform.position).CompareTo(drone_list.IndexOf(b.transform.position)));
         foreach (GameObject g in labels_list) {
             if (obstacle_list.Contains(g.GetComponent<RectTransform>().anchoredPosition3D)) {
                 g.GetComponent<Text>().text = "O";
@@ -664,7 +666,6 @@ public class Edit_boxes : MonoBehaviour {
                 }
             }
             if (notOverlap) {
-                turret_list.Add(new Vector3(rTurretPos.x, 0, rTurretPos.y));
                 float randomValue = Mathf.Floor(Random.Range(0f, 4f)) * 90;
                 turretAngles_list.Add(randomValue);
                 float distance = 1000;
@@ -676,6 +677,7 @@ public class Edit_boxes : MonoBehaviour {
                         distance = Vector2.Distance(rTurretPos, currentVec);
                     }
                 }
+                turret_list.Add(masterList[closestIndex]);
                 Remove_CreatePerimeter(masterList, closestIndex);
                 numTurrets++;
             }

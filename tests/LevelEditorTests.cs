@@ -165,4 +165,35 @@ public class LevelEditorTests : World
 		Assert.Equal("", PlayerPrefs.GetString("level0"));
 		Assert.Empty(EngineHost.Exceptions);
 	}
+
+	static void LineEnds(Vector3 cell, Vector3 end)
+	{
+		Assert.True(Vector3.Distance(end, CubeAt(cell).GetComponent<LineRenderer>().GetPosition(1)) < 0.01f, "line from " + cell);
+	}
+
+	// A saved level's turrets and drone pairs keep their own cells, angles and partners though the grid lists
+	// them in another order; a randomized turret stands on a cell of the grid.
+	[Fact]
+	public void TurretsAndDronesKeepTheirOwnCellsWhenLoadedOrRandomized()
+	{
+		PlayerPrefs.SetString("currentEditorLevel", "level0");
+		PlayerPrefs.SetString("level0", "!\n!\n!\n(8.0, 0.8, 8.0)\n(-8.0, 0.8, -8.0)\n(6.0, 0.8, -6.0)\n(-6.0, 0.8, 6.0)\n!\n"
+			+ "(4.0, 0.8, -2.0)\n(-4.0, 0.8, 2.0)\n!\n90\n0\n");
+		EngineHost.RegisterScene("LevelEditor", 5, BuildEditor);
+		SceneManager.LoadScene("LevelEditor");
+		EngineHost.Step();
+		LineEnds(new Vector3(4f, 0.8f, -2f), new Vector3(14f, 0.8f, -2f));
+		LineEnds(new Vector3(-4f, 0.8f, 2f), new Vector3(-4f, 0.8f, 12f));
+		LineEnds(new Vector3(-8f, 0.8f, -8f), new Vector3(8f, 0.8f, 8f));
+		LineEnds(new Vector3(-6f, 0.8f, 6f), new Vector3(6f, 0.8f, -6f));
+
+		MakeUI<Text>("TerminalCounter").text = "10";
+		Edit_boxes grid = Object.FindObjectOfType<Edit_boxes>();
+		int tries = 0;
+		do grid.Randomize(); while (grid.turret_list.Count == 0 && ++tries < 20);
+		Vector3 turret = grid.turret_list[0];
+		Assert.Equal("t", LabelAt(turret).text);
+		Assert.Same(CubeAt(turret), grid.turretCubes[0]);
+		Assert.Empty(EngineHost.Exceptions);
+	}
 }
