@@ -208,7 +208,7 @@ public class Reflector : MonoBehaviour {
             }
             
         } else {
-            laserOrig_script.Add_ReflectedPosToList(Vector3.Reflect(hitPoint-rayOrigin, normal) * 100f);
+            laserOrig_script.Add_ReflectedPosToList(hitPoint + ray.direction * maxDist);
         }
     }
 

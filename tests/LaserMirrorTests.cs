@@ -88,6 +88,8 @@ public class LaserMirrorTests : World
 		Build();
 		EngineHost.Step(60);
 		Assert.False(receiver.laserReached);
+		Vector3 beamEnd = laser.GetComponent<LineRenderer>().GetPosition(2);
+		Assert.True(Vector3.Distance(beamEnd, new Vector3(101.5f, 1, 1.5f)) < 0.2f, "the beam ends 100 past the mirror, not at " + beamEnd);
 		Assert.False(exit.unlocked);
 
 		// The player, standing by the tripod, presses the rotate button.
