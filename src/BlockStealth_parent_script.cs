@@ -555,7 +555,7 @@ public class BlockStealth_parent_script : MonoBehaviour {
         }
     }
     private IEnumerator Start_Timer() {
-        while (sideGoalScore == 0) {
+        while (sideGoalScore == 0 && !killed) {
             yield return new WaitForSecondsRealtime(0.016666668f);
 
         }
@@ -569,7 +569,9 @@ public class BlockStealth_parent_script : MonoBehaviour {
             yield return new WaitForSecondsRealtime(0.016666668f);
         }
 
-
+        if (!killed && !unlocked) {
+            StartCoroutine(ResetCoroutine());
+        }
 
 
     }
@@ -1106,6 +1108,11 @@ public class BlockStealth_parent_script : MonoBehaviour {
         foreach (MovingEnemy me in movingEnemies) {
             me.ResetStartEndPos(topRows.Count - 2);
         }
+
+        death_timer = 0;
+        timer_block.fillAmount = 1;
+        SetTimerText();
+        StartCoroutine(Start_Timer());
 
 
 

@@ -105,7 +105,8 @@ public class TerminalTests : World
 
 	// Plays the grid with swipes: each swipe moves the player one cell (wrapping at the edges) and the enemy
 	// blocks one step, so it walks the shortest way to the nearest goal through cells no enemy block can reach.
-	static void PlayGrid(BlockStealth_parent_script b)
+	// It stops when the grid unlocks or stop (if given) holds.
+	static void PlayGrid(BlockStealth_parent_script b, Func<bool> stop = null)
 	{
 		Transform g = b.transform;
 		RectTransform[] cells = g.Cast<Transform>().Where(t => t.name == "Block(Clone)").Cast<RectTransform>().ToArray();
@@ -117,7 +118,7 @@ public class TerminalTests : World
 		Vector2[] swipes = { new Vector2(0, 200), new Vector2(0, -200), new Vector2(-200, 0), new Vector2(200, 0) };
 		Func<(int x, int y), int, (int x, int y)> step = (p, d) => ((p.x + dirs[d].x + n) % n, (p.y + dirs[d].y + n) % n);
 
-		for (int moves = 0; moves < 400 && !b.unlocked; moves++)
+		for (int moves = 0; moves < 400 && !b.unlocked && !(stop != null && stop()); moves++)
 		{
 			Assert.False(b.killed);
 			// the cells the enemy blocks can reach this turn
@@ -212,6 +213,30 @@ public class TerminalTests : World
 		Assert.True(goal.unlocked);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(l.canvas.activeSelf);
+		Assert.Empty(EngineHost.Exceptions);
+	}
+
+	// The clock (30 s in easy mode) starts with the first goal eaten; when it runs out the round is lost like a
+	// catch, and the round after starts with a full clock.
+	[Fact]
+	public void RunningOutOfTimeLosesTheRoundAndTheNextStartsWithAFullClock()
+	{
+		UnityEngine.Random.InitState(7);
+		PlayerPrefs.SetInt("DoorTerminal", 1);
+		PlayerPrefs.SetInt("combinedLoadPoint", 5);
+		EngineHost.RegisterScene("InfoTerminal", 10, InfoTerminal);
+		SceneManager.LoadScene("InfoTerminal");
+		EngineHost.Step(60);
+		BlockStealth_parent_script grid = UnityEngine.Object.FindObjectOfType<BlockStealth_parent_script>();
+		Assert.Equal("30.00", grid.timerText.text);
+		// the station's camera has turned to the grid (the level's camera would do it)
+		grid.GetComponentInParent<InfoStation_Canvas_script>().readyToPlay = true;
+		PlayGrid(grid, () => grid.timerText.text != "30.00");
+		Assert.False(grid.unlocked);
+
+		StepUntil(() => grid.killed, 1900);
+		StepUntil(() => !grid.killed, 1300);
+		Assert.Equal("30.00", grid.timerText.text);
 		Assert.Empty(EngineHost.Exceptions);
 	}
 }
