@@ -77,7 +77,7 @@ public class SecurityTerminal_Infinite : MonoBehaviour {
 
 		// Only one wall, the Wall-tagged object nearest the path's last corner, is removed per
 		// call. Removal repeats each frame until the path completes or 10 seconds pass.
-		if(path.status != UnityEngine.AI.NavMeshPathStatus.PathComplete){
+		if(path.status != UnityEngine.AI.NavMeshPathStatus.PathComplete && path.corners.Length > 0){
 			GameObject walltodestroy = null;
 			float minDist=10000;
 			foreach(GameObject wall in GameObject.FindGameObjectsWithTag("Wall")){
@@ -88,9 +88,11 @@ public class SecurityTerminal_Infinite : MonoBehaviour {
 				}
 			}
 			
-			print("terminal wall destroyed");
-			Debug.DrawLine(walltodestroy.transform.position,walltodestroy.transform.position + new Vector3(0,2,0),Color.red,10);
-			DestroyImmediate(walltodestroy);
+			if(walltodestroy != null){
+				print("terminal wall destroyed");
+				Debug.DrawLine(walltodestroy.transform.position,walltodestroy.transform.position + new Vector3(0,2,0),Color.red,10);
+				DestroyImmediate(walltodestroy);
+			}
 		}
 	}
 }

@@ -180,7 +180,7 @@ public class Teleporter : MonoBehaviour {
         NavMesh.CalculatePath(beginPath, endPath, NavMesh.AllAreas, path);
 
         // When no complete path exists, the last corner marks where the partial path stops short.
-        if (path.status != NavMeshPathStatus.PathComplete) {
+        if (path.status != NavMeshPathStatus.PathComplete && path.corners.Length > 0) {
             print("path sucks for exit");
             // destroy the wall closest to where the path ends
             GameObject closestWall = null;
