@@ -88,6 +88,9 @@ public class Reflector : MonoBehaviour {
             for (int i = 0; i < (angles.Length-1); i++) {
                 angles[i] = angles[i + 1];
                 pastRotating[i] = pastRotating[i + 1];
+                pastInitY[i] = pastInitY[i + 1];
+                pastDestY[i] = pastDestY[i + 1];
+                pastCoroutineTime[i] = pastCoroutineTime[i + 1];
             }
         }
     }
@@ -118,11 +121,6 @@ public class Reflector : MonoBehaviour {
         pastInitY[pastInitY.Length - 1] = initY;
         pastDestY[pastDestY.Length - 1] = destY;
         pastCoroutineTime[pastCoroutineTime.Length - 1] = coroutineTime;
-        for (int i = 0; i < pastInitY.Length-1; i++) {
-            pastInitY[i] = pastInitY[i+1];
-            pastDestY[i] = pastDestY[i + 1];
-            pastCoroutineTime[i] = pastCoroutineTime[i + 1];
-        }
     }
 
     void Reset() {
@@ -241,7 +239,7 @@ public class Reflector : MonoBehaviour {
 
             laserOrig_script.SetLaserColor(clearColor);
 
-            SaveRotationData(transform.localEulerAngles.y, endY, i);
+            SaveRotationData(startY, endY, i);
 
             yield return new WaitForSecondsRealtime(sixtyFPSTIme);
         }
@@ -341,7 +339,7 @@ public class Reflector : MonoBehaviour {
 
             laserOrig_script.SetLaserColor(clearColor);
 
-            SaveRotationData(transform.localEulerAngles.y, endY, i);
+            SaveRotationData(startY, endY, i);
 
             yield return new WaitForFixedUpdate();
         }

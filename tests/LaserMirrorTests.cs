@@ -100,6 +100,22 @@ public class LaserMirrorTests : World
 		StepUntil(() => !mirror.return_rotating(), 400);
 		Assert.Equal(225f, mirror.transform.localEulerAngles.y, 1);
 
+		// Two seconds on, rewind the world to 200 steps back, mid-turn, and leave the rewind: the turn goes on
+		// from there.
+		EngineHost.Step(100);
+		level.rewindButton.onClick.Invoke();
+		EngineHost.Step(2);
+		int frames = level.input.GetPastFrames();
+		level.recallSlider2.value = (frames - 201f) / (frames - 1f);
+		EngineHost.Step(20);
+		float recalled = mirror.transform.localEulerAngles.y;
+		Assert.InRange(recalled, 140f, 220f);
+		level.rewindButton.onClick.Invoke();
+		EngineHost.Step();
+		Assert.InRange(mirror.transform.localEulerAngles.y, recalled - 2f, recalled + 2f);
+		StepUntil(() => !mirror.return_rotating(), 400);
+		Assert.Equal(225f, mirror.transform.localEulerAngles.y, 1);
+
 		StepUntil(() => receiver.laserReached, 100);
 		EngineHost.Step(3);
 		Assert.True(laser.Laser_Puzzle_Complete());
