@@ -361,7 +361,6 @@ public class BlockStealth_parent_script : MonoBehaviour {
             instruction_text.color = Color.Lerp(instruction_text.color, Color.clear, Time.unscaledDeltaTime / 2.0f);
         }
 
-        instruction_text.color = Color.white;
         for (int i = 0; i < instructionGraphic_imgs.Length; i++) {
             instructionGraphic_imgs[i].color = instruction_text.color;
         }

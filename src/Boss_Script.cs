@@ -31,9 +31,7 @@ public class Boss_Script : MonoBehaviour {
 			var distnace = Vector3.Distance (transform.position, player.transform.position);
 			if (distnace < 10f) {
 				speed = 12f;
-			}
-
-			if (transform.position.x < player.transform.position.x) {
+			} else if (transform.position.x < player.transform.position.x) {
 				speed = Random.Range (8.5f, 10f);
 			} else {
 				speed = 12f;

@@ -146,7 +146,7 @@ public class Centrifuge_script : MonoBehaviour {
 		
 		
 		audioCoolOff += Time.fixedDeltaTime;
-		if (spinSpeed > prevSpinSpeed && audioCoolOff > 12.0f) {
+		if (spinSpeed > prevSpinSpeed && audioCoolOff > audioCoolOffThresh) {
 
 						if (total.isPlaying) {
 								total.time = 0;

@@ -289,7 +289,6 @@ public class WheelyBoss_script : MonoBehaviour {
 			float temp = (timer - 9f) * 2;
 			transform.position = Vector3.Lerp (transform.position, landingPosition, temp);
 			particleSys.Stop();
-			cameraShaken = false;
 		}
 		if (timer >= 9.3f && cameraShaken == false) {
 			landingParticleSys.Play ();

@@ -917,7 +917,8 @@ public class enemySc : MonoBehaviour
             movementDir = player.gameObject.transform.position - transform.position;
             FaceMovingDirection(20f);
         }
-        destinationPrint = agent.destination;
+        if (agent.enabled)
+            destinationPrint = agent.destination;
     }
 
 
