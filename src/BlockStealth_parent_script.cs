@@ -361,7 +361,6 @@ public class BlockStealth_parent_script : MonoBehaviour {
             instruction_text.color = Color.Lerp(instruction_text.color, Color.clear, Time.unscaledDeltaTime / 2.0f);
         }
 
-        instruction_text.color = Color.white;
         for (int i = 0; i < instructionGraphic_imgs.Length; i++) {
             instructionGraphic_imgs[i].color = instruction_text.color;
         }
@@ -555,7 +554,7 @@ public class BlockStealth_parent_script : MonoBehaviour {
         }
     }
     private IEnumerator Start_Timer() {
-        while (sideGoalScore == 0) {
+        while (sideGoalScore == 0 && !killed) {
             yield return new WaitForSecondsRealtime(0.016666668f);
 
         }
@@ -569,7 +568,9 @@ public class BlockStealth_parent_script : MonoBehaviour {
             yield return new WaitForSecondsRealtime(0.016666668f);
         }
 
-
+        if (!killed && !unlocked) {
+            StartCoroutine(ResetCoroutine());
+        }
 
 
     }
@@ -1106,6 +1107,11 @@ public class BlockStealth_parent_script : MonoBehaviour {
         foreach (MovingEnemy me in movingEnemies) {
             me.ResetStartEndPos(topRows.Count - 2);
         }
+
+        death_timer = 0;
+        timer_block.fillAmount = 1;
+        SetTimerText();
+        StartCoroutine(Start_Timer());
 
 
 

@@ -248,7 +248,6 @@ public class enemySc : MonoBehaviour
         notifiedNearBot = gameObject;
 
         hardMode = PlayerPrefs.GetInt("easyModeZero_hardModeOne") == 1 ? true : false;
-        hardMode = true;
 
         levelNum = PlayerPrefs.GetInt("combinedLoadPoint");
     }
@@ -918,7 +917,8 @@ public class enemySc : MonoBehaviour
             movementDir = player.gameObject.transform.position - transform.position;
             FaceMovingDirection(20f);
         }
-        destinationPrint = agent.destination;
+        if (agent.enabled)
+            destinationPrint = agent.destination;
     }
 
 

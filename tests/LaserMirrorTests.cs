@@ -93,6 +93,8 @@ public class LaserMirrorTests : World
 		Build();
 		EngineHost.Step(60);
 		Assert.False(receiver.laserReached);
+		Vector3 beamEnd = laser.GetComponent<LineRenderer>().GetPosition(2);
+		Assert.True(Vector3.Distance(beamEnd, new Vector3(101.5f, 1, 1.5f)) < 0.2f, "the beam ends 100 past the mirror, not at " + beamEnd);
 		Assert.False(exit.unlocked);
 
 		// The player, standing by the tripod, presses the rotate button.
@@ -100,6 +102,22 @@ public class LaserMirrorTests : World
 		EngineHost.Step();
 		EngineHost.SetButton("Fire1", false);
 		Assert.True(mirror.return_rotating());
+		StepUntil(() => !mirror.return_rotating(), 400);
+		Assert.Equal(225f, mirror.transform.localEulerAngles.y, 1);
+
+		// Two seconds on, rewind the world to 200 steps back, mid-turn, and leave the rewind: the turn goes on
+		// from there.
+		EngineHost.Step(100);
+		level.rewindButton.onClick.Invoke();
+		EngineHost.Step(2);
+		int frames = level.input.GetPastFrames();
+		level.recallSlider2.value = (frames - 201f) / (frames - 1f);
+		EngineHost.Step(20);
+		float recalled = mirror.transform.localEulerAngles.y;
+		Assert.InRange(recalled, 140f, 220f);
+		level.rewindButton.onClick.Invoke();
+		EngineHost.Step();
+		Assert.InRange(mirror.transform.localEulerAngles.y, recalled - 2f, recalled + 2f);
 		StepUntil(() => !mirror.return_rotating(), 400);
 		Assert.Equal(225f, mirror.transform.localEulerAngles.y, 1);
 
