@@ -32,6 +32,19 @@ public class CheckpointTests : World
 		return s;
 	}
 
+	// A level with the checkpoints and the scene parent that streams the split zones around the player.
+	static Level Streamed()
+	{
+		return Level.Build(x => {
+			Checkpoints(x);
+			GameObject sceneParent = new GameObject("SceneParent");
+			sceneParent.tag = "SceneParent";
+			SceneParent sp = sceneParent.AddComponent<SceneParent>();
+			sp.cam_input_script = x.input;
+			sp.playerScript = x.player;
+		});
+	}
+
 	static bool Loaded(int zone)
 	{
 		return SceneManager.GetSceneByName("split_" + zone).isLoaded;
@@ -58,14 +71,7 @@ public class CheckpointTests : World
 			});
 		}
 		PlayerPrefs.SetInt("combinedLoadPoint", 1);
-		Level l = Level.Build(x => {
-			Checkpoints(x);
-			GameObject sceneParent = new GameObject("SceneParent");
-			sceneParent.tag = "SceneParent";
-			SceneParent sp = sceneParent.AddComponent<SceneParent>();
-			sp.cam_input_script = x.input;
-			sp.playerScript = x.player;
-		});
+		Level l = Streamed();
 		EngineHost.Step();
 		Assert.Equal(new Vector3(-5, 1, 0), l.player.transform.position);
 		Assert.True(Loaded(0) && Loaded(1) && Loaded(2));
@@ -128,14 +134,7 @@ public class CheckpointTests : World
 		for (int i = 0; i < 3; i++)
 			EngineHost.RegisterScene("split_" + i, 20 + i);
 		PlayerPrefs.SetInt("combinedLoadPoint", 1);
-		Level l = Level.Build(x => {
-			Checkpoints(x);
-			GameObject sceneParent = new GameObject("SceneParent");
-			sceneParent.tag = "SceneParent";
-			SceneParent sp = sceneParent.AddComponent<SceneParent>();
-			sp.cam_input_script = x.input;
-			sp.playerScript = x.player;
-		});
+		Level l = Streamed();
 		EngineHost.Step();
 		l.input.raycastPoint = new Vector3(-15, 1, 0);
 		StepUntil(() => !Loaded(2), 300);

@@ -117,16 +117,23 @@ public class ServerJobsTests : World
 		Assert.True(credits.submitButton.interactable);
 	}
 
-	[Fact]
-	public void SearchImagesBecomeAsciiText()
+	// The ASCII screen, its text and picture set before it wakes.
+	static WebToAscii Ascii()
 	{
-		StartServer();
 		GameObject go = new GameObject("WebToAscii");
 		go.SetActive(false);
 		WebToAscii ascii = go.AddComponent<WebToAscii>();
 		ascii.textComp = MakeUI<Text>("Ascii");
 		ascii.imgComp = MakeUI<Image>("Picture");
 		go.SetActive(true);
+		return ascii;
+	}
+
+	[Fact]
+	public void SearchImagesBecomeAsciiText()
+	{
+		StartServer();
+		WebToAscii ascii = Ascii();
 
 		StepUntilAnswered(() => ascii.imgComp.sprite != null);
 
@@ -148,12 +155,7 @@ public class ServerJobsTests : World
 	[Fact]
 	public void SearchWithNoServerShowsNoPicture()
 	{
-		GameObject go = new GameObject("WebToAscii");
-		go.SetActive(false);
-		WebToAscii ascii = go.AddComponent<WebToAscii>();
-		ascii.textComp = MakeUI<Text>("Ascii");
-		ascii.imgComp = MakeUI<Image>("Picture");
-		go.SetActive(true);
+		WebToAscii ascii = Ascii();
 
 		EngineHost.Step(10);
 
