@@ -46,24 +46,24 @@ public class TrippyArea : MonoBehaviour {
 
         box_col = GetComponent<BoxCollider>();
 
-        var temp3 = new System.Collections.Generic.List<GameObject>();
-        var temp4 = new System.Collections.Generic.List<GameObject>();
+        var hiddenChildren = new System.Collections.Generic.List<GameObject>();
+        var birds = new System.Collections.Generic.List<GameObject>();
         for (int i = 0; i < transform.childCount; i++)
         {
             // Children whose names contain "bird" stay visible; all others are hidden and kept in
             // children_distance so the event can reveal them later.
             if (transform.GetChild(i).gameObject.name.Contains("bird"))
             {
-                temp4.Add(transform.GetChild(i).gameObject);
+                birds.Add(transform.GetChild(i).gameObject);
             }
             else
             {
-                temp3.Add(transform.GetChild(i).gameObject);
+                hiddenChildren.Add(transform.GetChild(i).gameObject);
                 transform.GetChild(i).gameObject.SetActive(false);
             }
         }
-        children_distance = temp3.ToArray();
-        bird_distance = temp4.ToArray();
+        children_distance = hiddenChildren.ToArray();
+        bird_distance = birds.ToArray();
         player =  GameObject.FindGameObjectWithTag("Player");
 		g_maruta_scripts = FindObjectsOfType<graveyard_maruta>();
     }
