@@ -109,9 +109,9 @@ public class Playground_WholeScript : MonoBehaviour
         // scan with the flag false, so all limbs must report true in the same pass.
         while (jittery_marutas_unlocked == false)
         {
-            foreach (Limb_Jerking_script line in limb_jerking_scripts)
+            foreach (Limb_Jerking_script limb in limb_jerking_scripts)
             {
-                if (line.Get_ShakeIt() == true)
+                if (limb.Get_ShakeIt() == true)
                     jittery_marutas_unlocked = true;
                 else
                 {
@@ -140,9 +140,9 @@ public class Playground_WholeScript : MonoBehaviour
         if (stateNum_arg == 1)
         {
             playgroundLighting.intensity = 0.0f;
-            foreach (GameObject script in normal_playgroundMarutas)
+            foreach (GameObject maruta in normal_playgroundMarutas)
             {
-                script.SetActive(false);
+                maruta.SetActive(false);
             }
             // A near clip of 800 hides almost everything close to the camera, blanking the view
             // while the light is off.
