@@ -158,12 +158,12 @@ public class Rewind_GlitchTutorial : MonoBehaviour {
 		mr.enabled = false;
 		b_collider.enabled = false;
 
-		bool someBool = true;
+		bool tutorialRunning = true;
 		float deathTimer = 0;
 		bool robotPosResetted = false;
 		bool deathResetNeeded = false;
 		bool rewindValuesChanged_forTutorial = false;
-		while (someBool) {
+		while (tutorialRunning) {
 			// move the robot back while the player is dead
 			if (player_script.alive == false) {
 				enemySc_target1.position = transform.position + new Vector3 (13, 0, 0);
@@ -225,7 +225,7 @@ public class Rewind_GlitchTutorial : MonoBehaviour {
 				rewind_tuto_arrowGroup.SetActive (false);
 				input_script.Stop_rewindTutorial ();
 
-				someBool = false;
+				tutorialRunning = false;
 
 			}
 			yield return new WaitForSecondsRealtime (0.03f);
