@@ -79,8 +79,7 @@ LocalizationManager.LocalizeWord_ByInt (PlayerPrefs.GetString ("language"), 58)
                     partialString[c] = stringBroken[c];
                 }
 
-                string partialString_strig = new string(partialString);
-                text_comp.text = partialString_strig;
+                text_comp.text = new string(partialString);
                 yield return new WaitForSeconds(letterWaitTime);
             }
             yield return new WaitForSeconds(2.0f);
