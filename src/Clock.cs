@@ -27,7 +27,7 @@ public class Clock : MonoBehaviour
     void Start ()
     {
         mf = GetComponent<MeshFilter>();
-        mesh = Instantiate(mf.mesh) as Mesh;
+        mesh = Instantiate(mf.mesh);
         origVertices = new Vector3[mesh.vertices.Length];
         newVertices = new Vector3[mesh.vertices.Length];
         counterNums = new float[mesh.vertices.Length];

@@ -54,7 +54,7 @@ public class FloorVines : MonoBehaviour
 		{
 			// The radius narrows linearly with progress; at i = 50 of 100 it is 0.5 + (0.1 - 0.5)
 			// * 0.5 = 0.3.
-			radius = Mathf.Lerp(startRadius, endRadius, (float)i / (float)vertexCount);
+			radius = Mathf.Lerp(startRadius, endRadius, (float)i / vertexCount);
 			tr.vertices[i] = new TubeRenderer.TubeVertex(tempPosition, radius, Color.red);
 
 			// Copying the newest vertex over every later slot collapses the unbuilt part of the

@@ -36,7 +36,7 @@ public class HK_camera_tracking : MonoBehaviour {
         z = Mathf.Clamp(z, -150, -14);
 
         if (!followPlayerCam) {
-            transform.position = new Vector3(0, (float)22.4, z);
+            transform.position = new Vector3(0, 22.4f, z);
         }
 
         if (z == -14 && !followPlayerCam) {

@@ -11,7 +11,7 @@ public class lampPost_parent : MonoBehaviour {
             for (int j = 0; j < 2; j++) {
 
                 if (j == 0) {
-                    GameObject clone = (GameObject)Instantiate(lampPost_prefab);
+                    GameObject clone = Instantiate(lampPost_prefab);
                     clone.transform.position = new Vector3(-63, 38.7f, i);
                     clone.transform.eulerAngles = new Vector3(0, 180, 90);
 
@@ -21,7 +21,7 @@ public class lampPost_parent : MonoBehaviour {
                 }
 
                 if (j == 1) {
-                    GameObject clone = (GameObject)Instantiate(lampPost_prefab);
+                    GameObject clone = Instantiate(lampPost_prefab);
                     clone.transform.position = new Vector3(63, 38.7f, i);
                     clone.transform.eulerAngles = new Vector3(0, 0, 90);
 
@@ -38,7 +38,7 @@ public class lampPost_parent : MonoBehaviour {
             for (int j = 0; j < 2; j++) {
 
                 if (j == 0) {
-                    GameObject clone = (GameObject)Instantiate(tree_prefab);
+                    GameObject clone = Instantiate(tree_prefab);
                     clone.transform.position = new Vector3(-71.5f, 0, i);
                     clone.transform.eulerAngles = new Vector3(0, Random.Range(0f, 360f), 0);
 
@@ -48,7 +48,7 @@ public class lampPost_parent : MonoBehaviour {
                 }
 
                 if (j == 1) {
-                    GameObject clone = (GameObject)Instantiate(tree_prefab);
+                    GameObject clone = Instantiate(tree_prefab);
                     clone.transform.position = new Vector3(71.5f, 0, i);
                     clone.transform.eulerAngles = new Vector3(0, Random.Range(0f, 360f), 0);
 

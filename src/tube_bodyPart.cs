@@ -45,7 +45,7 @@ public class tube_bodyPart : MonoBehaviour {
 			if (a % jointMultiplier == 0) {
 				pos = joints [a / jointMultiplier].transform.position;
 			} else {
-				pos = Vector3.Lerp (joints [a / jointMultiplier].transform.position, joints [a / jointMultiplier + 1].transform.position, ((float)a % (float)jointMultiplier) / (jointMultiplier));
+				pos = Vector3.Lerp (joints [a / jointMultiplier].transform.position, joints [a / jointMultiplier + 1].transform.position, ((float)a % jointMultiplier) / (jointMultiplier));
 			}
 
 			tr.vertices [a] = new TubeRenderer.TubeVertex (pos + randomOffset [a] * offsetRadius, (radius * (0.4f * (tr.vertices.Length - a))), color);
