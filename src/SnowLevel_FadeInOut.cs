@@ -27,7 +27,7 @@ public class SnowLevel_FadeInOut : MonoBehaviour
             for (float i = 1; i >= 0; i -= 0.005f)
             {
                 endWhite.color = new Color(1, 1, 1, i);
-                yield return new WaitForSecondsRealtime(0.016666668f);
+                yield return new WaitForSecondsRealtime(1f / 60f);
             }
         }
         endWhite.color = Color.clear;
@@ -39,7 +39,7 @@ public class SnowLevel_FadeInOut : MonoBehaviour
         while (playerDistToEnd > 3)
         {
             playerDistToEnd = Vector3.Distance(endPos, player.transform.position);
-            yield return new WaitForSecondsRealtime(0.033333335f);
+            yield return new WaitForSecondsRealtime(1f / 30f);
         }
 
         endWhite.enabled = true;
@@ -48,7 +48,7 @@ public class SnowLevel_FadeInOut : MonoBehaviour
             for (float i = 0; i <= 1; i += 0.005f)
             {
                 endWhite.color = new Color(0, 0, 0, i);
-                yield return new WaitForSecondsRealtime(0.016666668f);
+                yield return new WaitForSecondsRealtime(1f / 60f);
             }
         }
         yield return new WaitForSecondsRealtime(1f);

@@ -61,7 +61,7 @@ public class tuto_3d_item : MonoBehaviour
         for (float i = 0; i <= 1; i += 0.08f)
         {
             tutoRect.localScale = Vector3.one * i;
-            yield return new WaitForSecondsRealtime(0.0166666668f);
+            yield return new WaitForSecondsRealtime(1f / 60f);
         }
 
         tutoRect.localScale = Vector3.one;
@@ -92,7 +92,7 @@ public class tuto_3d_item : MonoBehaviour
         for (float i = 1; i >= 0; i -= 0.08f)
         {
             tutoRect.localScale = Vector3.one * i;
-            yield return new WaitForSecondsRealtime(0.0166666668f);
+            yield return new WaitForSecondsRealtime(1f / 60f);
         }
 
         tutoRect.localScale = Vector3.zero;
