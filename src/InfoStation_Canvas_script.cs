@@ -443,8 +443,8 @@ public class InfoStation_Canvas_script : MonoBehaviour
 			StartCoroutine (UnLoadCoroutine());
 			if (atStartMenuScene)
 			{
-				StartMenu_Cam startMenu_script = GameObject.FindObjectOfType<StartMenu_Cam> ();
-				startMenu_script.BackToStart_FromInfoStation ();
+				StartMenu_Cam startMenuCam = GameObject.FindObjectOfType<StartMenu_Cam> ();
+				startMenuCam.BackToStart_FromInfoStation ();
 			} 
 			else
 			{
