@@ -37,16 +37,16 @@ public class QuitScene : MonoBehaviour
         }
 
 
-        Input_script script = GameObject.FindObjectOfType<Input_script>();
-        if (script != null)
+        Input_script inputScript = GameObject.FindObjectOfType<Input_script>();
+        if (inputScript != null)
         {
-            script.Local_Global_string_localize();
+            inputScript.Local_Global_string_localize();
         }
 
-        StartMenu_Cam script2 = GameObject.FindObjectOfType<StartMenu_Cam>();
-        if (script2 != null)
+        StartMenu_Cam startMenuCam = GameObject.FindObjectOfType<StartMenu_Cam>();
+        if (startMenuCam != null)
         {
-            script2.MoveToExtraMenus_NoTransition(false);
+            startMenuCam.MoveToExtraMenus_NoTransition(false);
         }
 
         SceneManager.UnloadScene(gameObject.scene);
