@@ -63,10 +63,10 @@ public class Debug_Setting_Buttons : MonoBehaviour {
         // a language code.
         PlayerPrefs.SetString("language", "EN");
 
-        startMenu_script temp = FindObjectOfType<startMenu_script>();
-        if (temp != null) {
+        startMenu_script startMenu = FindObjectOfType<startMenu_script>();
+        if (startMenu != null) {
             // Recover rump only button
-            temp.Unlock_Level_And_Endless(false);
+            startMenu.Unlock_Level_And_Endless(false);
         }
         
     }
@@ -84,9 +84,9 @@ public class Debug_Setting_Buttons : MonoBehaviour {
         }
         PlayerPrefs.SetInt("Game_Completed", 1);
 
-        startMenu_script temp = FindObjectOfType<startMenu_script>();
-        if(temp != null) {
-            temp.Unlock_Level_And_Endless(true);
+        startMenu_script startMenu = FindObjectOfType<startMenu_script>();
+        if(startMenu != null) {
+            startMenu.Unlock_Level_And_Endless(true);
         }
 
     }
