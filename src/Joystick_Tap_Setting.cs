@@ -29,12 +29,12 @@ public class joystick_tap_setting : MonoBehaviour
 
     void Pressed()
     {
-        string temp = (PlayerPrefs.GetInt("joystick") == 1) ? "TAP TO MOVE" : "VIRTUAL JOYSTICK";
+        string newLabel = (PlayerPrefs.GetInt("joystick") == 1) ? "TAP TO MOVE" : "VIRTUAL JOYSTICK";
 
-        textComp.text = temp;
+        textComp.text = newLabel;
 
-        transform.GetChild(1).gameObject.SetActive(temp == "VIRTUAL JOYSTICK");
-        transform.GetChild(2).gameObject.SetActive(temp != "VIRTUAL JOYSTICK");
+        transform.GetChild(1).gameObject.SetActive(newLabel == "VIRTUAL JOYSTICK");
+        transform.GetChild(2).gameObject.SetActive(newLabel != "VIRTUAL JOYSTICK");
 
 
         PlayerPrefs.SetInt("joystick", 1 - PlayerPrefs.GetInt("joystick"));
