@@ -32,8 +32,8 @@ public class Graphics_Setting : MonoBehaviour
     void ToggleSetting()
     {
         // A missing key reads as 0, so the first click switches to low power.
-        int arg = PlayerPrefs.GetInt("lowPowerMode") == 1 ? 0 : 1;
-        PlayerPrefs.SetInt("lowPowerMode", arg);
+        int newPowerMode = PlayerPrefs.GetInt("lowPowerMode") == 1 ? 0 : 1;
+        PlayerPrefs.SetInt("lowPowerMode", newPowerMode);
 
         if (input_script != null)
         {
