@@ -127,10 +127,10 @@ public class Data_infoTerminal : MonoBehaviour {
         // Reads the saved language each call, so a language change applies to the next file
         // opened. Returns the story paragraph for the zero-based file number followed by two
         // newlines. It also clears the log player and starts loading that file's narration.
-        string temp_lang = PlayerPrefs.GetString("language");
-        string temp = LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.Story, paragraphNum, temp_lang);
+        string lang = PlayerPrefs.GetString("language");
+        string storyText = LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.Story, paragraphNum, lang);
 
-        temp += "\n\n" ;
+        storyText += "\n\n" ;
 
         // Log Audio Play
         Stop_Log_AudioPlayBack();
@@ -138,7 +138,7 @@ public class Data_infoTerminal : MonoBehaviour {
 
         base.StopCoroutine("Load_Clip_StreamingAssets");
         base.StartCoroutine(Load_Clip_StreamingAssets(paragraphNum));
-        return temp;
+        return storyText;
 
     }
 
@@ -317,9 +317,9 @@ public class Data_infoTerminal : MonoBehaviour {
         nextPrevButtonSound.Play();
 
         // Get button number from name
-        string temp = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name;
+        string buttonName = UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject.name;
         char[] chars2 = { '(', ')' };
-        string numberString = temp.Split(chars2)[1];
+        string numberString = buttonName.Split(chars2)[1];
         int number = int.Parse(numberString);
 
         // DEBUG
