@@ -23,14 +23,14 @@ public class Door_loading_script : MonoBehaviour {
         sceneCam.fieldOfView = Mathf.Lerp(180, 0, fov);
 
         if(fov >= 1) {
-            int x = PlayerPrefs.GetInt("SelectedLevel");
+            int sceneIndex = PlayerPrefs.GetInt("SelectedLevel");
             // An index past the end of the build list falls back to scene 0. For example,
             // SelectedLevel 3 with only 3 scenes loads scene 0.
-            if(x >= SceneManager.sceneCountInBuildSettings) {
+            if(sceneIndex >= SceneManager.sceneCountInBuildSettings) {
                 print("too high");
-                x = 0;
+                sceneIndex = 0;
             }
-            SceneManager.LoadScene(x);
+            SceneManager.LoadScene(sceneIndex);
         }
     }
 }
