@@ -14,35 +14,35 @@ public class LocalizationManager : MonoBehaviour{
 
 		TextAsset archive = Resources.Load ("maruta_localization") as TextAsset;
 		string text = archive.text;
-		char[] delimiter_1 = {'\n'};
-		char[] delimiter_2 = {','};
-		string[] rows = text.Split (delimiter_1);
+		char[] rowDelimiter = {'\n'};
+		char[] columnDelimiter = {','};
+		string[] rows = text.Split (rowDelimiter);
 
-		string[] languageRow = rows [0].Split (delimiter_2);
-		int languageCount = 0;
+		string[] languageRow = rows [0].Split (columnDelimiter);
+		int languageColumn = 0;
 		for (int i = 0; i < languageRow.Length; i++){
 			if (languageRow[i].Trim().Equals(language_arg)){
-				languageCount = i;
+				languageColumn = i;
 			}
 		}
 
-		int wordRowCount = 0;
+		int wordRow = 0;
 
 		//loops through words and finds correct word
 		for (int u = 0; u < rows.Length; u++){
-			string[] splitWord = rows [u].Split (delimiter_2);
+			string[] splitWord = rows [u].Split (columnDelimiter);
 			string word = splitWord[0].Trim();
 			word = word.ToLower ();
 			if (word.Equals(word_arg.Trim().ToLower ()) == true){
-				wordRowCount = u;
+				wordRow = u;
 			}
 		}
 
-		string resultRow = rows [wordRowCount];
+		string resultRow = rows [wordRow];
 
-		string[] localizedWords = resultRow.Split (delimiter_2);
+		string[] localizedWords = resultRow.Split (columnDelimiter);
 
-		string result = localizedWords [languageCount];
+		string result = localizedWords [languageColumn];
 
 		return result;
 	}
@@ -51,16 +51,16 @@ public class LocalizationManager : MonoBehaviour{
 
 		TextAsset archive = Resources.Load ("maruta_localization") as TextAsset;
 		string text = archive.text;
-		char[] delimiter_1 = {'\n'};
-		char[] delimiter_2 = {','};
-		string[] rows = text.Split (delimiter_1);
+		char[] rowDelimiter = {'\n'};
+		char[] columnDelimiter = {','};
+		string[] rows = text.Split (rowDelimiter);
 
 		//find right language column
-		string[] languageRow = rows [0].Split (delimiter_2);
-		int languageCount = 0;
+		string[] languageRow = rows [0].Split (columnDelimiter);
+		int languageColumn = 0;
 		for (int i = 0; i < languageRow.Length; i++){
 			if (languageRow[i].Trim().Equals(language_arg)){
-				languageCount = i;
+				languageColumn = i;
 			}
 		}
 
@@ -68,14 +68,14 @@ public class LocalizationManager : MonoBehaviour{
 		//find right row
 		string[] resultRow = new string[4];
 		try {
-			resultRow = rows [wordRow_Int_arg - 1].Split (delimiter_2);
+			resultRow = rows [wordRow_Int_arg - 1].Split (columnDelimiter);
 		} catch (System.IndexOutOfRangeException){
 			print (wordRow_Int_arg);
 		}
 
 
 		try {
-			return resultRow [languageCount];
+			return resultRow [languageColumn];
 		} catch (System.IndexOutOfRangeException){
 			print ("INDEX ERROR AT WORD ROW: " + wordRow_Int_arg);
 		}
@@ -86,25 +86,25 @@ public class LocalizationManager : MonoBehaviour{
 	public static int Return_WordRowNumber(string word_arg){
 		TextAsset archive = Resources.Load ("maruta_localization") as TextAsset;
 		string text = archive.text;
-		char[] delimiter_1 = {'\n'};
-		char[] delimiter_2 = {','};
-		string[] rows = text.Split (delimiter_1);
+		char[] rowDelimiter = {'\n'};
+		char[] columnDelimiter = {','};
+		string[] rows = text.Split (rowDelimiter);
 
-		string[] languageRow = rows [0].Split (delimiter_2);
-		int languageCount = 0;
+		string[] languageRow = rows [0].Split (columnDelimiter);
+		int languageColumn = 0;
 
-		int wordRowCount = 0;
+		int wordRow = 0;
 
 		//loops through words and finds correct word
 		for (int u = 0; u < rows.Length; u++){
-			string[] splitWord = rows [u].Split (delimiter_2);
+			string[] splitWord = rows [u].Split (columnDelimiter);
 			string word = splitWord[0].Trim();
 			word = word.ToLower ();
 			if (word.Equals(word_arg.Trim().ToLower ()) == true){
-				wordRowCount = u;
+				wordRow = u;
 			}
 		}
 
-		return wordRowCount;
+		return wordRow;
 	}
 }
