@@ -7,12 +7,12 @@ public class Rewind_tuto_header : MonoBehaviour {
 	public bool isPlayerRewind;
 
 	void Start () {
-		string textContent_1 = LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.UI, 23, PlayerPrefs.GetString ("language"));
-		string textContent_2 = isPlayerRewind ? 
+		string rewindLabel = LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.UI, 23, PlayerPrefs.GetString ("language"));
+		string scopeLabel = isPlayerRewind ? 
 			LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.UI, 73, PlayerPrefs.GetString ("language")) :
 			LocalizationJSONParser.Return_LocalizedText(LocalizationJSONParser.Content.UI, 74, PlayerPrefs.GetString ("language"));
-		print (textContent_1);
+		print (rewindLabel);
 
-		textComp.text = textContent_1 + " - " + textContent_2;
+		textComp.text = rewindLabel + " - " + scopeLabel;
 	}
 }
