@@ -14,9 +14,9 @@ public class StartMenu_Tutorial_Parent : MonoBehaviour
 
     public void LocalizeSettingUI()
     {
-        UI_text_localization[] temp_localization = GetComponentsInChildren<UI_text_localization>(true);
+        UI_text_localization[] localizations = GetComponentsInChildren<UI_text_localization>(true);
 
-        foreach (UI_text_localization child in temp_localization)
+        foreach (UI_text_localization child in localizations)
         {
             child.SetStringToLanguage();
         }
