@@ -77,14 +77,14 @@ public class LevelPanel_script : MonoBehaviour
 
         ResetScoreboard();
 
-        string tempPersonalRecordString = "personalRecord_" + level.ToString();
-        if (PlayerPrefs.GetFloat(tempPersonalRecordString) == 0)
+        string personalRecordKey = "personalRecord_" + level.ToString();
+        if (PlayerPrefs.GetFloat(personalRecordKey) == 0)
         {
             personalRecordObj_text.text = "---";
         }
         else
         {
-            personalRecordObj_text.text = System.Math.Round(PlayerPrefs.GetFloat(tempPersonalRecordString), 2).ToString("N2");
+            personalRecordObj_text.text = System.Math.Round(PlayerPrefs.GetFloat(personalRecordKey), 2).ToString("N2");
         }
 
         StopAllCoroutines();
