@@ -22,7 +22,7 @@ public class LocalDoodles_Canvas : MonoBehaviour
     public RectTransform diagnosisPanel_rectTrans;
     public Text diagnosisText;
     public Text percentageText;
-    Vector3 disagnosisPanel_fullSize;
+    Vector3 diagnosisPanel_fullSize;
     public TextAsset mentalConditions;
     string[] mentalConditions_array;
 
@@ -57,14 +57,14 @@ public class LocalDoodles_Canvas : MonoBehaviour
         buttonSize_orig = buttonRects[0].sizeDelta;
 
         int width_stretch = 450;
-        int height_stretch = (int)((float)width_stretch / (16f / 9f));
+        int height_stretch = (int)(width_stretch / (16f / 9f));
         maxSize = new Vector2(width_stretch, height_stretch);
         StartCoroutine(Set_LocalImages_To_ImgComp());
 
         StartCoroutine(StartUp_Animation(true));
 
         diagnosisPanel_rectTrans.gameObject.SetActive(false);
-        disagnosisPanel_fullSize = diagnosisPanel_rectTrans.localScale;
+        diagnosisPanel_fullSize = diagnosisPanel_rectTrans.localScale;
         diagnosisPanel_rectTrans.GetComponent<Button>().onClick.AddListener(Button_Click);
         percentageText.text = string.Empty;
 
@@ -340,9 +340,7 @@ public class LocalDoodles_Canvas : MonoBehaviour
             int tenTimes_pixelVal = (int)(raw_texture[index_arg].GetPixel(i, 1).r * 10f) + ((i - 1) * 10);
             int percentage_pixelVal = (int)(raw_texture[index_arg].GetPixel(i, 1).g * 100f);
 
-            string condition_temp = mentalConditions_array[tenTimes_pixelVal] + ": \n";
-
-            analysis += condition_temp;
+            analysis += mentalConditions_array[tenTimes_pixelVal] + ": \n";
 
             diagnosisText.text = analysis;
             percentageText.text += percentage_pixelVal.ToString() + "%\n";
