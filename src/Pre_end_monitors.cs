@@ -52,19 +52,19 @@ public class Pre_end_monitors : MonoBehaviour
         if (File.Exists(fileName))
         {
             var bytes = File.ReadAllBytes(fileName);
-            var tex2 = new Texture2D(256, 256);
-            tex2.LoadImage(bytes);
+            var loadedTex = new Texture2D(256, 256);
+            loadedTex.LoadImage(bytes);
             // A picture with no pure black pixel counts as blank and turns the screen black
             // instead of being shown.
-            if (Check_BlankPicture(tex2))
+            if (Check_BlankPicture(loadedTex))
             {
-                Destroy(tex2);
+                Destroy(loadedTex);
                 newMat.SetColor("_Color", Color.black);
             }
             else
             {
                 Destroy(tex);
-                tex = tex2;
+                tex = loadedTex;
                 newMat.SetColor("_Color", Color.white * 0.5f);
                 newMat.SetTexture("_MainTex", tex);
                 monitor_mr.material = newMat;
