@@ -41,7 +41,7 @@ public class WebToAscii : MonoBehaviour {
         var lines = www.text.Split(separators);   // split string
 
         char[] imageSeparators = new char[] {'"'};
-        List<string> imageHTML = new List<string>();           // image urls found in the page
+        List<string> imageUrls = new List<string>();           // image urls found in the page
 
         foreach (string line in lines)
         {
@@ -49,20 +49,19 @@ public class WebToAscii : MonoBehaviour {
             {
                 // Splitting on double quotes makes element 1 the text between the first pair of
                 // quotes on the line.
-                var temp = line.Split(imageSeparators);
-                imageHTML.Add(temp[1]);               // parse out the image url
+                imageUrls.Add(line.Split(imageSeparators)[1]);               // parse out the image url
             }
         }
 
-        bool running = imageHTML.Count > 0;
+        bool running = imageUrls.Count > 0;
         var count = 0;
         // Caps the downloads at 50: a page with 80 matches yields 50 textures, and one with 12
         // yields 12.
-        int picNum = imageHTML.Count > 50 ? 50 : imageHTML.Count ;
+        int picNum = imageUrls.Count > 50 ? 50 : imageUrls.Count ;
         Texture2D[] downloadedTextures = new Texture2D[picNum];
         // Each image download is awaited before the next one starts.
         for (int i = 0; i < picNum; i++) {                                      // Download each image
-            var imageWWW = new WWW(imageHTML[i]);                               // as a Texture2D
+            var imageWWW = new WWW(imageUrls[i]);                               // as a Texture2D
             yield return imageWWW;
 
             downloadedTextures[i] = imageWWW.texture;
@@ -99,7 +98,7 @@ public class WebToAscii : MonoBehaviour {
     string ConvertImageToASCII(Texture2D texture_arg) {
         int width = 100;
         // Works on a copy, so the texture shown as the sprite is not scaled to 100 wide.
-        Texture2D myNewTexture = Instantiate(texture_arg) as Texture2D;
+        Texture2D myNewTexture = Instantiate(texture_arg);
         TextureScale.Point(myNewTexture, width, (int)((float)myNewTexture.height / myNewTexture.width * width));
         var pixels = myNewTexture.GetPixels();      // All the pixels of the texture
         Destroy(myNewTexture);
@@ -107,13 +106,13 @@ public class WebToAscii : MonoBehaviour {
         string validText = string.Empty;            // image converted to ascii chars
 
         textComp.text = validText;
-        int testNum = 0;
+        int charCount = 0;
         // Walks pixels from last to first, one character each, and stops after 13000 characters,
         // which is 130 rows of 100.
         for (int i = pixels.Length - 1; i >= 0; i--)
         {
-            testNum ++;
-            if (testNum > 13000)
+            charCount ++;
+            if (charCount > 13000)
                 break;
             // Weighted brightness from 0 to 1 is scaled to 0 to 3 and divided by 0.4 to pick a
             // character. Mid-gray 0.5 gives 1.5, index 3, '-'; white gives 7.5, index 7, '#'.
