@@ -150,12 +150,10 @@ public class Encouraging_Maruta : MonoBehaviour {
             message.enabled = true;
 
             tex = www.texture;
-            Sprite spr = Sprite.Create(www.texture, new Rect(0, 0, (float)tex.width, (float)tex.height), new Vector2(0.5f, 0.5f), 100);
+            Sprite spr = Sprite.Create(www.texture, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), 100);
             imageBox_in_speechBox.sprite = spr;
 
-            string userName = string.Empty;
-            userName += DecryptUserName(tex);
-            message.text = userName;
+            message.text = DecryptUserName(tex);
 
             StartCoroutine(LoadFlagImage(DecryptBinaryToCountryCode(tex)));
 
@@ -212,12 +210,12 @@ public class Encouraging_Maruta : MonoBehaviour {
         }
         else
         {
-            Sprite spr = Sprite.Create(flag, new Rect(0, 0, (float)flag.width, (float)flag.height), new Vector2(0.5f, 0.5f), 100);
+            Sprite spr = Sprite.Create(flag, new Rect(0, 0, flag.width, flag.height), new Vector2(0.5f, 0.5f), 100);
             flag_image.sprite = spr;
         }
 
-        float width = (float)flag.width / (float)flag.height;
-        flag_image.GetComponent<RectTransform>().sizeDelta = new Vector2(5f, 5f / width);
+        float aspect = (float)flag.width / flag.height;
+        flag_image.GetComponent<RectTransform>().sizeDelta = new Vector2(5f, 5f / aspect);
     }
 
     string DecryptBinaryToCountryCode(Texture2D texture)
