@@ -55,8 +55,7 @@ public class Maruta_Image_From_Server : MonoBehaviour
 
         print(binaryString);
         print(System.Convert.ToInt32(binaryString, 2));
-        string countryCodeString = countryCodes_script.Return_CountryCode(System.Convert.ToInt32(binaryString, 2));
-        country_code = countryCodeString.ToLower();
+        country_code = countryCodes_script.Return_CountryCode(System.Convert.ToInt32(binaryString, 2)).ToLower();
         print(country_code);
     }
 }
