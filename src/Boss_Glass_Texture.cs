@@ -56,12 +56,11 @@ public class Boss_Glass_Texture : MonoBehaviour {
 				renderCamImg.sprite = Sprite.Create (matTexture, new Rect (0f, 0f, matTexture.width, matTexture.height), new Vector2 (0.5f, 0.5f));
 
 				// set pixel
-				var newTexture = dl_texture;
 				for (int x = 256; x < matTexture.width; x++) {
 					for (int y = 256; y < 512; y++) {
 						matTexture.SetPixel (x - 256, y, matTexture.GetPixel (x, y));
 						if (x >= 512) {
-							matTexture.SetPixel (x, y, newTexture.GetPixel (x-512, y-256));
+							matTexture.SetPixel (x, y, dl_texture.GetPixel (x-512, y-256));
 						}
 					}
 
