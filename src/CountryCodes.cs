@@ -18,10 +18,9 @@ public class CountryCodes : MonoBehaviour {
 
         for(int i=0; i < CODES_ALPHABET.Length; i++) {
             for(int j=0; j < CODES_ALPHABET.Length; j++) {
-                char[] newName = { CODES_ALPHABET[i], CODES_ALPHABET[j] };
-                string newString = new string(newName);
+                char[] codeLetters = { CODES_ALPHABET[i], CODES_ALPHABET[j] };
 
-                CODES_LIST.Add( newString );
+                CODES_LIST.Add( new string(codeLetters) );
             }
         }
     }    
