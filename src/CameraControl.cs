@@ -356,7 +356,7 @@ public class CameraControl : MonoBehaviour {
 		//camera
 		overviewCam_prefab = Resources.Load("overviewCam") as GameObject;
 		
-		overviewCam_obj = Instantiate(overviewCam_prefab) as GameObject;
+		overviewCam_obj = Instantiate(overviewCam_prefab);
 		
 		overviewCam_obj.transform.position = origin;
 		

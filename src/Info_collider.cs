@@ -47,7 +47,7 @@ public class Info_collider : MonoBehaviour {
         // lookups throw.
         cam_control = GameObject.FindGameObjectWithTag("MainCamera").GetComponent <CameraControl>();
         player = GameObject.FindGameObjectWithTag("Player");
-        player_script = (CubeMover)player.GetComponent<CubeMover>();
+        player_script = player.GetComponent<CubeMover>();
 
          textShowed = false;
         // Forces this box to be an enabled trigger, so OnTriggerEnter fires when the player walks
@@ -91,7 +91,7 @@ public class Info_collider : MonoBehaviour {
             }
 
             
-            audioScript = (AudioScript)GameObject.FindGameObjectWithTag("AudioFolder").GetComponent<AudioScript>();
+            audioScript = GameObject.FindGameObjectWithTag("AudioFolder").GetComponent<AudioScript>();
 
             //NOTE: Can only instantiate text either here or in cam_control but not both
 

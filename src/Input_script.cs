@@ -289,7 +289,7 @@ public class Input_script : MonoBehaviour
             dotObj.transform.eulerAngles = new Vector3(37.8413f, 45f, 0);
 
             dotObj.transform.position = player.transform.position;
-            SpriteRenderer spriteRenderer = dotObj.AddComponent<SpriteRenderer>() as SpriteRenderer;
+            SpriteRenderer spriteRenderer = dotObj.AddComponent<SpriteRenderer>();
             spriteRenderer.sprite = dot;
             spriteRenderer.color = color;
 
@@ -1453,7 +1453,7 @@ public class Input_script : MonoBehaviour
 
             superHotEngaged = true;
 
-            float pastFramesFloat = (float)pastFrames;
+            float pastFramesFloat = pastFrames;
 
             if (!lowPowerMode)
             {

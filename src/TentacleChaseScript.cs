@@ -11,7 +11,7 @@ public class TentacleChaseScript : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         asource = GetComponent<AudioSource>();
-        asource.clip = chaseClips[Mathf.FloorToInt(Random.Range(0.0f, (float)chaseClips.Length))];
+        asource.clip = chaseClips[Mathf.FloorToInt(Random.Range(0.0f, chaseClips.Length))];
 	}
 	
 	// Update is called once per frame
