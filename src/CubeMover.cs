@@ -536,7 +536,7 @@ public class CubeMover : MonoBehaviour {
 
 	float AngleCalculator(Vector3 moDir)
 	{
-		float angle = Mathf.Atan(moDir.z / moDir.x) * 57.29578f;
+		float angle = Mathf.Atan(moDir.z / moDir.x) * Mathf.Rad2Deg;
 
 		if (moDir.x >= 0 && moDir.z < 0)
 		{

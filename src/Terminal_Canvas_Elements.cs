@@ -36,7 +36,7 @@ public class Terminal_Canvas_Elements : MonoBehaviour {
             rectTrans.localScale = Vector3.Lerp(rectTrans.localScale, origScale, Time.unscaledDeltaTime * speedMultiplier);
             rectTrans.localPosition = Vector3.Lerp(rectTrans.localPosition, origPos, Time.unscaledDeltaTime * speedMultiplier);
         } else {
-            rectTrans.localScale = Vector3.Lerp(rectTrans.localScale, zoomedScale, Time.unscaledDeltaTime * 3.0f);
+            rectTrans.localScale = Vector3.Lerp(rectTrans.localScale, zoomedScale, Time.unscaledDeltaTime * speedMultiplier);
             rectTrans.localPosition = Vector3.Lerp(rectTrans.localPosition, zoomedPos, Time.unscaledDeltaTime * speedMultiplier);
         }
     }
