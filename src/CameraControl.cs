@@ -177,8 +177,7 @@ public class CameraControl : MonoBehaviour {
 	}
 
 	private static Vector3 GyroToVector(Quaternion q) {
-		Quaternion test = new Quaternion (q.x, q.y, -q.z, -q.w);
-		return test.eulerAngles;
+		return new Quaternion (q.x, q.y, -q.z, -q.w).eulerAngles;
 	}
 
 	public void set_bossLevel(){

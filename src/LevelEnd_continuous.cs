@@ -38,8 +38,7 @@ public class LevelEnd_continuous : MonoBehaviour
     void Awake()
     {
         List<GameObject> tempList = new List<GameObject>();
-        var tempArray_ = GameObject.FindGameObjectsWithTag("Collectible");
-        foreach (GameObject item in tempArray_)
+        foreach (GameObject item in GameObject.FindGameObjectsWithTag("Collectible"))
         {
             if (transform.parent.transform.parent.transform.parent == item.transform.parent)
             {
@@ -126,8 +125,7 @@ public class LevelEnd_continuous : MonoBehaviour
     public void FetchTerminals()
     {
         List<GameObject> tempTerminalList = new List<GameObject>();
-        var tempArray_ = GameObject.FindGameObjectsWithTag("Collectible");
-        foreach (GameObject item in tempArray_)
+        foreach (GameObject item in GameObject.FindGameObjectsWithTag("Collectible"))
         {
             tempTerminalList.Add(item);
         }
@@ -209,8 +207,7 @@ public class LevelEnd_continuous : MonoBehaviour
 
     Vector3 ZeroYVect(Vector3 pos_arg)
     {
-        Vector3 tempVect = new Vector3(pos_arg.x, 0, pos_arg.z);
-        return tempVect;
+        return new Vector3(pos_arg.x, 0, pos_arg.z);
     }
 
     public void LaserPuzzle_OverrideUnlock()
