@@ -221,7 +221,7 @@ public class Input_script : MonoBehaviour
     Color recallColor_ready = new Color(1f, 1f, 1f, 1f);
 
     Button local_global_recallSetting_button;
-    Text local_glocal_recallSettingText;
+    Text local_global_recallSettingText;
 
 
     public bool recallSetting_global_bool;
@@ -1218,15 +1218,15 @@ public class Input_script : MonoBehaviour
         Time.timeScale = 1f;
         recalling = false;
 
-        foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Enemy"))
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            turret.GetComponent<enemySc>().Reset();
+            enemy.GetComponent<enemySc>().Reset();
         }
 
 
-        foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Drone"))
+        foreach (GameObject drone in GameObject.FindGameObjectsWithTag("Drone"))
         {
-            turret.GetComponent<drone_enemy>().Reset();
+            drone.GetComponent<drone_enemy>().Reset();
         }
 
         foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret"))
@@ -1279,9 +1279,9 @@ public class Input_script : MonoBehaviour
     {
         Time.timeScale = 1f;
 
-        foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Enemy"))
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            turret.GetComponent<enemySc>().Reset();
+            enemy.GetComponent<enemySc>().Reset();
         }
 
 
