@@ -66,16 +66,16 @@ public class SceneParent : MonoBehaviour
             }
         }
 
-        bool lev1Loaded, lev2Loaded, lev3Loaded;
-        lev1Loaded = checkpointNumber == 0 || SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
-        lev2Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber).ToString()).isLoaded;
-        lev3Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber + 1).ToString()).isLoaded;
-        while(!lev1Loaded || !lev2Loaded || !lev3Loaded)
+        bool prevSplitLoaded, currentSplitLoaded, nextSplitLoaded;
+        prevSplitLoaded = checkpointNumber == 0 || SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
+        currentSplitLoaded = SceneManager.GetSceneByName("split_" + (checkpointNumber).ToString()).isLoaded;
+        nextSplitLoaded = SceneManager.GetSceneByName("split_" + (checkpointNumber + 1).ToString()).isLoaded;
+        while(!prevSplitLoaded || !currentSplitLoaded || !nextSplitLoaded)
         {
             yield return new WaitForEndOfFrame();
-            lev1Loaded = checkpointNumber == 0 || SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
-            lev2Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber).ToString()).isLoaded;
-            lev3Loaded = SceneManager.GetSceneByName("split_" + (checkpointNumber + 1).ToString()).isLoaded;
+            prevSplitLoaded = checkpointNumber == 0 || SceneManager.GetSceneByName("split_" + (checkpointNumber - 1).ToString()).isLoaded;
+            currentSplitLoaded = SceneManager.GetSceneByName("split_" + (checkpointNumber).ToString()).isLoaded;
+            nextSplitLoaded = SceneManager.GetSceneByName("split_" + (checkpointNumber + 1).ToString()).isLoaded;
         }
 
         bool allUnloaded = false;
