@@ -57,10 +57,10 @@ public class dummyPlayer_script : MonoBehaviour {
 	void Update () {
  
         
-        Vector3 dsplyrPos = new Vector3 (transform.position.x, 0, transform.position.z);
+        Vector3 dummyPos = new Vector3 (transform.position.x, 0, transform.position.z);
 		Vector3 plyrPos = new Vector3 ( player.transform.position.x, 0, player.transform.position.z);
 		
-		distance = Vector3.Distance (dsplyrPos, plyrPos);
+		distance = Vector3.Distance (dummyPos, plyrPos);
 		
 		if (showClone) {
 			//enable mesh renederer when outside of range of 0.75f.
