@@ -24,11 +24,11 @@ public class gemScript : MonoBehaviour
     {
         if (col.gameObject.tag == "Player")
         {
-            int temp;
+            int gemCount;
 
-            temp = PlayerPrefs.GetInt("gems") + 10;
-            PlayerPrefs.SetInt("gems", temp);
-            gemUI_textComp.text = temp.ToString();
+            gemCount = PlayerPrefs.GetInt("gems") + 10;
+            PlayerPrefs.SetInt("gems", gemCount);
+            gemUI_textComp.text = gemCount.ToString();
             gemSound.time = 0;
             gemSound.Play();
             Destroy(gameObject);
