@@ -87,8 +87,8 @@ public class Achievements : MonoBehaviour
     {
         Level_Times timeScript = GameObject.FindGameObjectWithTag("Times").GetComponent<Level_Times>();
         float certain_time = timeScript.returnTimes()[level - 1];
-        string recordTime = "personalRecord_" + (level).ToString();
-        float currentTime = PlayerPrefs.GetFloat(recordTime);
+        string recordKey = "personalRecord_" + (level).ToString();
+        float recordTime = PlayerPrefs.GetFloat(recordKey);
 
         less_text.text = "UNDER " + certain_time.ToString("N2");
 
@@ -118,7 +118,7 @@ public class Achievements : MonoBehaviour
             undetected_check_img.sprite = notAchieved_sprite;
         }
 
-        if(certain_time > currentTime && currentTime > 0) // ---------- LESS THAN
+        if(certain_time > recordTime && recordTime > 0) // ---------- LESS THAN
         {
             less_than_check_img.sprite = achieved_sprite;
             unlocked_powers +=1;
