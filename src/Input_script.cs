@@ -390,38 +390,38 @@ public class Input_script : MonoBehaviour
 
 
         enemy_scripts = new enemySc[GameObject.FindGameObjectsWithTag("Enemy").Length];
-        int eccount = 0;
+        int index = 0;
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            enemy_scripts[eccount] = enemy.GetComponent<enemySc>();
-            eccount++;
+            enemy_scripts[index] = enemy.GetComponent<enemySc>();
+            index++;
         }
 
 
         drone_scripts = new drone_enemy[GameObject.FindGameObjectsWithTag("Drone").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject drone in GameObject.FindGameObjectsWithTag("Drone"))
         {
-            drone_scripts[eccount] = drone.GetComponent<drone_enemy>();
-            eccount++;
+            drone_scripts[index] = drone.GetComponent<drone_enemy>();
+            index++;
         }
 
 
         terminal_scripts = new SecurityTerminal[GameObject.FindGameObjectsWithTag("Collectible").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject terminal in GameObject.FindGameObjectsWithTag("Collectible"))
         {
-            terminal_scripts[eccount] = terminal.GetComponent<SecurityTerminal>();
-            eccount++;
+            terminal_scripts[index] = terminal.GetComponent<SecurityTerminal>();
+            index++;
         }
 
 
         turret_scripts = new turret_collision[GameObject.FindGameObjectsWithTag("Turret").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret"))
         {
-            turret_scripts[eccount] = turret.GetComponent<turret_collision>();
-            eccount++;
+            turret_scripts[index] = turret.GetComponent<turret_collision>();
+            index++;
         }
 
 
@@ -2022,42 +2022,42 @@ public class Input_script : MonoBehaviour
     public void UpdateObjectArrays()
     {
         enemy_scripts = new enemySc[GameObject.FindGameObjectsWithTag("Enemy").Length];
-        int eccount = 0;
+        int index = 0;
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            enemy_scripts[eccount] = enemy.GetComponent<enemySc>();
-            enemy_scripts[eccount].ResetPastFrames();
-            eccount++;
+            enemy_scripts[index] = enemy.GetComponent<enemySc>();
+            enemy_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
         drone_scripts = new drone_enemy[GameObject.FindGameObjectsWithTag("Drone").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject drone in GameObject.FindGameObjectsWithTag("Drone"))
         {
-            drone_scripts[eccount] = drone.GetComponent<drone_enemy>();
-            drone_scripts[eccount].ResetPastFrames();
-            eccount++;
+            drone_scripts[index] = drone.GetComponent<drone_enemy>();
+            drone_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
         terminal_scripts = new SecurityTerminal[GameObject.FindGameObjectsWithTag("Collectible").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject terminal in GameObject.FindGameObjectsWithTag("Collectible"))
         {
-            terminal_scripts[eccount] = terminal.GetComponent<SecurityTerminal>();
-            terminal_scripts[eccount].ResetPastFrames();
-            eccount++;
+            terminal_scripts[index] = terminal.GetComponent<SecurityTerminal>();
+            terminal_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
         turret_scripts = new turret_collision[GameObject.FindGameObjectsWithTag("Turret").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret"))
         {
-            turret_scripts[eccount] = turret.GetComponent<turret_collision>();
-            turret_scripts[eccount].ResetPastFrames();
-            eccount++;
+            turret_scripts[index] = turret.GetComponent<turret_collision>();
+            turret_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
