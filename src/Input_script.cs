@@ -221,7 +221,7 @@ public class Input_script : MonoBehaviour
     Color recallColor_ready = new Color(1f, 1f, 1f, 1f);
 
     Button local_global_recallSetting_button;
-    Text local_glocal_recallSettingText;
+    Text local_global_recallSettingText;
 
 
     public bool recallSetting_global_bool;
@@ -289,7 +289,7 @@ public class Input_script : MonoBehaviour
             dotObj.transform.eulerAngles = new Vector3(37.8413f, 45f, 0);
 
             dotObj.transform.position = player.transform.position;
-            SpriteRenderer spriteRenderer = dotObj.AddComponent<SpriteRenderer>() as SpriteRenderer;
+            SpriteRenderer spriteRenderer = dotObj.AddComponent<SpriteRenderer>();
             spriteRenderer.sprite = dot;
             spriteRenderer.color = color;
 
@@ -390,38 +390,38 @@ public class Input_script : MonoBehaviour
 
 
         enemy_scripts = new enemySc[GameObject.FindGameObjectsWithTag("Enemy").Length];
-        int eccount = 0;
+        int index = 0;
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            enemy_scripts[eccount] = enemy.GetComponent<enemySc>();
-            eccount++;
+            enemy_scripts[index] = enemy.GetComponent<enemySc>();
+            index++;
         }
 
 
         drone_scripts = new drone_enemy[GameObject.FindGameObjectsWithTag("Drone").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject drone in GameObject.FindGameObjectsWithTag("Drone"))
         {
-            drone_scripts[eccount] = drone.GetComponent<drone_enemy>();
-            eccount++;
+            drone_scripts[index] = drone.GetComponent<drone_enemy>();
+            index++;
         }
 
 
         terminal_scripts = new SecurityTerminal[GameObject.FindGameObjectsWithTag("Collectible").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject terminal in GameObject.FindGameObjectsWithTag("Collectible"))
         {
-            terminal_scripts[eccount] = terminal.GetComponent<SecurityTerminal>();
-            eccount++;
+            terminal_scripts[index] = terminal.GetComponent<SecurityTerminal>();
+            index++;
         }
 
 
         turret_scripts = new turret_collision[GameObject.FindGameObjectsWithTag("Turret").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret"))
         {
-            turret_scripts[eccount] = turret.GetComponent<turret_collision>();
-            eccount++;
+            turret_scripts[index] = turret.GetComponent<turret_collision>();
+            index++;
         }
 
 
@@ -1218,15 +1218,15 @@ public class Input_script : MonoBehaviour
         Time.timeScale = 1f;
         recalling = false;
 
-        foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Enemy"))
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            turret.GetComponent<enemySc>().Reset();
+            enemy.GetComponent<enemySc>().Reset();
         }
 
 
-        foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Drone"))
+        foreach (GameObject drone in GameObject.FindGameObjectsWithTag("Drone"))
         {
-            turret.GetComponent<drone_enemy>().Reset();
+            drone.GetComponent<drone_enemy>().Reset();
         }
 
         foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret"))
@@ -1279,9 +1279,9 @@ public class Input_script : MonoBehaviour
     {
         Time.timeScale = 1f;
 
-        foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Enemy"))
+        foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            turret.GetComponent<enemySc>().Reset();
+            enemy.GetComponent<enemySc>().Reset();
         }
 
 
@@ -1453,7 +1453,7 @@ public class Input_script : MonoBehaviour
 
             superHotEngaged = true;
 
-            float pastFramesFloat = (float)pastFrames;
+            float pastFramesFloat = pastFrames;
 
             if (!lowPowerMode)
             {
@@ -2022,42 +2022,42 @@ public class Input_script : MonoBehaviour
     public void UpdateObjectArrays()
     {
         enemy_scripts = new enemySc[GameObject.FindGameObjectsWithTag("Enemy").Length];
-        int eccount = 0;
+        int index = 0;
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
-            enemy_scripts[eccount] = enemy.GetComponent<enemySc>();
-            enemy_scripts[eccount].ResetPastFrames();
-            eccount++;
+            enemy_scripts[index] = enemy.GetComponent<enemySc>();
+            enemy_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
         drone_scripts = new drone_enemy[GameObject.FindGameObjectsWithTag("Drone").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject drone in GameObject.FindGameObjectsWithTag("Drone"))
         {
-            drone_scripts[eccount] = drone.GetComponent<drone_enemy>();
-            drone_scripts[eccount].ResetPastFrames();
-            eccount++;
+            drone_scripts[index] = drone.GetComponent<drone_enemy>();
+            drone_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
         terminal_scripts = new SecurityTerminal[GameObject.FindGameObjectsWithTag("Collectible").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject terminal in GameObject.FindGameObjectsWithTag("Collectible"))
         {
-            terminal_scripts[eccount] = terminal.GetComponent<SecurityTerminal>();
-            terminal_scripts[eccount].ResetPastFrames();
-            eccount++;
+            terminal_scripts[index] = terminal.GetComponent<SecurityTerminal>();
+            terminal_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
         turret_scripts = new turret_collision[GameObject.FindGameObjectsWithTag("Turret").Length];
-        eccount = 0;
+        index = 0;
         foreach (GameObject turret in GameObject.FindGameObjectsWithTag("Turret"))
         {
-            turret_scripts[eccount] = turret.GetComponent<turret_collision>();
-            turret_scripts[eccount].ResetPastFrames();
-            eccount++;
+            turret_scripts[index] = turret.GetComponent<turret_collision>();
+            turret_scripts[index].ResetPastFrames();
+            index++;
         }
 
 
