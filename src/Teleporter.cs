@@ -99,10 +99,10 @@ public class Teleporter : MonoBehaviour {
         if (!atStart) {
             Input_script inputScript = FindObjectOfType<Input_script>();
             inputScript.enabled = false;
-            CubeMover csccript = FindObjectOfType<CubeMover>();
-            csccript.enabled = false;
+            CubeMover cubeMover = FindObjectOfType<CubeMover>();
+            cubeMover.enabled = false;
             
-            csccript.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(dottedArea.position);
+            cubeMover.GetComponent<UnityEngine.AI.NavMeshAgent>().SetDestination(dottedArea.position);
             // Realtime waiting keeps this pause one second even when Time.timeScale is lowered.
             yield return new WaitForSecondsRealtime(1.0f);
         }
