@@ -28,8 +28,8 @@ public class Boss_Script : MonoBehaviour {
 		transform.position += directionToPlayer * speed * Time.deltaTime;
 
 		if (myHandState == HandState.Chasing) {
-			var distnace = Vector3.Distance (transform.position, player.transform.position);
-			if (distnace < 10f) {
+			var distance = Vector3.Distance (transform.position, player.transform.position);
+			if (distance < 10f) {
 				speed = 12f;
 			} else if (transform.position.x < player.transform.position.x) {
 				speed = Random.Range (8.5f, 10f);
