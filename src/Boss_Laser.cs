@@ -32,8 +32,8 @@ public class Boss_Laser : MonoBehaviour {
 
 	void DrawReadyCircle(float radius_arg){
 		for (int i = 0; i < readyCircleLR.positionCount; i++) {
-			var posX = new Vector3 (Mathf.Sin (readyCircleAngleInc * i) * Random.Range(radius_arg/2f, radius_arg), Mathf.Cos (readyCircleAngleInc * i) * Random.Range(radius_arg/2f, radius_arg), 0f);
-			readyCircleLR.SetPosition (i, posX);
+			var pos = new Vector3 (Mathf.Sin (readyCircleAngleInc * i) * Random.Range(radius_arg/2f, radius_arg), Mathf.Cos (readyCircleAngleInc * i) * Random.Range(radius_arg/2f, radius_arg), 0f);
+			readyCircleLR.SetPosition (i, pos);
 		}
 	}
 
