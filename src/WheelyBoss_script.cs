@@ -206,9 +206,9 @@ public class WheelyBoss_script : MonoBehaviour {
 		foreach (LineRenderer l in punching_LR_group) {
 			l.transform.localEulerAngles = new Vector3(0, punchingLRangle, 0);
 			l.enabled = (currentState == BossState.Punching);
-			float tempColor = (timer <= 6f) ? timer : 12f - timer;
-			l.startColor = new Color(1f, 0f, 0f, Mathf.Clamp(tempColor, 0f, 0.4f));
-			l.endColor = new Color(1f, 0f, 0f, Mathf.Clamp(tempColor, 0f, 0.4f));
+			float lineAlpha = (timer <= 6f) ? timer : 12f - timer;
+			l.startColor = new Color(1f, 0f, 0f, Mathf.Clamp(lineAlpha, 0f, 0.4f));
+			l.endColor = new Color(1f, 0f, 0f, Mathf.Clamp(lineAlpha, 0f, 0.4f));
 		}
 
 		if (currentState == BossState.Punching && player_script.alive && !recalling) {
@@ -271,9 +271,9 @@ public class WheelyBoss_script : MonoBehaviour {
 		}
 		if (timer > 3f &&  timer <= 6f) {
 			
-			Vector3 tempLandingPos = new Vector3(player.transform.position.x, 40f, player.transform.position.z);
-			transform.position = tempLandingPos;
-			landingPosition = tempLandingPos;
+			Vector3 abovePlayerPos = new Vector3(player.transform.position.x, 40f, player.transform.position.z);
+			transform.position = abovePlayerPos;
+			landingPosition = abovePlayerPos;
 			landingPosition.y = 0.45f;
 
 			foreach (LineRenderer l in landingTarget_lrs) {
@@ -286,8 +286,8 @@ public class WheelyBoss_script : MonoBehaviour {
 		}
 
 		if (timer > 9f && timer < 9.5f) {
-			float temp = (timer - 9f) * 2;
-			transform.position = Vector3.Lerp (transform.position, landingPosition, temp);
+			float fallLerp = (timer - 9f) * 2;
+			transform.position = Vector3.Lerp (transform.position, landingPosition, fallLerp);
 			particleSys.Stop();
 		}
 		if (timer >= 9.3f && cameraShaken == false) {
