@@ -130,10 +130,10 @@ public class SecurityTerminal : MonoBehaviour {
         }
         lineCount = terminal_objects.Count * terminal_objects.Count * terminal_objects.Count + 10;//lines required to draw all the terminals
         terminal_scripts = new SecurityTerminal[terminal_objects.Count];
-        int b = 0;
+        int index = 0;
         foreach (GameObject t in terminal_objects) {
-            terminal_scripts[b] = t.GetComponent<SecurityTerminal>();
-            b++;
+            terminal_scripts[index] = t.GetComponent<SecurityTerminal>();
+            index++;
         }
 
         distanceThreshold = 3;
@@ -384,16 +384,16 @@ public class SecurityTerminal : MonoBehaviour {
     }
 
     void CountHackedTerminals() {//this counts number of unlocked terminals
-        int i = 0;
-        int y = 0;
+        int lockedCount = 0;
+        int unlockedCount = 0;
         foreach (GameObject t in terminal_objects) {
             if (t.GetComponent<SecurityTerminal>().unlocked == false) {
-                i++;
+                lockedCount++;
             } else {
-                y++;
+                unlockedCount++;
             }
         }
-        if (i == 0 && endPyramidUnlocked == false && endPyramid != null) {   //all terminals in this scene are unlocked, unlock the end goal
+        if (lockedCount == 0 && endPyramidUnlocked == false && endPyramid != null) {   //all terminals in this scene are unlocked, unlock the end goal
             endPyramid.GetComponent<EndGoal>().Unlock();
             endPyramidUnlocked = true;
         }
@@ -570,8 +570,7 @@ public class SecurityTerminal : MonoBehaviour {
         StartCoroutine(ShuffleText());
     }
     void ShowFinishedText() {
-        string inputString = finishedText;
-        AI_text_comp.text = inputString;
+        AI_text_comp.text = finishedText;
     }
 
     void CreateCircles() {
