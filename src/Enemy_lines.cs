@@ -39,7 +39,7 @@ public class enemy_lines : MonoBehaviour {
         lr = GetComponent<LineRenderer>();
         Destroy(lr);
 
-        layerMask = layerMask = (1 << 13) | (1 << 11) | (1 << 10) | (1 << 21);
+        layerMask = (1 << 13) | (1 << 11) | (1 << 10) | (1 << 21);
 
         lineDistance = 7.5f;
         lineIncrement = 0.5f;
