@@ -78,7 +78,7 @@ public class Edit_boxes : MonoBehaviour {
                 cube_LineRenderers.Add(newCube.GetComponent<LineRenderer>());
                 cubes_list.Add(newCube);
                 //CREATE THE LABELS
-                GameObject newLabel = GameObject.Instantiate(label_original) as GameObject;
+                GameObject newLabel = GameObject.Instantiate(label_original);
                 newLabel.transform.parent = label_original.transform.parent;
                 newLabel.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(RoundFloat(xPos, 1), 0.8f, RoundFloat(yPos, 1));
                 labels_list.Add(newLabel);
