@@ -15,9 +15,9 @@ public class AutoHackButton : MonoBehaviour {
 	{
 		// The bool returned by the toggle is the only source for the label, so the text tracks
 		// whatever state the call reports.
-		bool signal = hackButtonScript.Toggle_Autohack();
+		bool autoHackOn = hackButtonScript.Toggle_Autohack();
 
-		textComp.text = signal ? "AUTOHACK: TRUE":"AUTOHACK: FALSE";
+		textComp.text = autoHackOn ? "AUTOHACK: TRUE":"AUTOHACK: FALSE";
 	}
 
 	// Use this for initialization
