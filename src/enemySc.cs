@@ -473,7 +473,7 @@ public class enemySc : MonoBehaviour
         agent.enabled = false;
 
         // List to hold all in-scene movetargets.
-        GameObject[] tempMoveTargets = new GameObject[2] {transform.parent.GetChild(1).gameObject, transform.parent.GetChild(2).gameObject};
+        GameObject[] startTargets = new GameObject[2] {transform.parent.GetChild(1).gameObject, transform.parent.GetChild(2).gameObject};
         List<GameObject> movetargetsList = new List<GameObject>();
         
         foreach(var g in GameObject.FindGameObjectsWithTag("EnemyTarget"))
@@ -489,11 +489,10 @@ public class enemySc : MonoBehaviour
         }
         
         moveTarget = movetargetsList.ToArray();
-        int newNum = Mathf.FloorToInt(Random.Range(0, tempMoveTargets.Length - 0.1f));
-        moveTargetNum = newNum;
+        moveTargetNum = Mathf.FloorToInt(Random.Range(0, startTargets.Length - 0.1f));
 
         // Sets the new position to one of the set starting points
-        transform.position = tempMoveTargets[Mathf.FloorToInt(Random.value*2)].transform.position;
+        transform.position = startTargets[Mathf.FloorToInt(Random.value*2)].transform.position;
 
         agent.enabled = true;
     }
@@ -558,23 +557,23 @@ public class enemySc : MonoBehaviour
         lr.useWorldSpace = false;
         lr.enabled = true;
 
-        Color tempCol = new Color(1, 1, 1, 0.7f);
-        lr.SetColors(tempCol, tempCol);
+        Color lineColor = new Color(1, 1, 1, 0.7f);
+        lr.SetColors(lineColor, lineColor);
         lr.useWorldSpace = true;
 
 
-        GameObject tempGO = new GameObject();
-        tempGO.transform.parent = transform;
-        tempGO.transform.localPosition = Vector3.zero;
+        GameObject colliderLR_obj = new GameObject();
+        colliderLR_obj.transform.parent = transform;
+        colliderLR_obj.transform.localPosition = Vector3.zero;
         // setting vars for the collider-size line
-        colliderLR = tempGO.AddComponent<LineRenderer>();
+        colliderLR = colliderLR_obj.AddComponent<LineRenderer>();
 
         colliderLR.SetWidth(0.025f, 0.025f);
         colliderLR.SetVertexCount(circleVertexCount);
         colliderLR.useWorldSpace = false;
         colliderLR.enabled = true;
 
-        colliderLR.SetColors(tempCol, tempCol);
+        colliderLR.SetColors(lineColor, lineColor);
         colliderLR.useWorldSpace = true;
 
         colliderLR.material = lr.material;
@@ -971,8 +970,7 @@ public class enemySc : MonoBehaviour
     // from the calculations
     Vector3 ZeroYDistance(Vector3 inputVector)
     {
-        Vector3 zeroYDistance = new Vector3(inputVector.x, 0, inputVector.z);
-        return zeroYDistance;
+        return new Vector3(inputVector.x, 0, inputVector.z);
     }
 
     // This function manages the patrol behaviour of the enemy and "movetarget" assignment
