@@ -166,9 +166,7 @@ public class LaserOrig : MonoBehaviour {
         float angleX = Mathf.Sin(Mathf.Deg2Rad*rayAngle);
         float angleZ = Mathf.Cos(Mathf.Deg2Rad*rayAngle);
 
-        Vector3 lrDir = new Vector3(angleX, 0, angleZ);
-
-        return lrDir;
+        return new Vector3(angleX, 0, angleZ);
     }
 
     public void Add_ReflectedPosToList(Vector3 reflectedPos) {
