@@ -79,11 +79,11 @@ public class drone_enemy : MonoBehaviour
         sameSceneDoors_trans = new Transform[2];
         doorScript[] doors = FindObjectsOfType<doorScript>();
         int doorCount = 0;
-        foreach (doorScript temp in doors)
+        foreach (doorScript door in doors)
         {
-            if (temp.gameObject.scene == gameObject.scene)
+            if (door.gameObject.scene == gameObject.scene)
             {
-                sameSceneDoors_trans[doorCount] = temp.transform;
+                sameSceneDoors_trans[doorCount] = door.transform;
                 doorCount++;
             }
             if (doorCount == 2)
@@ -120,8 +120,8 @@ public class drone_enemy : MonoBehaviour
         //random in between 0-1
         //and then derive a random point between, and fix the yvalue
         float random0to1 = Random.Range(0f, 1f);
-        Vector3 low = Vector3.Lerp(moveTarget[0].transform.position, moveTarget[1].transform.position, random0to1);
-        transform.position = new Vector3(low.x, transform.position.y, low.z);
+        Vector3 point = Vector3.Lerp(moveTarget[0].transform.position, moveTarget[1].transform.position, random0to1);
+        transform.position = new Vector3(point.x, transform.position.y, point.z);
 
     }
     void Update()
@@ -229,31 +229,30 @@ public class drone_enemy : MonoBehaviour
         GameObject min = enemies[0];
         enemySc min_script = enemies_scripts[0];
         //find nearest bot
-        foreach (GameObject i1 in enemies)
+        foreach (GameObject enemyObj in enemies)
         {
             float min_dist = Vector3.Distance(transform.position, min.transform.position);
-            float i_dist = Vector3.Distance(transform.position, i1.transform.position);
+            float i_dist = Vector3.Distance(transform.position, enemyObj.transform.position);
             if (min_script.hacked)
             {
-                min = i1;
+                min = enemyObj;
                 min_script = enemies_scripts[i];
             }
             else if (i_dist < min_dist && !enemies_scripts[i].hacked)
             {
-                min = i1;
+                min = enemyObj;
                 min_script = enemies_scripts[i];
             }
             i++;
         }
 
-        enemySc min_sc = min_script;
         //if bot hasnt seen the player or hasnt been notified
-        if (min_sc.detectionTimer < 0 || !min_sc.playerLocation_known)
+        if (min_script.detectionTimer < 0 || !min_script.playerLocation_known)
         {
             //then notify him of player location
-            min_sc.detectionTimer = min_sc.detectionSpinTimeAmount * 2;
-            min_sc.lines_parent.playerLastLocation = enemy_col.playerLastLocation;
-            min_sc.lines_parent.LinesLengthsToFull();
+            min_script.detectionTimer = min_script.detectionSpinTimeAmount * 2;
+            min_script.lines_parent.playerLastLocation = enemy_col.playerLastLocation;
+            min_script.lines_parent.LinesLengthsToFull();
         }
     }
     void spinBodyAndBlades(float timeDif)
