@@ -32,7 +32,7 @@ public class Reflector : MonoBehaviour {
     bool resetComplete = false;
     bool hittingPlayer = false;
 
-    Color clearColor = new Color(1f,1f,1f, 0.3f);
+    Color dimColor = new Color(1f,1f,1f, 0.3f);
 
     Coroutine RotateCoroutine;
 
@@ -237,7 +237,7 @@ public class Reflector : MonoBehaviour {
             coroutineTime = i;
             transform.localEulerAngles = new Vector3(0, (Mathf.Lerp(startY, endY, i)), 0);
 
-            laserOrig_script.SetLaserColor(clearColor);
+            laserOrig_script.SetLaserColor(dimColor);
 
             SaveRotationData(startY, endY, i);
 
@@ -313,7 +313,7 @@ public class Reflector : MonoBehaviour {
         destY = pastDestY[frameNumber];
         coroutineTime = pastCoroutineTime[frameNumber];
 
-        laserOrig_script.SetLaserColor(clearColor);
+        laserOrig_script.SetLaserColor(dimColor);
     }
 
 
@@ -337,7 +337,7 @@ public class Reflector : MonoBehaviour {
         for (float i = coroutineTime; i <= 1f; i += 0.005f) {
             transform.localEulerAngles = new Vector3(0, (Mathf.Lerp(startY, endY, i)), 0);
 
-            laserOrig_script.SetLaserColor(clearColor);
+            laserOrig_script.SetLaserColor(dimColor);
 
             SaveRotationData(startY, endY, i);
 
