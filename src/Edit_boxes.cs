@@ -442,8 +442,8 @@ public class Edit_boxes : MonoBehaviour {
         for (int i = 0; i < droneCubes.Count; i++) {
             if (i%2 == 1) {
                 LineRenderer lr = droneCubes[i].GetComponent<LineRenderer>();
-                Color green = new Color(1, 1, 1, 0.7f);
-                lr.SetColors(green, green);
+                Color lineColor = new Color(1, 1, 1, 0.7f);
+                lr.SetColors(lineColor, lineColor);
                 lr.enabled = true;
                 lr.SetPosition(0, droneCubes[i].transform.position);
                 lr.SetPosition(1, droneCubes[i-1].transform.position);
@@ -454,8 +454,8 @@ public class Edit_boxes : MonoBehaviour {
         //REDO THEM
         for (int i = 0; i < turretCubes.Count; i++) {
             LineRenderer lr = turretCubes[i].GetComponent<LineRenderer>();
-            Color green = new Color(1, 0, 0, 0.3f);
-            lr.SetColors(green, green);
+            Color lineColor = new Color(1, 0, 0, 0.3f);
+            lr.SetColors(lineColor, lineColor);
             lr.enabled = true;
             float angle = (Mathf.Round(turretAngles_list[i] / 90) * 90);
             float distance = 10;
