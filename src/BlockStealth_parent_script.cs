@@ -139,7 +139,7 @@ public class BlockStealth_parent_script : MonoBehaviour {
         if (levelNum == 1) {
             num_enemies = 1;
         }
-        num_enemies = (int)Mathf.Clamp((float)num_enemies, 1, 7);
+        num_enemies = Mathf.Clamp(num_enemies, 1, 7);
 
         goalCount = UnityEngine.Random.Range(levelNum / 10, (levelNum / 10) + 2);
 
@@ -654,7 +654,7 @@ public class BlockStealth_parent_script : MonoBehaviour {
 
 
         Vector3 goalPos1 = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range(0f, topRows.Count - 1f))].anchoredPosition3D;
-        Vector3 goalPos2 = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range((float)enemyRows.Count - (float)topRows.Count, enemyRows.Count - 1f))].anchoredPosition3D;
+        Vector3 goalPos2 = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range(enemyRows.Count - topRows.Count, enemyRows.Count - 1f))].anchoredPosition3D;
 
         sideGoalScore = 0;
         sideGoalBlockRect1.anchoredPosition = goalPos1;
@@ -709,7 +709,7 @@ public class BlockStealth_parent_script : MonoBehaviour {
 
 
         Vector3 goalPos1 = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range(0f, topRows.Count - 1f))].anchoredPosition3D;
-        Vector3 goalPos2 = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range((float)enemyRows.Count - (float)topRows.Count, enemyRows.Count - 1f))].anchoredPosition3D;
+        Vector3 goalPos2 = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range(enemyRows.Count - topRows.Count, enemyRows.Count - 1f))].anchoredPosition3D;
 
         sideGoalBlockRect1.anchoredPosition = goalPos1;
         sideGoalBlockRect2.anchoredPosition = goalPos2;
@@ -1308,7 +1308,7 @@ public class BlockStealth_parent_script : MonoBehaviour {
         public void ResetStartEndPos(int rowCount) {
 
             Vector3 leftPos = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range(0f, rowCount - 1f))].anchoredPosition3D;
-            Vector3 rightPos = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range((float)enemyRows.Count - (float)rowCount, enemyRows.Count - 1f))].anchoredPosition3D;
+            Vector3 rightPos = enemyRows[Mathf.FloorToInt(UnityEngine.Random.Range(enemyRows.Count - rowCount, enemyRows.Count - 1f))].anchoredPosition3D;
 
             float side = UnityEngine.Random.value;
             startPos = (side >= 0.5f) ? leftPos : rightPos;
