@@ -36,7 +36,7 @@ public class policeMan_script : MonoBehaviour {
             targets[i] = targetsFolder.transform.GetChild(i).gameObject;
         }
 
-        targetNum = Mathf.FloorToInt(Random.Range(0f, (float)targets.Length));
+        targetNum = Mathf.FloorToInt(Random.Range(0f, targets.Length));
 
         //randomize the speeds
         agent.speed = Random.Range(0.1f, 0.2f);
@@ -72,7 +72,7 @@ public class policeMan_script : MonoBehaviour {
     }
 
     private void SelectNewTarget() {
-        targetNum = Mathf.FloorToInt(Random.Range(0f, (float)targets.Length));
+        targetNum = Mathf.FloorToInt(Random.Range(0f, targets.Length));
     }
 
     //Animations
