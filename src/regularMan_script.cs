@@ -47,7 +47,7 @@ public class regularMan_script : MonoBehaviour {
             + Random.Range(0.0f, 100.0f).ToString();
 
         Material texMat = new Material(Shader.Find("Standard"));
-        texMat.mainTexture = shirtTextures[Mathf.FloorToInt(Random.Range(0f, (float)shirtTextures.Length))];
+        texMat.mainTexture = shirtTextures[Mathf.FloorToInt(Random.Range(0f, shirtTextures.Length))];
 
         Material pantsMat = new Material(Shader.Find("Standard"));
         switch (Mathf.FloorToInt(Random.Range(0f, 3f))) {
