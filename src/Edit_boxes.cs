@@ -731,7 +731,7 @@ public class Edit_boxes : MonoBehaviour {
     }
     //ZONE FUNCTIONS FOR RANDOM
     private int ReturnRandomIndex_VectorList (List<Vector3> list_arg) {
-        return Mathf.FloorToInt(Random.Range(0f, (float)list_arg.Count));
+        return Mathf.FloorToInt(Random.Range(0f, list_arg.Count));
     }
     private void Remove_CreatePerimeter (List<Vector3> list_arg, int randomIndex_arg) {
         List<int> removeIndexes = new List<int>();
