@@ -1580,14 +1580,14 @@ public class enemySc : MonoBehaviour
 
         foreach (GameObject enemyObj in enemies)
         {
-            float distanceToSelf = Vector3.Distance(transform.position, nearestEnemyObj.transform.position);
+            float distanceToNearest = Vector3.Distance(transform.position, nearestEnemyObj.transform.position);
             float distanceToTester = Vector3.Distance(transform.position, enemyObj.transform.position);
             if (nearestEnemyScript.hacked)
             {
                 nearestEnemyObj = enemyObj;
                 nearestEnemyScript = enemies_scripts[i];
             }
-            else if (distanceToTester < distanceToSelf)
+            else if (distanceToTester < distanceToNearest)
             {
                 if (!enemies_scripts[i].hacked)
                 {
