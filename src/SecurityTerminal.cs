@@ -713,30 +713,30 @@ public class SecurityTerminal : MonoBehaviour {
     void NotifyNearBot() {
         int indexCount = 0;
         nearBot = enemies[0];
-        enemySc tempEnemySc = enemies_scripts[0];
+        enemySc nearBotScript = enemies_scripts[0];
         foreach (GameObject e in enemies) {
-            float distanceZero = Vector3.Distance(this.transform.position, nearBot.transform.position);    //distance to orient against
-            float distanceX = Vector3.Distance(this.transform.position, e.transform.position);
+            float nearBotDistance = Vector3.Distance(this.transform.position, nearBot.transform.position);    //distance to orient against
+            float botDistance = Vector3.Distance(this.transform.position, e.transform.position);
 
-            if (tempEnemySc.hacked || tempEnemySc.helpHackedObject) {
-                //case: tempEnemy is already hacked, move on to another enemy
-                if (distanceX > distanceZero) {
+            if (nearBotScript.hacked || nearBotScript.helpHackedObject) {
+                //case: nearBot is already hacked, move on to another enemy
+                if (botDistance > nearBotDistance) {
                     nearBot = e;
-                    tempEnemySc = enemies_scripts[indexCount];
+                    nearBotScript = enemies_scripts[indexCount];
                     indexCount++;
                     continue;
                 }
             }
-            //case: tempEnemy isn't hacked yet
-            if (distanceX < distanceZero && !enemies_scripts[indexCount].hacked && !enemies_scripts[indexCount].helpHackedObject) {
+            //case: nearBot isn't hacked yet
+            if (botDistance < nearBotDistance && !enemies_scripts[indexCount].hacked && !enemies_scripts[indexCount].helpHackedObject) {
                 nearBot = e;
-                tempEnemySc = enemies_scripts[indexCount];
+                nearBotScript = enemies_scripts[indexCount];
             }
             indexCount++;
         }
 
         //move the chosen bot's closest move target to the player's position
-        enemySc enemy_script = tempEnemySc;
+        enemySc enemy_script = nearBotScript;
         notifiedNearBot = enemy_script.gameObject;
         float closestDist = 1000;
         GameObject moveObj = null;
