@@ -239,8 +239,7 @@ public class SecurityTerminal : MonoBehaviour {
             }
             percentage = Mathf.Clamp(percentage, 0, 99);
             float rounded_percentage = Mathf.Round(percentage);//round off percentage for visual only
-            string str = rounded_percentage.ToString();
-            percentageText.text = str + "%";
+            percentageText.text = rounded_percentage.ToString() + "%";
 
             if (rounded_percentage < 99) {              //if not unlocked yet
                 if (hackButton_script.pressed) {
@@ -420,9 +419,9 @@ public class SecurityTerminal : MonoBehaviour {
         Vector3 hackDevicePos = new Vector3(hackDeviceModel.transform.position.x, 0.6f, hackDeviceModel.transform.position.z);
         Vector3 terminalPos = new Vector3(transform.position.x, lineHeight, transform.position.z);
         Vector3 offset = new Vector3(Random.Range(0.0f, 0.1f), 0.0f, Random.Range(0.0f, 0.1f));
-        Vector3 nearBotOffset = terminalPos;
+        Vector3 nearBotPos = terminalPos;
         if (nearBot != null) {
-            nearBotOffset = new Vector3(nearBot.transform.position.x, 0.6f, nearBot.transform.position.z);
+            nearBotPos = new Vector3(nearBot.transform.position.x, 0.6f, nearBot.transform.position.z);
         }
 
         lr.enabled = true;
@@ -436,7 +435,7 @@ public class SecurityTerminal : MonoBehaviour {
                 lr.SetPosition(i, hackDevicePos);
             }
             if (i % 3 == 2) {
-                lr.SetPosition(i, nearBotOffset);
+                lr.SetPosition(i, nearBotPos);
             }
         }
         lr.SetColors(Color.white * Random.Range(0.5f, 1.0f), Color.white * Random.Range(0.5f, 1.0f));   //vary alpha so it flashes
@@ -587,13 +586,13 @@ public class SecurityTerminal : MonoBehaviour {
         for (int i = 0; i < circlePoints; i++) {//build circle for other circles
             float angle = ((2 * Mathf.PI) / (circlePoints - 1)) * i;
 
-            Vector3 rotation = new Vector3(Mathf.Cos(angle) * distanceThreshold + terminalPos.x,
+            Vector3 circlePos = new Vector3(Mathf.Cos(angle) * distanceThreshold + terminalPos.x,
                                           0.1f,
                                           Mathf.Sin(angle) * distanceThreshold + terminalPos.z);
 
-            circle_1.SetPosition(i, rotation);
-            circle_2.SetPosition(i, rotation);
-            circle_3.SetPosition(i, rotation);
+            circle_1.SetPosition(i, circlePos);
+            circle_2.SetPosition(i, circlePos);
+            circle_3.SetPosition(i, circlePos);
 
         }//end placing other circles
         lrGO1.transform.localPosition = Vector3.zero;
@@ -615,14 +614,14 @@ public class SecurityTerminal : MonoBehaviour {
         for (int i = 0; i < circlePoints; i++) {//build circle for other circles
             float angle = ((2 * Mathf.PI) / (circlePoints - 1)) * i;
 
-            Vector3 rotation1 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
+            Vector3 circlePos1 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
                                            0.01f,
                                            Mathf.Sin(angle) * distanceThreshold * 1 + terminalPos.z);
-            Vector3 rotation2 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
+            Vector3 circlePos2 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
                                            0.01f,
                                            Mathf.Sin(angle) * distanceThreshold * 1 + terminalPos.z);
-            circle_2.SetPosition(i, rotation1);
-            circle_3.SetPosition(i, rotation2);
+            circle_2.SetPosition(i, circlePos1);
+            circle_3.SetPosition(i, circlePos2);
         }
     }
     void DisableCircles() {
