@@ -78,7 +78,7 @@ public class Edit_boxes : MonoBehaviour {
                 cube_LineRenderers.Add(newCube.GetComponent<LineRenderer>());
                 cubes_list.Add(newCube);
                 //CREATE THE LABELS
-                GameObject newLabel = GameObject.Instantiate(label_original) as GameObject;
+                GameObject newLabel = GameObject.Instantiate(label_original);
                 newLabel.transform.parent = label_original.transform.parent;
                 newLabel.GetComponent<RectTransform>().anchoredPosition3D = new Vector3(RoundFloat(xPos, 1), 0.8f, RoundFloat(yPos, 1));
                 labels_list.Add(newLabel);
@@ -442,8 +442,8 @@ public class Edit_boxes : MonoBehaviour {
         for (int i = 0; i < droneCubes.Count; i++) {
             if (i%2 == 1) {
                 LineRenderer lr = droneCubes[i].GetComponent<LineRenderer>();
-                Color green = new Color(1, 1, 1, 0.7f);
-                lr.SetColors(green, green);
+                Color lineColor = new Color(1, 1, 1, 0.7f);
+                lr.SetColors(lineColor, lineColor);
                 lr.enabled = true;
                 lr.SetPosition(0, droneCubes[i].transform.position);
                 lr.SetPosition(1, droneCubes[i-1].transform.position);
@@ -454,8 +454,8 @@ public class Edit_boxes : MonoBehaviour {
         //REDO THEM
         for (int i = 0; i < turretCubes.Count; i++) {
             LineRenderer lr = turretCubes[i].GetComponent<LineRenderer>();
-            Color green = new Color(1, 0, 0, 0.3f);
-            lr.SetColors(green, green);
+            Color lineColor = new Color(1, 0, 0, 0.3f);
+            lr.SetColors(lineColor, lineColor);
             lr.enabled = true;
             float angle = (Mathf.Round(turretAngles_list[i] / 90) * 90);
             float distance = 10;
@@ -731,7 +731,7 @@ public class Edit_boxes : MonoBehaviour {
     }
     //ZONE FUNCTIONS FOR RANDOM
     private int ReturnRandomIndex_VectorList (List<Vector3> list_arg) {
-        return Mathf.FloorToInt(Random.Range(0f, (float)list_arg.Count));
+        return Mathf.FloorToInt(Random.Range(0f, list_arg.Count));
     }
     private void Remove_CreatePerimeter (List<Vector3> list_arg, int randomIndex_arg) {
         List<int> removeIndexes = new List<int>();

@@ -130,10 +130,10 @@ public class SecurityTerminal : MonoBehaviour {
         }
         lineCount = terminal_objects.Count * terminal_objects.Count * terminal_objects.Count + 10;//lines required to draw all the terminals
         terminal_scripts = new SecurityTerminal[terminal_objects.Count];
-        int b = 0;
+        int index = 0;
         foreach (GameObject t in terminal_objects) {
-            terminal_scripts[b] = t.GetComponent<SecurityTerminal>();
-            b++;
+            terminal_scripts[index] = t.GetComponent<SecurityTerminal>();
+            index++;
         }
 
         distanceThreshold = 3;
@@ -239,8 +239,7 @@ public class SecurityTerminal : MonoBehaviour {
             }
             percentage = Mathf.Clamp(percentage, 0, 99);
             float rounded_percentage = Mathf.Round(percentage);//round off percentage for visual only
-            string str = rounded_percentage.ToString();
-            percentageText.text = str + "%";
+            percentageText.text = rounded_percentage.ToString() + "%";
 
             if (rounded_percentage < 99) {              //if not unlocked yet
                 if (hackButton_script.pressed) {
@@ -384,16 +383,16 @@ public class SecurityTerminal : MonoBehaviour {
     }
 
     void CountHackedTerminals() {//this counts number of unlocked terminals
-        int i = 0;
-        int y = 0;
+        int lockedCount = 0;
+        int unlockedCount = 0;
         foreach (GameObject t in terminal_objects) {
             if (t.GetComponent<SecurityTerminal>().unlocked == false) {
-                i++;
+                lockedCount++;
             } else {
-                y++;
+                unlockedCount++;
             }
         }
-        if (i == 0 && endPyramidUnlocked == false && endPyramid != null) {   //all terminals in this scene are unlocked, unlock the end goal
+        if (lockedCount == 0 && endPyramidUnlocked == false && endPyramid != null) {   //all terminals in this scene are unlocked, unlock the end goal
             endPyramid.GetComponent<EndGoal>().Unlock();
             endPyramidUnlocked = true;
         }
@@ -420,9 +419,9 @@ public class SecurityTerminal : MonoBehaviour {
         Vector3 hackDevicePos = new Vector3(hackDeviceModel.transform.position.x, 0.6f, hackDeviceModel.transform.position.z);
         Vector3 terminalPos = new Vector3(transform.position.x, lineHeight, transform.position.z);
         Vector3 offset = new Vector3(Random.Range(0.0f, 0.1f), 0.0f, Random.Range(0.0f, 0.1f));
-        Vector3 nearBotOffset = terminalPos;
+        Vector3 nearBotPos = terminalPos;
         if (nearBot != null) {
-            nearBotOffset = new Vector3(nearBot.transform.position.x, 0.6f, nearBot.transform.position.z);
+            nearBotPos = new Vector3(nearBot.transform.position.x, 0.6f, nearBot.transform.position.z);
         }
 
         lr.enabled = true;
@@ -436,7 +435,7 @@ public class SecurityTerminal : MonoBehaviour {
                 lr.SetPosition(i, hackDevicePos);
             }
             if (i % 3 == 2) {
-                lr.SetPosition(i, nearBotOffset);
+                lr.SetPosition(i, nearBotPos);
             }
         }
         lr.SetColors(Color.white * Random.Range(0.5f, 1.0f), Color.white * Random.Range(0.5f, 1.0f));   //vary alpha so it flashes
@@ -570,8 +569,7 @@ public class SecurityTerminal : MonoBehaviour {
         StartCoroutine(ShuffleText());
     }
     void ShowFinishedText() {
-        string inputString = finishedText;
-        AI_text_comp.text = inputString;
+        AI_text_comp.text = finishedText;
     }
 
     void CreateCircles() {
@@ -588,13 +586,13 @@ public class SecurityTerminal : MonoBehaviour {
         for (int i = 0; i < circlePoints; i++) {//build circle for other circles
             float angle = ((2 * Mathf.PI) / (circlePoints - 1)) * i;
 
-            Vector3 rotation = new Vector3(Mathf.Cos(angle) * distanceThreshold + terminalPos.x,
+            Vector3 circlePos = new Vector3(Mathf.Cos(angle) * distanceThreshold + terminalPos.x,
                                           0.1f,
                                           Mathf.Sin(angle) * distanceThreshold + terminalPos.z);
 
-            circle_1.SetPosition(i, rotation);
-            circle_2.SetPosition(i, rotation);
-            circle_3.SetPosition(i, rotation);
+            circle_1.SetPosition(i, circlePos);
+            circle_2.SetPosition(i, circlePos);
+            circle_3.SetPosition(i, circlePos);
 
         }//end placing other circles
         lrGO1.transform.localPosition = Vector3.zero;
@@ -616,14 +614,14 @@ public class SecurityTerminal : MonoBehaviour {
         for (int i = 0; i < circlePoints; i++) {//build circle for other circles
             float angle = ((2 * Mathf.PI) / (circlePoints - 1)) * i;
 
-            Vector3 rotation1 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
+            Vector3 circlePos1 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
                                            0.01f,
                                            Mathf.Sin(angle) * distanceThreshold * 1 + terminalPos.z);
-            Vector3 rotation2 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
+            Vector3 circlePos2 = new Vector3(Mathf.Cos(angle) * distanceThreshold * 1 + terminalPos.x,
                                            0.01f,
                                            Mathf.Sin(angle) * distanceThreshold * 1 + terminalPos.z);
-            circle_2.SetPosition(i, rotation1);
-            circle_3.SetPosition(i, rotation2);
+            circle_2.SetPosition(i, circlePos1);
+            circle_3.SetPosition(i, circlePos2);
         }
     }
     void DisableCircles() {
@@ -714,30 +712,30 @@ public class SecurityTerminal : MonoBehaviour {
     void NotifyNearBot() {
         int indexCount = 0;
         nearBot = enemies[0];
-        enemySc tempEnemySc = enemies_scripts[0];
+        enemySc nearBotScript = enemies_scripts[0];
         foreach (GameObject e in enemies) {
-            float distanceZero = Vector3.Distance(this.transform.position, nearBot.transform.position);    //distance to orient against
-            float distanceX = Vector3.Distance(this.transform.position, e.transform.position);
+            float nearBotDistance = Vector3.Distance(this.transform.position, nearBot.transform.position);    //distance to orient against
+            float botDistance = Vector3.Distance(this.transform.position, e.transform.position);
 
-            if (tempEnemySc.hacked || tempEnemySc.helpHackedObject) {
-                //case: tempEnemy is already hacked, move on to another enemy
-                if (distanceX > distanceZero) {
+            if (nearBotScript.hacked || nearBotScript.helpHackedObject) {
+                //case: nearBot is already hacked, move on to another enemy
+                if (botDistance > nearBotDistance) {
                     nearBot = e;
-                    tempEnemySc = enemies_scripts[indexCount];
+                    nearBotScript = enemies_scripts[indexCount];
                     indexCount++;
                     continue;
                 }
             }
-            //case: tempEnemy isn't hacked yet
-            if (distanceX < distanceZero && !enemies_scripts[indexCount].hacked && !enemies_scripts[indexCount].helpHackedObject) {
+            //case: nearBot isn't hacked yet
+            if (botDistance < nearBotDistance && !enemies_scripts[indexCount].hacked && !enemies_scripts[indexCount].helpHackedObject) {
                 nearBot = e;
-                tempEnemySc = enemies_scripts[indexCount];
+                nearBotScript = enemies_scripts[indexCount];
             }
             indexCount++;
         }
 
         //move the chosen bot's closest move target to the player's position
-        enemySc enemy_script = tempEnemySc;
+        enemySc enemy_script = nearBotScript;
         notifiedNearBot = enemy_script.gameObject;
         float closestDist = 1000;
         GameObject moveObj = null;
