@@ -716,15 +716,15 @@ public class Edit_boxes : MonoBehaviour {
                 masterList.RemoveAt(rIndex);
             }
         }
-        List<Vector3> CloseToPlayerList = new List<Vector3>();
+        List<Vector3> besideTerminalList = new List<Vector3>();
         foreach (Vector3 vec3 in obstacle_list) {
             foreach (Vector3 terminal in terminal_list) {
                 if (vec3 + new Vector3(2, 0, 0) == terminal) {
-                    CloseToPlayerList.Add(vec3);
+                    besideTerminalList.Add(vec3);
                 }
             }
         }
-        foreach (Vector3 vec3 in CloseToPlayerList) {
+        foreach (Vector3 vec3 in besideTerminalList) {
             obstacle_list.Remove(vec3);
         }
         UpdateLabels();

@@ -69,7 +69,7 @@ public class SecurityTerminal_Infinite : MonoBehaviour {
 		// The path target is 2 units along -x from the terminal.
 		Vector3 playerStart = new Vector3(-16, 0.68f, 0);
 		UnityEngine.AI.NavMeshPath path = new UnityEngine.AI.NavMeshPath();
-		UnityEngine.AI.NavMesh.CalculatePath(playerStart, transform.position + new Vector3(-2,0,0), -1, path);
+		UnityEngine.AI.NavMesh.CalculatePath(playerStart, transform.position + new Vector3(-2,0,0), UnityEngine.AI.NavMesh.AllAreas, path);
 
 		for(int i=0;i<path.corners.Length-1;i++){
 			Debug.DrawLine(path.corners[i],path.corners[i+1],Color.magenta);

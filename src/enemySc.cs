@@ -1185,25 +1185,25 @@ public class enemySc : MonoBehaviour
 
     int PickUnOccupiedTarget()
     {
-        List<int> occupiedTargets = new List<int>();
+        List<int> freeTargets = new List<int>();
 
         // Adds all moveTargets to begin with
         for (int i = 0; i < moveTarget.Length; i++)
         {
-            occupiedTargets.Add(i);
+            freeTargets.Add(i);
         }
 
-        int bef = occupiedTargets.Count;
+        int bef = freeTargets.Count;
         // Removes each target currently used by one of the other enemy actors
         foreach (enemySc enemyScript in enemies_scripts)
         {
 
-            if (occupiedTargets.Contains(enemyScript.moveTargetNum))
+            if (freeTargets.Contains(enemyScript.moveTargetNum))
             {
-                occupiedTargets.Remove(enemyScript.moveTargetNum);
+                freeTargets.Remove(enemyScript.moveTargetNum);
             }
         }
-        int aft = occupiedTargets.Count;
+        int aft = freeTargets.Count;
 
         if (aft < 3)
         {
@@ -1215,8 +1215,8 @@ public class enemySc : MonoBehaviour
         }
         else
         {
-            int v = Mathf.FloorToInt(Random.Range(0, occupiedTargets.Count - 0.1f));
-            return occupiedTargets[v];
+            int v = Mathf.FloorToInt(Random.Range(0, freeTargets.Count - 0.1f));
+            return freeTargets[v];
         }
 
 
